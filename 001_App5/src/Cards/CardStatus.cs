@@ -1,0 +1,12 @@
+namespace Cards
+{
+    /// <summary>
+    /// Values are stored by ordinal position, so reordering members changes saved card meanings.
+    /// </summary>
+    public enum CardStatus
+    {
+        Alert,
+        Completed,
+        Unresolved
+    }
+}
