@@ -20,7 +20,7 @@ namespace ViewModelOperations
             _currentClient = new HttpClient();
             // Request addresses passed to the methods are relative and are resolved against this
             // base address.
-            _currentClient.BaseAddress = new Uri("http://service-host.example/");
+            _currentClient.BaseAddress = new Uri(ServerAddress.Resolve("http://service-host.example/"));
             // Clearing first leaves JSON as the only accepted media type on every request.
             _currentClient.DefaultRequestHeaders.Accept.Clear();
             _currentClient.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
