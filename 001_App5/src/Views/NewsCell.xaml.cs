@@ -1,5 +1,5 @@
 using FFImageLoading.Forms;
-using FFImageLoading.Forms.CachedImageEvents;
+using static FFImageLoading.Forms.CachedImageEvents;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
 using System;

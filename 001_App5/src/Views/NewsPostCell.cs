@@ -7,7 +7,7 @@ using App5.ViewModelOperations;
 using App5.Views.Popups;
 using App5.Views.Users;
 using FFImageLoading.Forms;
-using FFImageLoading.Forms.CachedImageEvents;
+using static FFImageLoading.Forms.CachedImageEvents;
 using FFImageLoading.Work;
 using Rg.Plugins.Popup.Services;
 using SharedModel;

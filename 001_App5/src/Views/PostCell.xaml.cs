@@ -1,7 +1,7 @@
 using App5.Interfaces;
 using App5.ViewModelOperations;
 using FFImageLoading.Forms;
-using FFImageLoading.Forms.CachedImageEvents;
+using static FFImageLoading.Forms.CachedImageEvents;
 using FFImageLoading.Transformations;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Pages;
