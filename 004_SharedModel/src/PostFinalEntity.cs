@@ -59,6 +59,7 @@ namespace SharedModel
 
         public String Hushtag { set; get; }
         public String PostText { set; get; }
+        public String Comment { set; get; }
 
         public String MediaUrl { set; get; }
         public String ThumbnailUrl { set; get; }

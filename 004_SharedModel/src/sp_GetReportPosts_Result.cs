@@ -39,5 +39,10 @@ namespace SharedModel
         public string NewsSource { get; set; }
         public string NewsUrl { get; set; }
         public string NewsTitle { get; set; }
+        public string LikeImg { get; set; }
+        public string HugImg { get; set; }
+        public string CommentImg { get; set; }
+        public double FullWidth { get; set; }
+        public string VideoThumbnail { get; set; }
     }
 }

@@ -1,0 +1,6 @@
+namespace SharedModel
+{
+    public class SearchOptions
+    {
+    }
+}
