@@ -1,0 +1,155 @@
+// The host's part: starts an app's launcher activity on the stand-in Android, runs typed commands, pumps the main loop and renders the screen as text.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Android.App;
+using Android.Host;
+using Xamarin.Forms.Platform.Android;
+
+namespace AndroidHost
+{
+    public class Host
+    {
+        static readonly Dictionary<string, string> folders = new Dictionary<string, string>
+        {
+            ["001_App5"] = "App5",
+            ["002_App5Droid"] = "App5.Droid"
+        };
+
+        public static TimeSpan Quiet { get; set; } = TimeSpan.FromMilliseconds(300);
+
+        public static TimeSpan MaxPump { get; set; } = TimeSpan.FromSeconds(5);
+
+        /// <summary>True once the app has no activity left.</summary>
+        public bool Exited => Phone.Activities.Count == 0;
+
+        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5") or an activity by full type name, on the calling thread; returns the screen.</summary>
+        public string Start(string target)
+        {
+            var type = folders.TryGetValue(target.TrimEnd('/'), out var assembly)
+                ? Assembly.Load(assembly).GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                : folders.Values.Select(a => Assembly.Load(a).GetType(target)).FirstOrDefault(t => t != null);
+            return Start(type ?? throw new ArgumentException($"no activity {target} (or no MainLauncher in it) is in the build"));
+        }
+
+        /// <summary>Starts the given activity as the app's first, on the calling thread (which becomes the main thread); returns the screen.</summary>
+        public string Start(Type activity)
+        {
+            Phone.Launch(activity);
+            Pump();
+            return Screen();
+        }
+
+        /// <summary>Runs one command (show, tap, type, pick, back, wait), pumps the main loop until it is quiet, and returns the screen.</summary>
+        public string Run(string command)
+        {
+            var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string verb = words.FirstOrDefault(), target = words.ElementAtOrDefault(1), rest = words.ElementAtOrDefault(2);
+            if (Exited && verb is "tap" or "type" or "pick" or "back")
+            {
+                throw new ArgumentException("the app has closed");
+            }
+            switch (verb)
+            {
+                case null:
+                case "show":
+                    break;
+                case "tap":
+                    Act(Find(command.Trim()[4..].Trim(), n => n.Tap != null)).Tap();
+                    break;
+                case "type":
+                    Act(Find(target, n => n.Type != null)).Type(rest ?? "");
+                    break;
+                case "pick":
+                    Act(Find(target, n => n.Pick != null)).Pick(int.Parse(rest ?? "", CultureInfo.InvariantCulture));
+                    break;
+                case "back":
+                    Back();
+                    break;
+                case "wait":
+                    var time = TimeSpan.FromSeconds(double.Parse(target ?? "", CultureInfo.InvariantCulture));
+                    MainLoop.Pump(time, time);
+                    break;
+                default:
+                    throw new ArgumentException("commands: show, tap <name|text>, type <name> <text>, pick <list> <index>, back, wait <seconds>, quit");
+            }
+            Pump();
+            return Screen();
+        }
+
+        public static void Pump() => MainLoop.Pump(Quiet, MaxPump);
+
+        /// <summary>The screen: the top activity (or its Forms pages), its dialogs, popups, notifications and toasts.</summary>
+        public string Screen()
+        {
+            var screen = new StringBuilder();
+            if (Exited)
+            {
+                return "(the app has closed)\n";
+            }
+            foreach (var node in Roots().SelectMany(r => r))
+            {
+                node.Write(screen, 0);
+            }
+            return screen.ToString();
+        }
+
+        /// <summary>The layers of the screen, bottom first: the activity, its dialogs, then the notification shade.</summary>
+        List<List<Node>> Roots()
+        {
+            var top = Phone.Top;
+            var layers = new List<List<Node>>();
+            if (top is FormsAppCompatActivity forms && forms.FormsApplication != null)
+            {
+                layers.AddRange(FormsScreen.Layers(forms));
+            }
+            else
+            {
+                layers.Add(new List<Node> { AndroidScreen.Activity(top) });
+            }
+            layers.AddRange(Phone.Dialogs.Where(d => d.Context == top).Select(d => new List<Node> { AndroidScreen.Dialog(d) }));
+            var shade = Phone.Notifications.Select(n => AndroidScreen.Notification(n.Key, n.Value)).Concat(Phone.Toasts.Select(t => new Node("toast", text: t)));
+            layers.Add(shade.ToList());
+            return layers;
+        }
+
+        /// <summary>Taps reach the top layer (a dialog or popup covers what is under it) and the notification shade.</summary>
+        Node Find(string query, Func<Node, bool> can)
+        {
+            if (string.IsNullOrWhiteSpace(query))
+            {
+                throw new ArgumentException("say what to act on");
+            }
+            var roots = Roots();
+            var reachable = roots[^2].Concat(roots[^1]).SelectMany(n => n.All()).Where(can).ToList();
+            return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(n => n.Text?.Trim() == query)
+                ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
+        }
+
+        /// <summary>A touch on the activity's own window goes through its DispatchTouchEvent first.</summary>
+        static Node Act(Node node)
+        {
+            if (!Phone.Dialogs.Any(d => d.Context == Phone.Top))
+            {
+                Phone.Top.PerformTouch();
+            }
+            return node;
+        }
+
+        static void Back()
+        {
+            var dialog = Phone.Dialogs.LastOrDefault(d => d.Context == Phone.Top);
+            if (dialog != null)
+            {
+                dialog.Cancel();
+            }
+            else
+            {
+                Phone.Top.OnBackPressed();
+            }
+        }
+    }
+}

@@ -1,0 +1,111 @@
+// Stand-in for Firebase (app, analytics, instance id, messaging): nothing is sent; without Play services no token can be had.
+using System.IO;
+using Android.App;
+using Android.Content;
+using Android.OS;
+
+namespace Firebase
+{
+    public class FirebaseApp : Java.Lang.Object
+    {
+        public static FirebaseApp InitializeApp(Context context) => new FirebaseApp();
+    }
+}
+
+namespace Firebase.Analytics
+{
+    public class FirebaseAnalytics : Java.Lang.Object
+    {
+        public static FirebaseAnalytics GetInstance(Context context) => new FirebaseAnalytics();
+
+        public void LogEvent(string name, Bundle parameters)
+        {
+        }
+    }
+}
+
+namespace Firebase.Iid
+{
+    public class FirebaseInstanceId : Java.Lang.Object
+    {
+        public static FirebaseInstanceId Instance { get; } = new FirebaseInstanceId();
+
+        public void DeleteInstanceId()
+        {
+        }
+
+        public string GetToken(string authorizedEntity, string scope) => throw new IOException("SERVICE_NOT_AVAILABLE");
+    }
+}
+
+namespace Firebase.Messaging
+{
+    public class FirebaseMessagingService : Service
+    {
+        public virtual void OnNewToken(string token)
+        {
+        }
+
+        public virtual void OnMessageReceived(RemoteMessage message)
+        {
+        }
+    }
+
+    public class RemoteMessage : Java.Lang.Object
+    {
+        public Notification GetNotification() => null;
+
+        public class Notification : Java.Lang.Object
+        {
+            public string Title { get; }
+
+            public string Body { get; }
+
+            public string Icon { get; }
+
+            public string Tag { get; }
+        }
+    }
+}
+
+namespace AndroidX.Core.App
+{
+    public class NotificationCompat : Java.Lang.Object
+    {
+        public class Builder : Java.Lang.Object
+        {
+            readonly Notification.Builder builder;
+
+            public Builder(Context context, string channelId)
+            {
+                builder = new Notification.Builder(context);
+            }
+
+            public Builder SetContentIntent(PendingIntent intent)
+            {
+                builder.SetContentIntent(intent);
+                return this;
+            }
+
+            public Builder SetContentTitle(string title)
+            {
+                builder.SetContentTitle(title);
+                return this;
+            }
+
+            public Builder SetContentText(string text)
+            {
+                builder.SetContentText(text);
+                return this;
+            }
+
+            public Builder SetLargeIcon(Android.Graphics.Bitmap icon) => this;
+
+            public Builder SetSmallIcon(int icon) => this;
+
+            public Builder SetDefaults(int defaults) => this;
+
+            public Notification Build() => builder.Build();
+        }
+    }
+}
