@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.CommunityToolkit (not served here): the toast, shown on the host's screen (standard output).
-using System;
+// Stand-in for Xamarin.CommunityToolkit (not served here): the toast, shown on the host's screen while its time lasts.
+using Android.Host;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -10,10 +10,11 @@ namespace Xamarin.CommunityToolkit.Extensions
         /// <summary>
         /// Shows the message; the task ends when the toast's time is up.
         /// </summary>
-        public static Task DisplayToastAsync(this VisualElement element, string message, int durationMilliseconds = 3000)
+        public static async Task DisplayToastAsync(this VisualElement element, string message, int durationMilliseconds = 3000)
         {
-            Console.WriteLine("[toast] " + message);
-            return Task.Delay(durationMilliseconds);
+            Phone.Toasts.Add(message);
+            await Task.Delay(durationMilliseconds);
+            Phone.Toasts.Remove(message);
         }
     }
 }
