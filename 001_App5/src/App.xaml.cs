@@ -39,6 +39,12 @@ namespace App5
         public static INotificationManager NotificationManager;
         public static IAudio AudioManager;
         public static string[] AdminUserNames = { "adminone", "admintwo", "appowner", "adminfour" };
+        // The user and conversation the older pages (chat, profile tabs) are showing.
+        public static string CurrentTargetedUserId;
+        public static string CurrentTargetedUserName;
+        public static string CurrentTargetedUserImg;
+        public static string CurrentConversationId;
+        public static ContentPageViewModel CurrentContentViewModel;
 
         public static bool IsASmallDevice()
         {

@@ -38,6 +38,7 @@ using Android.Gms.Ads.Rewarded;
 using Firebase.Messaging;
 using App5.CustomControls;
 using App5.LocalDB;
+using SharedModel;
 using System.Text;
 using System.Timers;
 using FFImageLoading;
@@ -105,7 +106,7 @@ namespace App5.Droid
             var r = new FFImageLoading.Forms.Platform.CachedImageRenderer(this);
             FirebaseApp.InitializeApp(Application.Context);
             CurrentFirebaseAnalytics = FirebaseAnalytics.GetInstance(Application.Context);
-            AndroidOptions androidOptions = new LocalDB.AndroidOptions
+            AndroidOptions androidOptions = new AndroidOptions
             {
                 PhoneID = Settings.Secure.GetString(ApplicationContext.ContentResolver, Settings.Secure.AndroidId),
                 CurrentScreenWidth = (int)(Resources.DisplayMetrics.WidthPixels / Resources.DisplayMetrics.Density),

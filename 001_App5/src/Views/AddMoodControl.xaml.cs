@@ -1,10 +1,6 @@
 using App5.CustomControls;
-using App5.Helpers;
 using App5.Models;
-using App5.Models.Projects;
 using App5.ViewModels;
-using App5.ViewModels.Posts;
-using App5.ViewModels.Projects;
 using Plugin.ImageEdit.Abstractions;
 using Rg.Plugins.Popup.Services;
 using System;

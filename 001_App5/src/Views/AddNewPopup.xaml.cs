@@ -159,7 +159,7 @@ namespace App5.Views
                                     await App.UpdatePoints();
 
                                     if (PagesInstances.PostsPage != null)
-                                        PagesInstances.PostsPage.ReloadPosts();
+                                        PagesInstances.PostsPage.ReloadPosts(PostType.All);
 
                                     await Xamarin.Forms.Shell.Current.Navigation.PopAsync();
                                 });

@@ -1,4 +1,3 @@
-using App5.Resx;
 using App5.ViewModels;
 using FFImageLoading.Forms;
 using FFImageLoading.Transformations;

@@ -334,7 +334,7 @@ namespace App5.Views
         #endregion
 
         #region Methods
-        private void LoadConvos()
+        protected void LoadConvos()
         {
             Task.Run(async () =>
             {

@@ -23,7 +23,7 @@ namespace App5.Views
             try
             {
                 // Any other binding context ignores the tap.
-                if (this.BindingContext is App5.SharedModel.sp_GetLastActivities_Result item)
+                if (this.BindingContext is SharedModel.sp_GetLastActivities_Result item)
                 {
                     // Shell navigation is posted to the main thread, which owns the UI.
                     Device.BeginInvokeOnMainThread(async () =>

@@ -569,7 +569,7 @@ namespace App5.Views
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await Shell.Current.GoToAsync(nameof(UpdateLoginData));
+                await Shell.Current.GoToAsync("UpdateLoginData");
 
             });
 

@@ -43,7 +43,7 @@ namespace App5.Views
                                 {
                                     // All four feedback actions open the related post, always
                                     // requested as a Feeling post.
-                                    await Shell.Current.GoToAsync($"{nameof(PostPageData)}?id={notification.RelatedPostId}&type={(int)PostType.Feeling}");
+                                    await Shell.Current.GoToAsync($"PostPageData?id={notification.RelatedPostId}&type={(int)PostType.Feeling}");
 
 
                                     break;

@@ -1,4 +1,3 @@
-using App5.Helpers;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using System;
 using App5.CustomControls;
-using App5.Data.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,5 @@
 using System;
 using App5.Code;
-using App5.Root;
-using App5.Root.Empty;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

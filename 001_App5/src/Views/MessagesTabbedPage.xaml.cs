@@ -1,5 +1,4 @@
 using App5.Views.Chat;
-using App5.Views.PagesV2;
 using FFImageLoading.Forms;
 using System;
 using System.Linq;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace App5.Views
 {
-    [XamlFilePath("Views\\Chat\\MessagesTabbedPage.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class MessagesTabbedPage : TabbedPage
     {

@@ -1,5 +1,4 @@
 using App5.LocalDB;
-using App5.Models.Characters;
 using Rg.Plugins.Popup.Extensions;
 using System;
 using System.Linq;

@@ -156,7 +156,7 @@ namespace App5.Views
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                await Shell.Current.GoToAsync(nameof(AddNewPost));
+                await Shell.Current.GoToAsync("AddNewPost");
             });
 
         }

@@ -20,6 +20,7 @@ namespace App5.Views
         public static InterestsPopup TopicsPopup;
         public static YoutubePopup VideoPopup;
         public static FirebaseAuthPopup FirebaseAuthPopup;
+        public static bool CurrentPageIsChat;
 
 
         /// <summary>

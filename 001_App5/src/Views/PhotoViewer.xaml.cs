@@ -48,6 +48,10 @@ namespace App5.Views {
             }
         }
 
+        public PhotoViewer(string imageUrl) : this() {
+            ImageUrl = imageUrl;
+        }
+
         /// <summary>
         /// Ratio is always zero or negative. For 1600x900 it is 1 - 1600/900 ≈ -0.78, and for
         /// 900x1600 it is 0.5625 - 1 ≈ -0.44.

@@ -8,7 +8,6 @@ using SharedModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Services;
-using App5.Helpers;
 
 namespace App5.Views
 {

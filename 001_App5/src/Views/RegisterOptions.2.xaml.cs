@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 
 namespace App5.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RegisterOptions : ContentPage
     {
         private Image ImgHandShake;
@@ -25,79 +24,6 @@ namespace App5.Views
         private Button FaceButton;
         private Button LoginButton;
         private Button SignupButton;
-
-        public RegisterOptions()
-        {
-            InitializeComponent();
-        }
-
-        protected override void OnAppearing()
-        {
-            // The returned task is not awaited, so base.OnAppearing runs before the intro
-            // animation finishes.
-            HandShake();
-
-            base.OnAppearing();
-        }
-        private void btnAgree_Clicked(object sender, EventArgs e)
-        {
-            // btnAgree is only visible while cBox is checked, so the toast is a fallback for the
-            // case where it is clicked anyway.
-            if (cBox.IsChecked)
-                Options();
-            else
-                this.DisplayToastAsync("Agree to proceed.");
-        }
-        private async void SignupButton_Clicked(object sender, EventArgs e)
-        {
-            // The button stays disabled until the pushed page is popped, which blocks double taps
-            // that would push the page twice.
-            SignupButton.IsEnabled = false;
-            await Navigation.PushAsync(new EnterCredential(CredentialPageType.REGISTRATION));
-            SignupButton.IsEnabled = true;
-        }
-        private async void LoginButton_Clicked(object sender, EventArgs e)
-        {
-            LoginButton.IsEnabled = false;
-            await Navigation.PushAsync(new EnterCredential(CredentialPageType.LOGIN));
-            LoginButton.IsEnabled = true;
-        }
-        private async void FaceButton_Clicked(object sender, EventArgs e)
-        {
-            FaceButton.IsEnabled = false;
-            await Navigation.PushAsync(new CreateAnonymous(CredentialPageType.ANONYMOUS));
-            FaceButton.IsEnabled = true;
-        }
-        private async void TapPolicy_Tapped(object sender, EventArgs e)
-        {
-            Analytics.TrackEvent("Terms and Conditions Button");
-            await Navigation.PushAsync(new PolicyPage());
-        }
-        private void TapGestureRecognizer_Tapped_1(object sender, EventArgs e)
-        {
-            Analytics.TrackEvent("Terms and Conditions Button");
-            Device.OpenUri(new Uri("https://app.example/tacdoc"));
-        }
-        private void cBox_CheckedChanged(object sender, CheckedChangedEventArgs e)
-        {
-            Analytics.TrackEvent("Register Agree Button");
-            if (!cBox.IsChecked)
-            {
-                btnAgree.IsEnabled = false;
-                // A 5 ms fade is effectively instant, so the button disappears straight away when
-                // the box is unchecked. Setting IsEnabled first means it cannot be clicked while
-                // hiding.
-                btnAgree.FadeTo(0, 5);
-                btnAgree.IsVisible = false;
-                return;
-            }
-
-            btnAgree.IsEnabled = true;
-            // Fades in over 500 ms, but IsVisible is set right after, so the fade can begin on a
-            // view that is still hidden.
-            btnAgree.FadeTo(1, 500, Easing.SinIn);
-            btnAgree.IsVisible = true;
-        }
 
         #region Methods
 

@@ -1,8 +1,6 @@
-using App5.Dependencies;
 using App5.Models;
 using App5.ViewModelOperations;
 using App5.ViewModels;
-using App5.Views.Profile;
 using MvvmHelpers;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using App5.CustomControls;
-using App5.Extensions;
 using App5.Views.Popups;
 using SharedModel;
 using System;

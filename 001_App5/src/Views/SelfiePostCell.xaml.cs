@@ -16,7 +16,6 @@ using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using App5.ViewModelOperations;
 using FFImageLoading.Forms;
 using App5.Views.Users;
-using App5.Controls;
 using Rg.Plugins.Popup.Pages;
 using App5.Views.Popups;
 

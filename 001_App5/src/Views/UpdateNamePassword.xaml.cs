@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml;
 using App5.LocalDB;
 using App5.ViewModelOperations;
 using SharedModel;
-using Android.OS;
 using App5.Views;
 using System.Text.RegularExpressions;
 

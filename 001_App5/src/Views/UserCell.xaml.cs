@@ -1,5 +1,3 @@
-using App5.Data;
-using App5.Views.Orders;
 using FFImageLoading.Forms;
 using SharedModel;
 using System;

@@ -1,5 +1,4 @@
 using App5.Views;
-using App5.ViewModel;
 using FFImageLoading.Transformations;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;

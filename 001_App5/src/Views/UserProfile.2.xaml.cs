@@ -8,11 +8,47 @@ using Xamarin.Forms.Xaml;
 
 namespace App5.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    [QueryProperty(nameof(UserId), "id")]
-    [QueryProperty(nameof(UserName), "name")]
     public partial class UserProfile : BaseView
     {
+        private RefreshView RVRefresh;
+        private ScrollView SvMain;
+        private Image ImgHeaderImg;
+        private TapGestureRecognizer GestProfilePic;
+        private TapGestureRecognizer GoBack;
+        private Image ImgBack;
+        private StackLayout ProfileInfo;
+        private StackLayout LytFounder;
+        private Label LblName;
+        private Button BtnBan;
+        private Button BtnDeleteProfilePic;
+        private Button BtnDeleteProfileAbout;
+        private Label LblLastSeen;
+        private Label LblMood;
+        private Label LblJoinDate;
+        private StackLayout LytCountry;
+        private Label LblLocation;
+        private TapGestureRecognizer OpenPosts;
+        private Label LblPostsNum;
+        private TapGestureRecognizer OpenFollowers;
+        private Label LblFollowersNum;
+        private Label LblPointsNum;
+        private StackLayout LytGender;
+        private Label LblGender;
+        private StackLayout LytAge;
+        private Span LblAge;
+        private StackLayout SocialAccountsContainers;
+        private StackLayout AboutContainer;
+        private Span LblAbout;
+        private Span LblMore;
+        private TapGestureRecognizer OpenMore;
+        private StackLayout InterestsContainer;
+        private StackLayout PhotosContainer;
+        private PancakeView ProfilePicture;
+        private Image ImgProfilePic;
+        private PancakeView FooterBar;
+        private Button BtnFollow;
+        private Button BtnSendMessage;
+
         public UserProfile()
         {
             InitializeComponent();

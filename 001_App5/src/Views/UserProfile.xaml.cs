@@ -27,12 +27,6 @@ namespace App5.Views
 
         private UserProfileEntity userProfileEntity;
 
-        public UserProfile()
-        {
-            InitializeComponent();
-
-        }
-
         public void LoadProfile()
         {
             Device.BeginInvokeOnMainThread(async () =>

@@ -1,4 +1,3 @@
-using App5.Views.RadioStations.RadioStationshomeComponents;
 using FFImageLoading.Forms;
 using SharedModel;
 using System;
@@ -8,6 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using Xamarin.Forms.Xaml;
+using Application = Xamarin.Forms.Application;
 
 namespace App5.News.NewsComponents
 {

@@ -1,4 +1,3 @@
-using App5.Helpers;
 using FFImageLoading.Forms;
 using Rg.Plugins.Popup.Pages;
 using SharedModel;

@@ -227,7 +227,7 @@ namespace App5.Views.Popups
             {
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    await App.OpenChatPage(_recentMoodVM.UserId, _recentMoodVM.Name.Trim(), isLoadOldChats: true);
+                    await App.OpenChatPage(_recentMoodVM.UserId, _recentMoodVM.Name.Trim(), true);
                     await ClosePage();
                 });
 

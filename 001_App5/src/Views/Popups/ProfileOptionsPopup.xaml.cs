@@ -1,4 +1,3 @@
-using Android.Content;
 using App5.ViewModelOperations;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;

@@ -1,0 +1,7 @@
+namespace App5.Code
+{
+    public interface IAnalyticsService
+    {
+        void LogEvent(string eventId, string paramName, string value);
+    }
+}

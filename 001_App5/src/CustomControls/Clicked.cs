@@ -1,0 +1,4 @@
+namespace App5.CustomControls
+{
+    public delegate void Clicked(object sender);
+}
