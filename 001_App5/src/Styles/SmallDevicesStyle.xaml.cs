@@ -12,6 +12,13 @@ namespace App5.Styles
         public SmallDevicesStyle()
         {
             InitializeComponent();
+            // Copied rather than merged: the indexer of the app's resources does not look into
+            // a merged dictionary's own merged dictionaries.
+            foreach (var resource in GeneralDevicesStyle.SharedInstance)
+            {
+                if (!ContainsKey(resource.Key))
+                    Add(resource.Key, resource.Value);
+            }
         }
     }
 }
