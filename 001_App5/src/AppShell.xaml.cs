@@ -40,6 +40,7 @@ namespace App5
             routes.Add("TopUsers", typeof(TopUsers));
             routes.Add("FeedbackNot", typeof(FeedbackNotifications));
             routes.Add("InterestsSearch", typeof(InterestsSearch));
+            routes.Add("AslSearch", typeof(InterestsSearch));
             routes.Add("Convos", typeof(RecentConvos));
             // Routes are registered from the dictionary, so each name must be unique; a duplicate
             // key makes Add throw in the constructor.
