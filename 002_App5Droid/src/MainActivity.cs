@@ -38,6 +38,7 @@ using Android.Gms.Ads.Rewarded;
 using Firebase.Messaging;
 using App5.CustomControls;
 using App5.LocalDB;
+using SharedModel;
 using System.Text;
 using System.Timers;
 using FFImageLoading;
@@ -105,7 +106,7 @@ namespace App5.Droid
             var r = new FFImageLoading.Forms.Platform.CachedImageRenderer(this);
             FirebaseApp.InitializeApp(Application.Context);
             CurrentFirebaseAnalytics = FirebaseAnalytics.GetInstance(Application.Context);
-            AndroidOptions androidOptions = new LocalDB.AndroidOptions
+            AndroidOptions androidOptions = new AndroidOptions
             {
                 PhoneID = Settings.Secure.GetString(ApplicationContext.ContentResolver, Settings.Secure.AndroidId),
                 CurrentScreenWidth = (int)(Resources.DisplayMetrics.WidthPixels / Resources.DisplayMetrics.Density),
@@ -138,14 +139,14 @@ namespace App5.Droid
             GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
         }
 
-        protected override void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data)
+        protected override void OnActivityResult(int requestCode, [GeneratedEnum] Android.App.Result resultCode, Intent data)
         {
             base.OnActivityResult(requestCode, resultCode, data);
 
 
             // Request code 1 matches the picker opened by PhotoGalleryAndroid. Cancelled picks and
             // empty results are ignored.
-            if (requestCode == 1 && resultCode == Result.Ok && data.Data != null)
+            if (requestCode == 1 && resultCode == Android.App.Result.Ok && data.Data != null)
             {
                 var uri = data.Data;
                 // The media-store orientation goes to BitmapWorkerTask. A value of -1 means it

@@ -8,7 +8,7 @@ using Firebase.Messaging;
 using App5.Code;
 using App5.Droid;
 
-[assembly: Dependency(typeof(FilePicker_Android))]
+[assembly: Dependency(typeof(PhotoGalleryAndroid))]
 [assembly: Dependency(typeof(PhotoGalleryAndroid))]
 namespace App5.Droid
 {

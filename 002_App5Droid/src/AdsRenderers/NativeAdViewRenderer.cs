@@ -5,11 +5,11 @@ using Android.Gms.Ads.Formats;
 using Android.Views;
 using Android.Widget;
 using App5.Droid.AdsRenderers;
-using App5.Mobile.Views.Ads;
+using App5.CustomControls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(App5.Mobile.Views.Ads.NativeAdView), typeof(NativeAdViewRenderer))]
+[assembly: ExportRenderer(typeof(NativeAdView), typeof(NativeAdViewRenderer))]
 namespace App5.Droid.AdsRenderers
 { 
     public partial class NativeAdViewRenderer: ViewRenderer

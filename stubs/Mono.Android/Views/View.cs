@@ -20,6 +20,8 @@ namespace Android.Views
 
         public Context Context { get; }
 
+        public Android.Content.Res.Resources Resources => Context.Resources;
+
         public int Id { get; set; }
 
         public string ContentDescription { get; set; }

@@ -4,6 +4,7 @@ using Android.Provider;
 using Android.Runtime;
 using Android.Telephony;
 
+[assembly: Xamarin.Forms.Dependency(typeof(UniqueId.Droid.UniqueIdAndroid))]
 namespace UniqueId.Droid
 {
     public class UniqueIdAndroid : App5.Services.IDevice
