@@ -97,6 +97,8 @@ namespace App5
 
                 AudioManager = DependencyService.Get<IAudio>();
 
+                CurrentAnalyticsService = DependencyService.Get<IAnalyticsService>();
+
                 AppHelper.InitInstances();
 
                 PagesInstances.InitInstances();

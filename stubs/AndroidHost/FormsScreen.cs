@@ -34,6 +34,14 @@ namespace AndroidHost
 
         static Node Page(Page page)
         {
+            // A page that builds its views in code names them by its fields, as x:Name would.
+            foreach (var field in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (field.GetValue(page) is Element element && element.StyleId == null)
+                {
+                    element.StyleId = field.Name;
+                }
+            }
             var node = new Node(page.GetType().Name, page.StyleId, page.Title);
             node.Children.AddRange(page.ToolbarItems.Select(t => new Node("ToolbarItem", t.StyleId, t.Text) { Tap = ((IMenuItemController)t).Activate }));
             switch (page)

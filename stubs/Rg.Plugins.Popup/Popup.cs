@@ -9,11 +9,12 @@ namespace Rg.Plugins.Popup
     public static class Popup
     {
         /// <summary>
-        /// The popups are drawn above the pages; back goes to the top popup first, which closes
-        /// unless it takes the back press itself.
+        /// The popups are drawn above the pages of the activity (a new activity starts with none);
+        /// back goes to the top popup first, which closes unless it takes the back press itself.
         /// </summary>
         public static void Init(Context context)
         {
+            ((PopupNavigation)PopupNavigation.Instance).stack.Clear();
             Overlays.Popups = () => PopupNavigation.Instance.PopupStack;
             Overlays.PopupBack = () =>
             {

@@ -283,7 +283,6 @@ namespace App5.Views
                 CornerRadius = 5,
                 HeightRequest = 60,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
-                IsVisible = false,
                 Opacity = 0,
                 Text = "Create Anonymous Account",
                 TextColor = Color.White,

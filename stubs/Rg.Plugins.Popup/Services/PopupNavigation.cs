@@ -10,7 +10,7 @@ namespace Rg.Plugins.Popup.Services
     {
         public static IPopupNavigation Instance { get; } = new PopupNavigation();
 
-        private readonly List<PopupPage> stack = new List<PopupPage>();
+        internal readonly List<PopupPage> stack = new List<PopupPage>();
 
         public IReadOnlyList<PopupPage> PopupStack => stack;
 

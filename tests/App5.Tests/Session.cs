@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace App5.Tests
+{
+    /// <summary>The social app started on the host as a user would, against the test server.</summary>
+    class Session
+    {
+        public readonly AndroidHost.Host Host = new AndroidHost.Host();
+        public string Screen;
+
+        /// <summary>Starts the app; newDevice false keeps the data folder of the last session.</summary>
+        public Session(bool newDevice = true)
+        {
+            if (newDevice)
+                TestServer.NewDevice();
+            Screen = Host.Start("002_App5Droid");
+        }
+
+        public string Run(params string[] commands)
+        {
+            foreach (var command in commands)
+                Screen = Host.Run(command);
+            return Screen;
+        }
+
+        /// <summary>Answers the captcha popup on the screen: taps the largest or smallest number, as it asks.</summary>
+        public string PassCaptcha()
+        {
+            var numbers = Enumerable.Range(1, 3).Select(i => int.Parse(Regex.Match(Screen, $"#Lbl{i} \"(\\d+)\"").Groups[1].Value)).ToList();
+            var wanted = Screen.Contains("largest") ? numbers.Max() : numbers.Min();
+            return Run("tap Frm" + (numbers.IndexOf(wanted) + 1));
+        }
+
+        public string Register(string name, string password, string email)
+        {
+            Run("tap SIGN UP", "tap cBox", "tap btnAgree", "type txtUsername " + name, "type txtPassword " + password,
+                "type txtPasswordConfirm " + password, "type txtEmail " + email, "tap btnLogin");
+            return PassCaptcha();
+        }
+
+        public string LogIn(string name, string password)
+        {
+            Run("tap LOGIN", "type txtUsername " + name, "type txtPassword " + password, "tap btnLogin");
+            return PassCaptcha();
+        }
+
+        public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
+    }
+}
