@@ -11,10 +11,19 @@ namespace App5.Droid
             public const int smallIcon = 2130837505;
         }
 
+        public partial class Id
+        {
+            public const int ad_body = 2131230731;
+            public const int ad_headline = 2131230730;
+            public const int post_image = 2131230729;
+        }
+
         public partial class Layout
         {
-            public const int Tabbar = 2130903040;
-            public const int Toolbar = 2130903041;
+            public const int DefaultNativeAdLayout = 2131427328;
+            public const int native_list_view_row = 2131427452;
+            public const int Tabbar = 2131427329;
+            public const int Toolbar = 2131427330;
         }
 
         public partial class Style

@@ -17,7 +17,9 @@ namespace AndroidHost
             if (activity is Phone.OtherApp)
             {
                 var intent = activity.Intent;
-                return new Node("activity", text: $"(another app) {intent.Action} {intent.Data} {intent.GetStringExtra("android.intent.extra.TITLE")}".Trim());
+                var other = new Node("activity", text: $"(another app) {intent.Action} {intent.Data} {intent.GetStringExtra("android.intent.extra.TITLE")}".Trim());
+                other.Children.AddRange(Views(activity.Window.DecorView));
+                return other;
             }
             var node = new Node("activity", activity.GetType().FullName, activity.GetType().GetCustomAttribute<ActivityAttribute>()?.Label);
             foreach (var item in activity.OptionsMenu?.Items ?? new List<Android.Views.MenuItem>())

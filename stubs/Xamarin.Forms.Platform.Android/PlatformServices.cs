@@ -1,4 +1,4 @@
-// Stand-in for the Android platform services of Xamarin.Forms: the main loop of the stand-in Android, timers it pumps, animations that finish at once.
+// Stand-in for the Android platform services of Xamarin.Forms: the main loop of the stand-in Android, timers it pumps, animations that finish at once, isolated storage in the data folder.
 using System;
 using System.IO;
 using System.Linq;
@@ -75,7 +75,7 @@ namespace Xamarin.Forms.Platform.Android
 
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => http.GetStreamAsync(uri, cancellationToken);
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage on the stand-in platform");
+        public IIsolatedStorageFile GetUserStoreForApplication() => new UserStore();
 
         public void OpenUriAction(Uri uri) => context.StartActivity(new Intent(Intent.ActionView, global::Android.Net.Uri.Parse(uri.ToString())));
 
@@ -86,6 +86,24 @@ namespace Xamarin.Forms.Platform.Android
         {
             var text = view.GetType().GetProperty("Text")?.GetValue(view) as string ?? "";
             return new SizeRequest(new Size(Math.Min(widthConstraint, text.Length * 14 * 0.55 + 16), 14 * 1.5 + 16));
+        }
+
+        /// <summary>The app's isolated storage (UriImageSource's cache): the folder isolated-storage in the data folder.</summary>
+        class UserStore : IIsolatedStorageFile
+        {
+            static string Full(string path) => Path.Combine(Phone.DataFolder, "isolated-storage", path);
+
+            public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+            public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+            public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+            public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult((DateTimeOffset)File.GetLastWriteTimeUtc(Full(path)));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access));
+
+            public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) => Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
         }
 
         class DisabledTicker : Ticker

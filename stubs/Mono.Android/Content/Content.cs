@@ -1,10 +1,11 @@
-// Stand-in for Android.Content: receivers, file-backed shared preferences (<data folder>/shared_prefs/<name>.xml, Android's own format) and small types.
+// Stand-in for Android.Content: receivers, file-backed shared preferences (<data folder>/shared_prefs/<name>.xml, Android's own format), file content and small types.
 using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using Android.Database;
 using Android.Host;
+using SkiaSharp;
 
 namespace Android.Content
 {
@@ -60,18 +61,42 @@ namespace Android.Content
         public int Which { get; }
     }
 
+    /// <summary>Serves file:// uris (what the host's gallery hands back); no other content provider answers here.</summary>
     public class ContentResolver : Java.Lang.Object
     {
-        /// <summary>No content provider answers here: an empty cursor.</summary>
-        public ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder) => new EmptyCursor();
+        public Stream OpenInputStream(Android.Net.Uri uri) => File.OpenRead(LocalPath(uri) ?? throw new FileNotFoundException($"no content provider serves {uri}"));
 
-        class EmptyCursor : Java.Lang.Object, ICursor
+        /// <summary>The media store's "orientation" of an image file: its EXIF orientation in degrees (0 when it has none); no row for anything else.</summary>
+        public ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
         {
-            public int Count => 0;
+            string path = LocalPath(uri);
+            using var codec = File.Exists(path) ? SKCodec.Create(path) : null;
+            return new Cursor(codec?.EncodedOrigin switch
+            {
+                null => null,
+                SKEncodedOrigin.BottomRight => 180,
+                SKEncodedOrigin.RightTop => 90,
+                SKEncodedOrigin.LeftBottom => 270,
+                _ => 0
+            });
+        }
 
-            public bool MoveToFirst() => false;
+        static string LocalPath(Android.Net.Uri uri) => System.Uri.TryCreate(uri.ToString(), UriKind.Absolute, out var u) && u.IsFile ? u.LocalPath : null;
 
-            public int GetInt(int columnIndex) => throw new InvalidOperationException("the cursor is empty");
+        class Cursor : Java.Lang.Object, ICursor
+        {
+            readonly int? orientation;
+
+            public Cursor(int? orientation)
+            {
+                this.orientation = orientation;
+            }
+
+            public int Count => orientation.HasValue ? 1 : 0;
+
+            public bool MoveToFirst() => orientation.HasValue;
+
+            public int GetInt(int columnIndex) => orientation ?? throw new InvalidOperationException("the cursor is empty");
         }
     }
 }

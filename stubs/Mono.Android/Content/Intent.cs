@@ -1,4 +1,4 @@
-// Stand-in for Android.Content.Intent: the target activity or action, data, flags and string extras.
+// Stand-in for Android.Content.Intent: the target activity or action, data, type, flags and string extras.
 using System;
 using Android.OS;
 
@@ -10,6 +10,8 @@ namespace Android.Content
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
         internal Type Component;
         internal ActivityFlags Flags;
+        internal string MimeType;
+        internal Intent Target;
 
         public Intent()
         {
@@ -46,7 +48,11 @@ namespace Android.Content
             return this;
         }
 
-        public Intent SetType(string type) => this;
+        public Intent SetType(string type)
+        {
+            MimeType = type;
+            return this;
+        }
 
         public Intent AddFlags(ActivityFlags flags)
         {
@@ -55,7 +61,7 @@ namespace Android.Content
         }
 
         public static Intent CreateChooser(Intent target, string title) =>
-            new Intent("android.intent.action.CHOOSER", null).PutExtra("android.intent.extra.TITLE", title);
+            new Intent("android.intent.action.CHOOSER", null) { Target = target }.PutExtra("android.intent.extra.TITLE", title);
     }
 
     [Flags]

@@ -109,6 +109,10 @@ namespace Android.Gms.Ads.Formats
 {
     public class UnifiedNativeAd : Java.Lang.Object
     {
+        public string Headline { get; }
+
+        public string Body { get; }
+
         public interface IOnUnifiedNativeAdLoadedListener
         {
             void OnUnifiedNativeAdLoaded(UnifiedNativeAd ad);
@@ -118,6 +122,15 @@ namespace Android.Gms.Ads.Formats
     public class UnifiedNativeAdView : ViewGroup
     {
         public UnifiedNativeAdView(Context context) : base(context)
+        {
+        }
+
+        public View HeadlineView { get; set; }
+
+        public View BodyView { get; set; }
+
+        /// <summary>No ad is served here, so there is no impression or click to track.</summary>
+        public void SetNativeAd(UnifiedNativeAd ad)
         {
         }
     }

@@ -1,7 +1,10 @@
-// Stand-in for Android.Graphics: colours, paints and bitmaps; nothing is drawn on the headless screen.
+// Stand-in for Android.Graphics: colours and paints (nothing is drawn on the headless screen); bitmaps decoded, turned and encoded with SkiaSharp.
 using System;
 using System.IO;
+using System.Linq;
 using Android.Content.Res;
+using Android.Host;
+using SkiaSharp;
 
 namespace Android.Graphics
 {
@@ -35,15 +38,72 @@ namespace Android.Graphics
         public static Typeface CreateFromAsset(AssetManager mgr, string path) => new Typeface();
     }
 
+    /// <summary>A SkiaSharp bitmap.</summary>
     public class Bitmap : Java.Lang.Object
     {
+        internal readonly SKBitmap Skia;
+
+        internal Bitmap(SKBitmap skia)
+        {
+            Skia = skia;
+        }
+
+        public int Width => Skia.Width;
+
+        public int Height => Skia.Height;
+
+        /// <summary>The part (x, y, width, height) of the source drawn through the matrix, in a bitmap as large as the result's bounds.</summary>
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            var bounds = m.Skia.MapRect(SKRect.Create(width, height));
+            var result = new SKBitmap((int)Math.Round(bounds.Width), (int)Math.Round(bounds.Height));
+            using var canvas = new SKCanvas(result);
+            canvas.Translate(-bounds.Left, -bounds.Top);
+            canvas.Concat(ref m.Skia);
+            canvas.DrawBitmap(source.Skia, -x, -y);
+            return new Bitmap(result);
+        }
+
+        public bool Compress(CompressFormat format, int quality, Stream stream) => Skia.Encode(stream, (SKEncodedImageFormat)format, quality);
+
+        public enum CompressFormat
+        {
+            Jpeg = (int)SKEncodedImageFormat.Jpeg
+        }
     }
 
     public static class BitmapFactory
     {
-        public static Bitmap DecodeResource(Resources res, int id) => new Bitmap();
+        /// <summary>The app's Resources/drawable/&lt;name&gt;.* of that Resource.Drawable id, decoded; null when there is none.</summary>
+        public static Bitmap DecodeResource(Resources res, int id)
+        {
+            var name = AppResources.Name(Phone.AppAssembly, "Drawable", id);
+            var file = Phone.AppAssembly.GetManifestResourceNames().FirstOrDefault(n => n.StartsWith($"Resources/drawable/{name}."));
+            if (file == null)
+            {
+                return null;
+            }
+            using var stream = Phone.AppAssembly.GetManifestResourceStream(file);
+            return DecodeStream(stream);
+        }
 
-        public static Bitmap DecodeStream(Stream stream) => new Bitmap();
+        /// <summary>Null when the stream holds no image, as on Android.</summary>
+        public static Bitmap DecodeStream(Stream stream)
+        {
+            var skia = SKBitmap.Decode(stream);
+            return skia == null ? null : new Bitmap(skia);
+        }
+    }
+
+    public class Matrix : Java.Lang.Object
+    {
+        internal SKMatrix Skia = SKMatrix.Identity;
+
+        public bool PostRotate(float degrees)
+        {
+            Skia = Skia.PostConcat(SKMatrix.CreateRotationDegrees(degrees));
+            return true;
+        }
     }
 
     public class Canvas : Java.Lang.Object

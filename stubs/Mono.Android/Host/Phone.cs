@@ -1,4 +1,4 @@
-// Stand-in for the Android system around the app: the activity back stack, the windows on the screen, notifications, services and broadcasts.
+// Stand-in for the Android system around the app: the activity back stack, the windows on the screen, notifications, services, broadcasts and the gallery.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,6 +6,8 @@ using System.Linq;
 using System.Reflection;
 using Android.App;
 using Android.Content;
+using Android.OS;
+using Android.Widget;
 
 namespace Android.Host
 {
@@ -141,6 +143,26 @@ namespace Android.Host
         /// <summary>Another app started by an intent without a component (the browser, the store, a chooser).</summary>
         internal class OtherApp : Activity
         {
+            /// <summary>The gallery, for GET_CONTENT of images: the host types a file's path into "file", then taps OK (back cancels).</summary>
+            protected override void OnCreate(Bundle savedInstanceState)
+            {
+                var target = Intent.Target ?? Intent;
+                if (target.Action == Intent.ActionGetContent && target.MimeType == "image/*")
+                {
+                    var file = new EditText(this) { ContentDescription = "file" };
+                    var ok = new Button(this) { Text = "OK" };
+                    ok.Click += (s, e) =>
+                    {
+                        ResultCode = Result.Ok;
+                        ResultData = new Intent(null, Android.Net.Uri.Parse(new Uri(Path.GetFullPath(file.Text)).AbsoluteUri));
+                        Finish();
+                    };
+                    var root = new LinearLayout(this);
+                    root.AddView(file);
+                    root.AddView(ok);
+                    Window.DecorView = root;
+                }
+            }
         }
     }
 }

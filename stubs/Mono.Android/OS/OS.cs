@@ -1,5 +1,7 @@
-// Stand-in for Android.OS: bundles and the build of the stand-in device.
+// Stand-in for Android.OS: bundles, background tasks and the build of the stand-in device.
 using System.Collections.Generic;
+using System.Threading.Tasks;
+using Android.Host;
 
 namespace Android.OS
 {
@@ -10,6 +12,22 @@ namespace Android.OS
         public void PutString(string key, string value) => values[key] = value;
 
         public string GetString(string key) => values.TryGetValue(key, out var value) ? value : null;
+    }
+
+    /// <summary>RunInBackground on a pool thread, then OnPostExecute with its result on the main loop.</summary>
+    public abstract class AsyncTask<TParams, TProgress, TResult> : Java.Lang.Object
+    {
+        protected abstract TResult RunInBackground(params TParams[] @params);
+
+        protected virtual void OnPostExecute(TResult result)
+        {
+        }
+
+        public AsyncTask<TParams, TProgress, TResult> Execute(params TParams[] @params)
+        {
+            Task.Run(() => RunInBackground(@params)).ContinueWith(t => MainLoop.Post(() => OnPostExecute(t.Result)));
+            return this;
+        }
     }
 
     public static class Build
