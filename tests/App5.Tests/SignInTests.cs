@@ -1,4 +1,5 @@
 using App5.Views;
+using App5.Views.Popups;
 using Xunit;
 using Forms = Xamarin.Forms.Application;
 
@@ -22,14 +23,42 @@ namespace App5.Tests
         }
 
         [Fact]
-        public void AWrongPasswordIsRefused()
+        public void LoginRefusesAWrongPasswordAndOffersADeactivatedAccountReactivation()
         {
             var name = Session.NewName();
             new Session().Register(name, "secret1", name + "@example.com");
+            var id = App.CurrentUserId;
 
-            var screen = new Session().LogIn(name, "wrong");
-            Assert.Contains("You entered wrong credentials.", screen);
+            var session = new Session();
+            Assert.Contains("You entered wrong credentials.", session.LogIn(name, "wrong"));
             Assert.IsType<LoginPage>(Forms.Current.MainPage);
+
+            TestServer.Get("users/DeactivateUser?userId=" + id);
+            session.Run("tap Ok", "type txtPassword secret1", "tap btnLogin");
+            Assert.Contains("Do you want to reactivate it?", session.PassCaptcha());
+            session.Run("tap Yes");
+            Assert.IsType<VerifyPage>(Forms.Current.MainPage);
+            Assert.Equal(id, App.CurrentUserId);
+        }
+    
+        [Fact]
+        public void VerifyPageRoutesByTheAccountsState()
+        {
+            var name = Session.NewName();
+            var email = name + "@example.com";
+            var session = new Session();
+            var screen = session.Register(name, "secret1", email);
+            Assert.Contains("FirebaseAuthPopup", screen);
+            Assert.Contains("Enter confirmation code", screen);
+
+            session.Run("type TxtCode " + TestServer.Get("test/LastVerificationCode?email=" + email).Trim('"'), "tap BtnRefresh");
+            Assert.IsType<AppShell>(Forms.Current.MainPage);
+            new Session(newDevice: false);
+            Assert.IsType<AppShell>(Forms.Current.MainPage);
+
+            TestServer.Get("users/BanUser?userName=" + name);
+            Assert.Contains("AccountBlockedPopup", new Session(newDevice: false).Screen);
+            Assert.True(App.CurrentDeviceOptions.IsBanned);
         }
     }
 }
