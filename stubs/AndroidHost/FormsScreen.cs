@@ -47,7 +47,11 @@ namespace AndroidHost
             switch (page)
             {
                 case Shell shell:
-                    node.Children.AddRange(shell.Items.Select(i => new Node("flyout", i.StyleId, i.Title, i == shell.CurrentItem ? "x" : null) { Tap = () => shell.CurrentItem = i }));
+                    node.Children.AddRange(shell.Items.Select(i => new Node("flyout", i.StyleId, i.Title, i == shell.CurrentItem ? "x" : null)
+                    {
+                        // A flyout menu item runs its command; another item is shown.
+                        Tap = i is IMenuItemController menu ? menu.Activate : () => shell.CurrentItem = i
+                    }));
                     var sections = shell.CurrentItem?.Items;
                     if (sections?.Count > 1)
                     {

@@ -24,5 +24,26 @@ namespace App5.Tests
             Assert.IsType<VerifyPage>(Forms.Current.MainPage);
             Assert.Equal(id, App.CurrentUserId);
         }
+    
+        [Fact]
+        public void AnAnonymousAccountTakesANameAndPasswordToLogInElsewhere()
+        {
+            var name = Session.NewName();
+            var email = name + "@example.com";
+            var session = new Session();
+            Assert.Contains("Enter a valid email", session.Run("tap Create Anonymous Account", "tap cBox", "tap btnAgree"));
+            var id = App.CurrentUserId;
+            session.Run("type txtEmail " + email, "tap BtnRefresh");
+            session.Run("type TxtCode " + TestServer.Get("test/LastVerificationCode?email=" + email).Trim('"'), "tap BtnRefresh");
+            Assert.IsType<AppShell>(Forms.Current.MainPage);
+
+            Xamarin.Forms.Shell.Current.GoToAsync("UpdateLoginData");
+            session.Run("type txtUsername " + name, "type txtPassword secret1", "type txtPasswordConfirm secret1", "tap btnLogin");
+            Assert.Equal(name, App.CurrentUserName);
+
+            new Session().LogIn(name, "secret1");
+            Assert.IsType<AppShell>(Forms.Current.MainPage);
+            Assert.Equal(id, App.CurrentUserId);
+        }
     }
 }

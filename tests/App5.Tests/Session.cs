@@ -46,6 +46,13 @@ namespace App5.Tests
             return PassCaptcha();
         }
 
+        /// <summary>Registers through the pages and verifies the e-mail with the code the server would have mailed: the shell.</summary>
+        public string RegisterVerified(string name)
+        {
+            Register(name, "secret1", name + "@example.com");
+            return Run("type TxtCode " + TestServer.Get("test/LastVerificationCode?email=" + name + "@example.com").Trim('"'), "tap BtnRefresh");
+        }
+
         public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
     }
 }

@@ -47,17 +47,15 @@ namespace App5.LocalDB
             }
         }
 
+        /// <summary>
+        /// Wipes the signed-in user from the table: the object App holds for it keeps only the
+        /// device's values, so a later SaveChanges of that table (the sign-out queues one) does not
+        /// bring the user back.
+        /// </summary>
         public void DeleteData(LocalDBTables table)
         {
-            switch (table)
-            {
-                case LocalDBTables.UserLocalInfo:
-                    _connection.DeleteAll<AndroidOptions>();
-                    break;
-                case LocalDBTables.DeviceLocalInfo:
-                    _connection.DeleteAll<DeviceOptions>();
-                    break;
-            }
+            if (table == LocalDBTables.UserLocalInfo)
+                App.ClearUserSavedData();
         }
 
         /// <summary>
