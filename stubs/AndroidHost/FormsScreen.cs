@@ -4,7 +4,13 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
+using Android.Host;
+using Android.Graphics;
+using FFImageLoading.Forms;
+using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -24,12 +30,23 @@ namespace AndroidHost
                 node.Children.Add(Page(root));
             }
             var layers = new List<List<Node>> { new List<Node> { node } };
-            layers.AddRange((Overlays.Popups?.Invoke() ?? Enumerable.Empty<Page>()).Select(p => new List<Node> { Page(p) }));
+            layers.AddRange((Overlays.Popups?.Invoke() ?? Enumerable.Empty<Page>()).Select(p => new List<Node> { Popup(p) }));
             if (Overlays.Loading?.Invoke() is string loading)
             {
                 layers.Add(new List<Node> { new Node("loading", text: loading) });
             }
             return layers;
+        }
+
+        /// <summary>A popup page; a tap on its "background" is a tap outside its content.</summary>
+        static Node Popup(Page page)
+        {
+            var node = Page(page);
+            if (page is PopupPage popup)
+            {
+                node.Children.Insert(0, new Node("background", "background") { Tap = popup.SendBackgroundClick });
+            }
+            return node;
         }
 
         static Node Page(Page page)
@@ -44,6 +61,7 @@ namespace AndroidHost
             }
             var node = new Node(page.GetType().Name, page.StyleId, page.Title);
             node.Children.AddRange(page.ToolbarItems.Select(t => new Node("ToolbarItem", t.StyleId, t.Text) { Tap = ((IMenuItemController)t).Activate }));
+            node.Children.AddRange(new[] { Shell.GetTitleView(page), NavigationPage.GetTitleView(page) }.Where(v => v != null).SelectMany(v => Elements(v)));
             switch (page)
             {
                 case Shell shell:
@@ -72,7 +90,7 @@ namespace AndroidHost
                     AddPage(node, navigation.CurrentPage);
                     break;
                 default:
-                    node.Children.AddRange(((IElementController)page).LogicalChildren.SelectMany(Elements));
+                    node.Children.AddRange(((IElementController)page).LogicalChildren.SelectMany(c => Elements(c)));
                     break;
             }
             return node;
@@ -86,22 +104,36 @@ namespace AndroidHost
             }
         }
 
-        /// <summary>A visible element and what it holds; an unnamed element with nothing to show or do is left out, its children stand in its place.</summary>
-        static IEnumerable<Node> Elements(Element element)
+        /// <summary>
+        /// A visible element and what it holds; an unnamed element with nothing to show or do is left out, its children stand in its place.
+        /// A touch lands on the element under it: one without a tap of its own passes it to the tap gesture that covers it as its only child, else to its nearest parent's.
+        /// </summary>
+        static IEnumerable<Node> Elements(Element element, Action parentTap = null)
         {
             if (element is VisualElement visual && !visual.IsVisible || element is Page)
             {
                 return Enumerable.Empty<Node>();
             }
-            var node = new Node(element.GetType().Name, element.StyleId);
-            var children = ((IElementController)element).LogicalChildren.SelectMany(Elements);
+            var gestures = Gestures(element);
+            var node = new Node(element.GetType().Name, element.StyleId ?? gestures?.Name);
+            IEnumerable<Node> children = null;
             switch (element)
             {
                 case Label label:
                     node.Text = label.FormattedText?.ToString() ?? label.Text;
+                    children = (label.FormattedText?.Spans ?? new List<Span>()).Where(span => span.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                        .Select(span => new Node("Span", span.StyleId, span.Text) { Tap = () => span.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(t => t.SendTapped(label)) });
                     break;
                 case Button button:
                     node.Text = button.Text;
+                    break;
+                case Image image:
+                    node.Text = Describe(image.Source);
+                    node.State = image.Source is FileImageSource file ? Loaded(file.File) : null;
+                    break;
+                case CachedImage cached:
+                    node.Text = Describe(cached.Source);
+                    node.State = cached.LoadState;
                     break;
                 case InputView input:
                     node.Text = string.IsNullOrEmpty(input.Text) ? null : input.Text;
@@ -149,76 +181,175 @@ namespace AndroidHost
                     children = Items(items, node);
                     break;
             }
+            if (element is ListView or ItemsView or RefreshView)
+            {
+                node.Scroll = down => Scroll(element, down);
+            }
             if (element is IButtonController clickable)
             {
                 node.Tap = clickable.SendClicked;
             }
-            if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList() is var taps && taps.Count > 0)
-            {
-                node.Tap = () => taps.ForEach(t => t.SendTapped(view));
-            }
-            node.Children.AddRange(children);
-            return node.Name == null && node.Text == null && node.State == null && node.Tap == null && node.Type == null && node.Pick == null && element is not ListView && element is not ItemsView
+            node.Tap = gestures?.Tap ?? node.Tap;
+            bool acts = node.Tap != null;
+            node.Tap ??= Cover(element) ?? parentTap;
+            node.Children.AddRange(children ?? ((IElementController)element).LogicalChildren.SelectMany(c => Elements(c, node.Tap)));
+            return node.Name == null && node.Text == null && node.State == null && !acts && node.Type == null && node.Pick == null && node.Scroll == null
                 ? node.Children
                 : new[] { node };
         }
 
-        static IEnumerable<Node> ListItems(ListView list, Node node)
+        /// <summary>The element's tap gestures as one tap, named by the first named recognizer; null when it has none.</summary>
+        static (Action Tap, string Name)? Gestures(Element element)
         {
-            var rows = new List<(int Group, int Index, object Item)>();
-            int g = 0;
-            foreach (var entry in (list.ItemsSource ?? new object[0]).Cast<object>())
-            {
-                if (list.IsGroupingEnabled)
-                {
-                    rows.AddRange(((IEnumerable)entry).Cast<object>().Select((item, i) => (g, i, item)));
-                }
-                else
-                {
-                    rows.Add((0, rows.Count, entry));
-                }
-                g++;
-            }
-            node.Pick = i => list.NotifyRowTapped(rows[i].Group, rows[i].Index, null);
-            return rows.Select((row, i) => Item(i, row.Item, list.ItemTemplate, list, () => node.Pick(i)));
+            var taps = (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().ToList();
+            return taps?.Count > 0 ? (() => taps.ForEach(t => t.SendTapped((View)element)), taps.Select(t => t.StyleId).FirstOrDefault(n => n != null)) : null;
         }
 
+        /// <summary>The tap of the first element down a chain of only children that has tap gestures (it covers this one).</summary>
+        static Action Cover(Element element)
+        {
+            for (var children = ((IElementController)element).LogicalChildren; children.Count == 1; children = ((IElementController)children[0]).LogicalChildren)
+            {
+                if (Gestures(children[0])?.Tap is Action tap)
+                {
+                    return tap;
+                }
+            }
+            return null;
+        }
+
+        static string Describe(ImageSource source) => source switch
+        {
+            FileImageSource file => file.File,
+            UriImageSource uri => uri.Uri?.ToString(),
+            null => null,
+            _ => source.GetType().Name
+        };
+
+        /// <summary>A file image as Android loads it: the file at that path, else the app's drawable of that name.</summary>
+        static string Loaded(string file)
+        {
+            using var stream = File.Exists(file) ? File.OpenRead(file) : null;
+            var bitmap = stream != null ? BitmapFactory.DecodeStream(stream) : BitmapFactory.DecodeResource(null, AppResources.Value(Phone.AppAssembly, "Drawable", Path.GetFileNameWithoutExtension(file)));
+            return bitmap == null ? "failed" : $"loaded {bitmap.Width}x{bitmap.Height}";
+        }
+
+        /// <summary>Down: the list scrolls to its end, its items appear and the remaining-items threshold is reached. Up: a pull at the top refreshes it.</summary>
+        static void Scroll(Element element, bool down)
+        {
+            if (!down)
+            {
+                for (var e = element; e != null; e = e.Parent)
+                {
+                    if (e is RefreshView refresh)
+                    {
+                        refresh.IsRefreshing = true;
+                        return;
+                    }
+                    if (e is ListView { IsPullToRefreshEnabled: true } pulled)
+                    {
+                        pulled.BeginRefresh();
+                        return;
+                    }
+                }
+            }
+            else if (element is ListView list)
+            {
+                foreach (var cell in Rows(list).Select(r => r.Cell))
+                {
+                    list.SendCellAppearing(cell);
+                }
+            }
+            else if (element is ItemsView items && (items.ItemsSource?.Cast<object>().Count() ?? 0) is int count and > 0)
+            {
+                items.SendScrolled(new ItemsViewScrolledEventArgs { VerticalDelta = 1, VerticalOffset = count, CenterItemIndex = count / 2, LastVisibleItemIndex = count - 1 });
+                if (items.RemainingItemsThreshold >= 0)
+                {
+                    items.SendRemainingItemsThresholdReached();
+                }
+            }
+        }
+
+        /// <summary>The list's rows as its platform realizes them (cells bound to their items), with their group and index.</summary>
+        static List<(int Group, int Index, Cell Cell)> Rows(ListView list)
+        {
+            var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            return list.IsGroupingEnabled
+                ? Enumerable.Range(0, templated.Count).SelectMany(g => templated.GetGroup(g).Select((cell, i) => (g, i, cell))).ToList()
+                : templated.Select((cell, i) => (0, i, cell)).ToList();
+        }
+
+        static IEnumerable<Node> ListItems(ListView list, Node node)
+        {
+            var rows = Rows(list);
+            node.Pick = i => list.NotifyRowTapped(rows[i].Group, rows[i].Index, null);
+            return rows.Select((row, i) => Item(i, row.Cell, () => node.Pick(i)));
+        }
+
+        static readonly ConditionalWeakTable<ItemsView, Dictionary<object, Element>> realized = new ConditionalWeakTable<ItemsView, Dictionary<object, Element>>();
+
+        /// <summary>The header, the items (or the empty view), the footer; their views are made once and join the list, as the platform's do.</summary>
         static IEnumerable<Node> Items(ItemsView items, Node node)
         {
             var list = (items.ItemsSource ?? new object[0]).Cast<object>().ToList();
-            node.Pick = i =>
+            var structured = items as StructuredItemsView;
+            var parts = new[] { structured?.Header ?? structured?.HeaderTemplate, structured?.Footer ?? structured?.FooterTemplate, items.EmptyView ?? items.EmptyViewTemplate };
+            var views = realized.GetOrCreateValue(items);
+            foreach (var gone in views.Keys.Where(k => !list.Contains(k) && !parts.Contains(k)).ToList())
             {
-                if (items is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None)
-                {
-                    selectable.SelectedItem = list[i];
-                }
-            };
-            return list.Select((item, i) => Item(i, item, items.ItemTemplate, items, () => node.Pick(i)));
+                items.RemoveLogicalChild(views[gone]);
+                views.Remove(gone);
+            }
+            Action Selects(int i) => items is SelectableItemsView selectable && selectable.SelectionMode != SelectionMode.None ? () => selectable.SelectedItem = list[i] : null;
+            node.Pick = i => Selects(i)?.Invoke();
+            var nodes = Part(items, views, structured?.Header, structured?.HeaderTemplate).ToList();
+            nodes.AddRange(list.Count == 0 ? Part(items, views, items.EmptyView, items.EmptyViewTemplate)
+                : list.Select((item, i) => Item(i, Realize(items, views, item, item, items.ItemTemplate), Selects(i), item)));
+            nodes.AddRange(Part(items, views, structured?.Footer, structured?.FooterTemplate));
+            return nodes;
         }
 
-        /// <summary>A list item shown through its template (a fresh copy bound to the item), else as its ToString().</summary>
-        static Node Item(int index, object item, DataTemplate template, BindableObject container, Action tap)
+        /// <summary>A header, footer or empty view: a view, a template for the value, or a text.</summary>
+        static IEnumerable<Node> Part(ItemsView items, Dictionary<object, Element> views, object value, DataTemplate template) =>
+            Realize(items, views, value ?? template, value, template) is Element view ? Elements(view)
+                : value != null ? new[] { new Node("Label", text: value.ToString()) } : Enumerable.Empty<Node>();
+
+        /// <summary>The view of a list's value: the value itself if it is a view, else its template's content bound to it; null without a template.</summary>
+        static Element Realize(ItemsView items, Dictionary<object, Element> views, object key, object value, DataTemplate template)
         {
-            var node = new Node("item", index.ToString()) { Tap = tap };
-            var content = (template as DataTemplateSelector)?.SelectTemplate(item, container).CreateContent() ?? template?.CreateContent();
-            if (content is BindableObject bindable)
+            if (key != null && !views.TryGetValue(key, out var view))
             {
-                bindable.BindingContext = item;
+                view = value as View ?? ((template as DataTemplateSelector)?.SelectTemplate(value, items) ?? template)?.CreateContent() as Element;
+                if (view == null)
+                {
+                    return null;
+                }
+                if (value is not View)
+                {
+                    view.BindingContext = value;
+                }
+                items.AddLogicalChild(view);
+                views[key] = view;
             }
+            return key == null ? null : views[key];
+        }
+
+        /// <summary>A list item; a tap on it goes to the tap gesture that covers it, else selects it.</summary>
+        static Node Item(int index, Element content, Action select, object item = null)
+        {
+            var view = (content as ViewCell)?.View ?? content;
+            var node = new Node("item", index.ToString()) { Tap = (view == null ? null : Gestures(view)?.Tap ?? Cover(view)) ?? select };
             switch (content)
             {
-                case ViewCell cell:
-                    node.Children.AddRange(Elements(cell.View));
-                    break;
                 case TextCell cell:
                     node.Text = cell.Text;
                     node.State = cell.Detail;
                     break;
-                case View view:
-                    node.Children.AddRange(Elements(view));
+                case null:
+                    node.Text = item?.ToString();
                     break;
                 default:
-                    node.Text = item?.ToString();
+                    node.Children.AddRange(Elements(view, select));
                     break;
             }
             return node;

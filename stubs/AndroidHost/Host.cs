@@ -5,6 +5,9 @@ using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Text.RegularExpressions;
+using Android.Content;
+using Firebase.Messaging;
 using Android.App;
 using Android.Host;
 using Xamarin.Forms.Platform.Android;
@@ -49,7 +52,7 @@ namespace AndroidHost
         {
             var words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
             string verb = words.FirstOrDefault(), target = words.ElementAtOrDefault(1), rest = words.ElementAtOrDefault(2);
-            if (Exited && verb is "tap" or "type" or "pick" or "back")
+            if (Exited && verb is "tap" or "type" or "pick" or "scroll" or "back" or "push")
             {
                 throw new ArgumentException("the app has closed");
             }
@@ -67,15 +70,21 @@ namespace AndroidHost
                 case "pick":
                     Act(Find(target, n => n.Pick != null)).Pick(int.Parse(rest ?? "", CultureInfo.InvariantCulture));
                     break;
+                case "scroll":
+                    Act(Find(target, n => n.Scroll != null)).Scroll(rest != "up");
+                    break;
                 case "back":
                     Back();
+                    break;
+                case "push":
+                    Push(command.Trim()[4..].Split('|').Select(s => s.Trim()).ToArray());
                     break;
                 case "wait":
                     var time = TimeSpan.FromSeconds(double.Parse(target ?? "", CultureInfo.InvariantCulture));
                     MainLoop.Pump(time, time);
                     break;
                 default:
-                    throw new ArgumentException("commands: show, tap <name|text>, type <name> <text>, pick <list> <index>, back, wait <seconds>, quit");
+                    throw new ArgumentException("commands: show, tap <name|text> [item], type <name> <text>, pick <list> <index>, scroll <list> [up], back, push <title>|<body>|<tag>|<icon>, wait <seconds>, quit");
             }
             Pump();
             return Screen();
@@ -125,9 +134,34 @@ namespace AndroidHost
                 throw new ArgumentException("say what to act on");
             }
             var roots = Roots();
-            var reachable = roots[^2].Concat(roots[^1]).SelectMany(n => n.All()).Where(can).ToList();
-            return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(n => n.Text?.Trim() == query)
+            var top = roots[^2].Concat(roots[^1]).SelectMany(n => n.All()).ToList();
+            var item = Regex.Match(query, @"^(.+) (\d+)$");
+            return Match(top, query, can)
+                ?? (item.Success ? Match(top.Where(n => n.Kind == "item" && n.Name == item.Groups[2].Value).SelectMany(n => n.All()), item.Groups[1].Value, can) : null)
                 ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
+        }
+
+        /// <summary>The first node named so, else the first showing that text (as printed, or one of its lines).</summary>
+        static Node Match(IEnumerable<Node> nodes, string query, Func<Node, bool> can)
+        {
+            var reachable = nodes.Where(can).ToList();
+            return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(n => n.Text != null
+                && (n.Text.Trim() == query || n.Text.Trim().Replace("\n", "\\n") == query || n.Text.Split('\n').Any(line => line.Trim() == query)));
+        }
+
+        /// <summary>The push service: delivers a message with that notification to the app's service for com.google.firebase.MESSAGING_EVENT.</summary>
+        static void Push(string[] parts)
+        {
+            var service = AppDomain.CurrentDomain.GetAssemblies().Where(a => a.GetReferencedAssemblies().Any(r => r.Name == "Mono.Android")).SelectMany(a => a.GetTypes())
+                .FirstOrDefault(t => t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(FirebaseMessagingService.MessagingEvent)))
+                ?? throw new ArgumentException("the app has no service for push messages");
+            var intent = new Intent(Application.Context, service).SetAction(FirebaseMessagingService.MessagingEvent);
+            string[] keys = { "title", "body", "tag", "icon" };
+            for (int i = 0; i < keys.Length && i < parts.Length; i++)
+            {
+                intent.PutExtra("gcm.notification." + keys[i], parts[i]);
+            }
+            Application.Context.StartService(intent);
         }
 
         /// <summary>A touch on the activity's own window goes through its DispatchTouchEvent first.</summary>

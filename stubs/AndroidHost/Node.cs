@@ -30,6 +30,9 @@ namespace AndroidHost
 
         public Action<int> Pick { get; set; }
 
+        /// <summary>Scrolls down to the end (true) or pulls down at the top (false).</summary>
+        public Action<bool> Scroll { get; set; }
+
         public List<Node> Children { get; } = new List<Node>();
 
         /// <summary>Writes "Kind #name [state] "text"", then the children one level deeper.</summary>

@@ -48,6 +48,9 @@ namespace FFImageLoading.Forms
 
         public List<ITransformation> Transformations { get; set; } = new List<ITransformation>();
 
+        /// <summary>HOOK (host's screen): "loading", "loaded WxH" (the image's pixels) or "failed"; null without a source.</summary>
+        public string LoadState { get; private set; }
+
         public event EventHandler<CachedImageEvents.SuccessEventArgs> Success;
 
         public event EventHandler<CachedImageEvents.ErrorEventArgs> Error;
@@ -58,6 +61,7 @@ namespace FFImageLoading.Forms
         /// </summary>
         private async void Load(ImageSource source)
         {
+            LoadState = source == null ? null : "loading";
             if (source == null)
                 return;
             string key = (source as UriImageSource)?.Uri.ToString() ?? (source as FileImageSource)?.File;
@@ -77,7 +81,11 @@ namespace FFImageLoading.Forms
                         DownsampleToViewSize ? HeightRequest / size.Height : DownsampleHeight / size.Height);
                     scale = scale > 0 ? Math.Min(1, scale) : 1;
                     var info = new ImageInformation { OriginalWidth = size.Width, OriginalHeight = size.Height, CurrentHeight = (int)Math.Round(size.Height * scale) };
-                    Device.BeginInvokeOnMainThread(() => Success?.Invoke(this, new CachedImageEvents.SuccessEventArgs(info)));
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        LoadState = $"loaded {size.Width}x{size.Height}";
+                        Success?.Invoke(this, new CachedImageEvents.SuccessEventArgs(info));
+                    });
                     return;
                 }
                 catch (Exception) when (attempt < RetryCount)
@@ -86,7 +94,11 @@ namespace FFImageLoading.Forms
                 }
                 catch (Exception)
                 {
-                    Device.BeginInvokeOnMainThread(() => Error?.Invoke(this, new CachedImageEvents.ErrorEventArgs()));
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        LoadState = "failed";
+                        Error?.Invoke(this, new CachedImageEvents.ErrorEventArgs());
+                    });
                     return;
                 }
             }

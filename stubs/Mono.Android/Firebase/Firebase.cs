@@ -1,5 +1,6 @@
-// Stand-in for Firebase (app, analytics, instance id, messaging): nothing is sent; without Play services no token can be had.
+// Stand-in for Firebase (app, analytics, instance id, messaging): nothing is sent; without Play services no token can be had; the host delivers push messages.
 using System.IO;
+using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -42,6 +43,18 @@ namespace Firebase.Messaging
 {
     public class FirebaseMessagingService : Service
     {
+        public const string MessagingEvent = "com.google.firebase.MESSAGING_EVENT";
+
+        /// <summary>A message the push service delivers (its fields in the intent's extras) is handed to OnMessageReceived on a worker thread.</summary>
+        public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
+        {
+            if (intent.Action == MessagingEvent)
+            {
+                Task.Run(() => OnMessageReceived(new RemoteMessage(intent.Extras)));
+            }
+            return StartCommandResult.NotSticky;
+        }
+
         public virtual void OnNewToken(string token)
         {
         }
@@ -53,10 +66,26 @@ namespace Firebase.Messaging
 
     public class RemoteMessage : Java.Lang.Object
     {
-        public Notification GetNotification() => null;
+        readonly Bundle bundle;
+
+        public RemoteMessage(Bundle bundle)
+        {
+            this.bundle = bundle;
+        }
+
+        /// <summary>The notification payload (keys gcm.notification.*), or null when the message has none.</summary>
+        public Notification GetNotification() => bundle?.GetString("gcm.notification.title") != null || bundle?.GetString("gcm.notification.body") != null ? new Notification(bundle) : null;
 
         public class Notification : Java.Lang.Object
         {
+            internal Notification(Bundle bundle)
+            {
+                Title = bundle.GetString("gcm.notification.title");
+                Body = bundle.GetString("gcm.notification.body");
+                Icon = bundle.GetString("gcm.notification.icon");
+                Tag = bundle.GetString("gcm.notification.tag");
+            }
+
             public string Title { get; }
 
             public string Body { get; }
