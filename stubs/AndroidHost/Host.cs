@@ -141,12 +141,12 @@ namespace AndroidHost
                 ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
         }
 
-        /// <summary>The first node named so, else the first showing that text (as printed, or one of its lines).</summary>
+        /// <summary>The first node named so, else the first showing that text (as printed, or one of its lines or spans).</summary>
         static Node Match(IEnumerable<Node> nodes, string query, Func<Node, bool> can)
         {
             var reachable = nodes.Where(can).ToList();
             return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(n => n.Text != null
-                && (n.Text.Trim() == query || n.Text.Trim().Replace("\n", "\\n") == query || n.Text.Split('\n').Any(line => line.Trim() == query)));
+                && (n.Text.Trim().Replace("\n", "\\n") == query || n.Text.Split('\n').Concat(n.Parts ?? new string[0]).Any(part => part?.Trim() == query)));
         }
 
         /// <summary>The push service: delivers a message with that notification to the app's service for com.google.firebase.MESSAGING_EVENT.</summary>

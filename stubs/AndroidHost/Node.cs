@@ -24,6 +24,9 @@ namespace AndroidHost
 
         public string State { get; set; }
 
+        /// <summary>Pieces of the text a touch can point at (a label's spans).</summary>
+        public string[] Parts { get; set; }
+
         public Action Tap { get; set; }
 
         public Action<string> Type { get; set; }

@@ -53,6 +53,9 @@ namespace App5.Tests
             return Run("type TxtCode " + TestServer.Get("test/LastVerificationCode?email=" + name + "@example.com").Trim('"'), "tap BtnRefresh");
         }
 
+        /// <summary>The index of the list item that shows the text.</summary>
+        public string ItemOf(string text) => Regex.Matches(Screen[..Screen.IndexOf(text)], @"item #(\d+)")[^1].Groups[1].Value;
+
         public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
     }
 }

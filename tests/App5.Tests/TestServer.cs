@@ -2,7 +2,9 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Json;
 using System.Net.Sockets;
+using System.Text.Json;
 using System.Threading;
 
 namespace App5.Tests
@@ -51,6 +53,12 @@ namespace App5.Tests
         {
             using (var client = new HttpClient())
                 return client.GetStringAsync(url.Value + "/" + path).Result;
+        }
+
+        public static string Post(string path, object body)
+        {
+            using (var client = new HttpClient())
+                return client.PostAsync(url.Value + "/" + path, JsonContent.Create(body, options: new JsonSerializerOptions())).Result.Content.ReadAsStringAsync().Result;
         }
     }
 }
