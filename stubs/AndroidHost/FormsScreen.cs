@@ -130,7 +130,10 @@ namespace AndroidHost
                     break;
                 case Image image:
                     node.Text = Describe(image.Source);
-                    node.State = image.Source is FileImageSource file ? Loaded(file.File) : null;
+                    node.State = image.Source is FileImageSource { File.Length: > 0 } file ? Loaded(file.File) : null;
+                    break;
+                case ImageButton imageButton:
+                    node.Text = Describe(imageButton.Source);
                     break;
                 case CachedImage cached:
                     node.Text = Describe(cached.Source);
