@@ -26,20 +26,27 @@ namespace AndroidHost
         /// <summary>True once the app has no activity left.</summary>
         public bool Exited => Phone.Activities.Count == 0;
 
-        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5") or an activity by full type name, on the calling thread; returns the screen.</summary>
-        public string Start(string target)
+        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5"), an activity by full type name, or a Forms page by full type name
+        /// (asDetail: as the Detail of a plain MasterDetailPage), on the calling thread; returns the screen.</summary>
+        public string Start(string target, bool asDetail = false)
         {
             var type = folders.TryGetValue(target.TrimEnd('/'), out var assembly)
                 ? Assembly.Load(assembly).GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
                 : folders.Values.Select(a => Assembly.Load(a).GetType(target)).FirstOrDefault(t => t != null);
-            return Start(type ?? throw new ArgumentException($"no activity {target} (or no MainLauncher in it) is in the build"));
+            if (type != null && typeof(Xamarin.Forms.Page).IsAssignableFrom(type))
+            {
+                FormsPageActivity.Page = type;
+                FormsPageActivity.AsDetail = asDetail;
+                return Start(typeof(FormsPageActivity), Assembly.Load(folders["002_App5Droid"]));
+            }
+            return Start(type ?? throw new ArgumentException($"no activity or page {target} (or no MainLauncher in it) is in the build"));
         }
 
         /// <summary>Starts the given activity as the app's first, on the calling thread (which becomes the main thread); returns the screen.</summary>
-        public string Start(Type activity)
+        public string Start(Type activity, Assembly app = null)
         {
             Overlays.Loading = () => Acr.UserDialogs.UserDialogs.Instance.LoadingTitle;
-            Phone.Launch(activity);
+            Phone.Launch(activity, app);
             Pump();
             return Screen();
         }

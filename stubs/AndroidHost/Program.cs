@@ -1,5 +1,6 @@
 // The Android host's part as a console: starts the app named on the command line, reads commands from stdin, prints the screen after each.
 using System;
+using System.Linq;
 
 namespace AndroidHost
 {
@@ -10,7 +11,7 @@ namespace AndroidHost
             var host = new Host();
             try
             {
-                Console.Write(host.Start(args.Length > 0 ? args[0] : "002_App5Droid"));
+                Console.Write(host.Start(args.Length > 0 ? args[0] : "002_App5Droid", args.Contains("--detail")));
             }
             catch (ArgumentException e)
             {

@@ -35,8 +35,8 @@ namespace Android.Host
         /// <summary>The app's data folder: LocalApplicationData (XDG_DATA_HOME on Linux).</summary>
         public static string DataFolder => Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
 
-        /// <summary>Starts the app afresh on the calling thread (which becomes the main thread) with the given activity.</summary>
-        public static void Launch(Type activity)
+        /// <summary>Starts the app afresh on the calling thread (which becomes the main thread) with the given activity; resources come from app (else the activity's assembly).</summary>
+        public static void Launch(Type activity, Assembly app = null)
         {
             Activities.Clear();
             Dialogs.Clear();
@@ -44,7 +44,7 @@ namespace Android.Host
             Toasts.Clear();
             services.Clear();
             MainLoop.Attach();
-            AppAssembly = activity.Assembly;
+            AppAssembly = app ?? activity.Assembly;
             Application.Context = new Application();
             Application.Context.StartActivity(new Intent(Application.Context, activity));
         }
