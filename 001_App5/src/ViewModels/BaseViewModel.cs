@@ -1,0 +1,6 @@
+namespace App5.ViewModels
+{
+    public class BaseViewModel : global::MvvmHelpers.BaseViewModel
+    {
+    }
+}
