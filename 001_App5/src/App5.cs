@@ -6,6 +6,7 @@ using System.Collections.ObjectModel;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Xamarin.Forms;
+using ViewModelOperations;
 
 namespace App5
 {
@@ -228,7 +229,7 @@ namespace App5
                     new KeyValuePair<string,string>("Pcode", _code),
                     new KeyValuePair<string,string>("License", _License),
                 });
-                HttpResponseMessage response = await _client.PostAsync(Constants.urlbyLicense, values);
+                HttpResponseMessage response = await _client.PostAsync(ServerAddress.Resolve(Constants.urlbyLicense), values);
                 if (response.IsSuccessStatusCode)
                 {
                     user = JsonConvert.DeserializeObject<Users>(await response.Content.ReadAsStringAsync());
@@ -254,7 +255,7 @@ namespace App5
                       new KeyValuePair<string,string>("LName",_LName),
                       new KeyValuePair<string,string>("Pcode",_code),
                 });
-                HttpResponseMessage response = await _client.PostAsync(Constants.urlbyName, values);
+                HttpResponseMessage response = await _client.PostAsync(ServerAddress.Resolve(Constants.urlbyName), values);
                 if (response.IsSuccessStatusCode)
                 {
                     user = JsonConvert.DeserializeObject<Users>(await response.Content.ReadAsStringAsync());
@@ -284,7 +285,7 @@ namespace App5
                     new KeyValuePair<string,string>("Pcode", _code),
                 });
 
-                HttpResponseMessage response = await _client.PostAsync(Constants.urlbyLicense, values);
+                HttpResponseMessage response = await _client.PostAsync(ServerAddress.Resolve(Constants.urlbyLicense), values);
                 if (response.IsSuccessStatusCode)
                 {
                     user = JsonConvert.DeserializeObject<Users>(await response.Content.ReadAsStringAsync());
@@ -317,7 +318,7 @@ namespace App5
                         new KeyValuePair<string,string>("ExamDate", formattedDate),
                         new KeyValuePair<string,string>("BDate", formattedDateBD)
                 });
-                HttpResponseMessage response = await _client.PostAsync(Constants.urlbyRating, values);
+                HttpResponseMessage response = await _client.PostAsync(ServerAddress.Resolve(Constants.urlbyRating), values);
                 if (response.IsSuccessStatusCode)
                 {
                     result = JsonConvert.DeserializeObject<Result>(await response.Content.ReadAsStringAsync());
@@ -341,7 +342,7 @@ namespace App5
                     new KeyValuePair<string,string>("mykey", Constants.mykey)
                 });
 
-                HttpResponseMessage response = await _client.PostAsync(Constants.urlLoadProf, values);
+                HttpResponseMessage response = await _client.PostAsync(ServerAddress.Resolve(Constants.urlLoadProf), values);
                 if (response.IsSuccessStatusCode)
                 {
                     var obj = JsonConvert.DeserializeObject<List<Profession>>(await response.Content.ReadAsStringAsync());
@@ -366,7 +367,7 @@ namespace App5
                     new KeyValuePair<string,string>("Pcode", code)
                 });
 
-                HttpResponseMessage response = await _client.PostAsync(Constants.urlLoadDate, values);
+                HttpResponseMessage response = await _client.PostAsync(ServerAddress.Resolve(Constants.urlLoadDate), values);
                 var obj = JsonConvert.DeserializeObject<List<ExamDates>>(await response.Content.ReadAsStringAsync());
                 ExamDatesA = new ObservableCollection<ExamDates>(obj);
             }

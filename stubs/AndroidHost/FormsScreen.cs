@@ -133,6 +133,7 @@ namespace AndroidHost
                     node.Text = picker.Title;
                     node.State = picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : null;
                     node.Pick = i => picker.SelectedIndex = i;
+                    node.Children.AddRange(picker.Items.Select((item, i) => new Node("item", i.ToString(), item)));
                     break;
                 case DatePicker date:
                     node.State = date.Date.ToString(date.Format, CultureInfo.CurrentCulture);
@@ -147,6 +148,9 @@ namespace AndroidHost
                     break;
                 case ItemsView items:
                     children = Items(items, node);
+                    break;
+                case TableView table:
+                    children = TableCells(table);
                     break;
             }
             if (element is IButtonController clickable)
@@ -181,6 +185,26 @@ namespace AndroidHost
             }
             node.Pick = i => list.NotifyRowTapped(rows[i].Group, rows[i].Index, null);
             return rows.Select((row, i) => Item(i, row.Item, list.ItemTemplate, list, () => node.Pick(i)));
+        }
+
+        /// <summary>A table's sections and cells; a tap on a cell or on what it shows taps the cell.</summary>
+        static IEnumerable<Node> TableCells(TableView table)
+        {
+            return table.Root.Select(section =>
+            {
+                var node = new Node("section", text: section.Title);
+                foreach (var cell in section)
+                {
+                    var row = new Node(cell.GetType().Name, cell.StyleId, (cell as TextCell)?.Text, (cell as TextCell)?.Detail);
+                    row.Children.AddRange(cell is ViewCell view ? Elements(view.View) : Enumerable.Empty<Node>());
+                    foreach (var shown in row.All())
+                    {
+                        shown.Tap ??= () => ((ITableViewController)table).Model.RowSelected(cell);
+                    }
+                    node.Children.Add(row);
+                }
+                return node;
+            });
         }
 
         static IEnumerable<Node> Items(ItemsView items, Node node)

@@ -30,5 +30,6 @@ api.MapUsers(store);
 api.MapPosts(store);
 api.MapMessages(store);
 app.MapClassicSignalR("/signalr");
+app.MapLicences();
 
 app.Run();

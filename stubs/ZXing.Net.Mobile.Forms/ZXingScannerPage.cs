@@ -1,4 +1,4 @@
-// Stand-in for ZXing.Net.Mobile.Forms (not served here): the scanner page; the camera is a device, so the host hands it image files (ScanFile), decoded with ZXing.Net.
+// Stand-in for ZXing.Net.Mobile.Forms (not served here): the scanner page; the camera is a device, so the host hands it image files (ScanFile, or a path typed into "file", then OK), decoded with ZXing.Net.
 using SkiaSharp;
 using Xamarin.Forms;
 
@@ -9,6 +9,14 @@ namespace ZXing.Net.Mobile.Forms
         public delegate void ScanResultDelegate(ZXing.Result result);
 
         public event ScanResultDelegate OnScanResult;
+
+        public ZXingScannerPage()
+        {
+            var file = new Entry { StyleId = "file", Placeholder = "image file of a code" };
+            var ok = new Button { Text = "OK" };
+            ok.Clicked += (sender, e) => ScanFile(file.Text);
+            Content = new StackLayout { Children = { file, ok } };
+        }
 
         // The page scans from the moment it is made until the code stops it.
         public bool IsScanning { get; set; } = true;

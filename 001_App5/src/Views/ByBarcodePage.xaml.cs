@@ -11,7 +11,7 @@ namespace App5.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ByBarcodePage : ContentPage
     {
-        Users user;
+        App5.Users user;
         RestService _restService = new RestService();
         HttpClient _Client = new HttpClient();
 

@@ -14,7 +14,7 @@ namespace App5.Views
     {
         RestService _restService = new RestService();
         public ObservableCollection<Profession> Professions;
-        Users user;
+        App5.Users user;
         public ByLicensePage()
         {
             InitializeComponent();

@@ -12,7 +12,7 @@ namespace App5.Views
     {
         public ObservableCollection<Profession> Professions;
         RestService _restService = new RestService();
-        private Users user;
+        private App5.Users user;
 
         public ByNamePage()
         {

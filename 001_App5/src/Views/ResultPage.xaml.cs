@@ -3,8 +3,8 @@ using System;
 using System.IO;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Grades = App5.Classes.Grades;
-using QRCodeResult = App5.Views.Result;
+using Grades = App5.Grades;
+using QRCodeResult = App5.Result;
 
 namespace App5.Views
 {
@@ -51,7 +51,7 @@ namespace App5.Views
         /// "byLicense" adds profession and dates, and any other value leaves just the heading and
         /// notice.
         /// </summary>
-        public ResultPage(string format, Classes.Users user)
+        public ResultPage(string format, App5.Users user)
         {
             Title = "Verification";
             // Name is shown as "Last, First Middle"; a null name part throws here before any
