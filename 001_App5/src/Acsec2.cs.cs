@@ -59,6 +59,7 @@ namespace App5
                         string cs = Cwep.aa.InsertUser(e1.Text ,e2.Text,e3.Text).ToString();
                         if (Int32.TryParse(cs, out int aa))
                         {
+                            GetSharedPreferences("mycontact", FileCreationMode.Private).Edit().PutString("idUser", cs).Commit();
                             var second = new Intent(this, typeof(Acth3));
                             // The next screen reads the reply under the key "cs2_to3cs", so the
                             // key must match there.

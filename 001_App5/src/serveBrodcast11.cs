@@ -4,6 +4,7 @@ using System;
 using Android.Text;
 using System.Data;
 using Android.OS;
+using System.Threading;
 using System.Threading.Tasks;
 using static App5.TableItemDrug;
 
@@ -29,7 +30,7 @@ namespace App5
         {
             new Task(() =>
             {
-                // The loop has no delay, so the server is queried again as soon as a pass ends.
+                // Mend: the loops had no pause and flooded the service and the shade; each pass now waits a minute.
                 while (true)
                 {
                     
@@ -78,6 +79,7 @@ namespace App5
 
                         }
                     }
+                    Thread.Sleep(TimeSpan.FromMinutes(1));
                 }
             }).Start();
 
@@ -116,6 +118,7 @@ namespace App5
 
                         }
                     }
+                    Thread.Sleep(TimeSpan.FromMinutes(1));
                 }
             }).Start();
 
@@ -158,6 +161,8 @@ namespace App5
 
                         }
                     }
+                    // Vaccines are never marked sent: a due one is reminded once a day, not on every pass.
+                    Thread.Sleep(user_id > 0 ? TimeSpan.FromDays(1) : TimeSpan.FromMinutes(1));
                 }
 
 

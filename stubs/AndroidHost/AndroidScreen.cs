@@ -82,6 +82,8 @@ namespace AndroidHost
                         int position = i;
                         var item = new Node("item", i.ToString()) { Tap = () => node.Pick(position) };
                         item.Children.AddRange(Views(list.Adapter.GetView(i, null, list)));
+                        // A touch anywhere on a row is a tap on the row.
+                        item.All().ToList().ForEach(n => n.Tap = item.Tap);
                         node.Children.Add(item);
                     }
                     break;

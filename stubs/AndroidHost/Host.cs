@@ -26,11 +26,11 @@ namespace AndroidHost
         /// <summary>True once the app has no activity left.</summary>
         public bool Exited => Phone.Activities.Count == 0;
 
-        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5") or an activity by full type name, on the calling thread; returns the screen.</summary>
+        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5"; its MainActivity where it has several) or an activity by full type name, on the calling thread; returns the screen.</summary>
         public string Start(string target)
         {
             var type = folders.TryGetValue(target.TrimEnd('/'), out var assembly)
-                ? Assembly.Load(assembly).GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ? Assembly.Load(assembly).GetTypes().Where(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true).MinBy(t => t.Name != "MainActivity")
                 : folders.Values.Select(a => Assembly.Load(a).GetType(target)).FirstOrDefault(t => t != null);
             return Start(type ?? throw new ArgumentException($"no activity {target} (or no MainLauncher in it) is in the build"));
         }

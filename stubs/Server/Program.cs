@@ -13,6 +13,7 @@ builder.Services.ConfigureHttpJsonOptions(options =>
     options.SerializerOptions.IncludeFields = true;
 });
 var store = new Store();
+Server.Children.ChildrenService.Add(builder.Services);
 var app = builder.Build();
 
 // One request at a time works on the store; the answers' image links point at this server as the
@@ -30,5 +31,6 @@ api.MapUsers(store);
 api.MapPosts(store);
 api.MapMessages(store);
 app.MapClassicSignalR("/signalr");
+Server.Children.ChildrenService.Map(app);
 
 app.Run();

@@ -1,5 +1,6 @@
 // Stand-in for Android.Content: receivers, file-backed shared preferences (<data folder>/shared_prefs/<name>.xml, Android's own format), file content and small types.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -25,10 +26,20 @@ namespace Android.Content
     public interface ISharedPreferences
     {
         string GetString(string key, string defValue);
+
+        ISharedPreferencesEditor Edit();
     }
 
-    class SharedPreferences : ISharedPreferences
+    public interface ISharedPreferencesEditor
     {
+        ISharedPreferencesEditor PutString(string key, string value);
+
+        bool Commit();
+    }
+
+    class SharedPreferences : ISharedPreferences, ISharedPreferencesEditor
+    {
+        readonly Dictionary<string, string> edits = new Dictionary<string, string>();
         readonly string file;
 
         public SharedPreferences(string name)
@@ -39,6 +50,33 @@ namespace Android.Content
         public string GetString(string key, string defValue) => File.Exists(file)
             ? XDocument.Load(file).Root.Elements("string").FirstOrDefault(e => (string)e.Attribute("name") == key)?.Value ?? defValue
             : defValue;
+
+        public ISharedPreferencesEditor Edit() => this;
+
+        public ISharedPreferencesEditor PutString(string key, string value)
+        {
+            edits[key] = value;
+            return this;
+        }
+
+        /// <summary>Writes the edits into the file at once (a new file moved into place), so readers on other threads never see half of it.</summary>
+        public bool Commit()
+        {
+            lock (typeof(SharedPreferences))
+            {
+                var map = File.Exists(file) ? XDocument.Load(file).Root : new XElement("map");
+                foreach (var (key, value) in edits)
+                {
+                    map.Elements("string").Where(e => (string)e.Attribute("name") == key).Remove();
+                    map.Add(new XElement("string", new XAttribute("name", key), value));
+                }
+                Directory.CreateDirectory(Path.GetDirectoryName(file));
+                map.Save(file + ".new");
+                File.Move(file + ".new", file, true);
+                edits.Clear();
+                return true;
+            }
+        }
     }
 
     public enum FileCreationMode
