@@ -69,16 +69,13 @@ namespace App5
                     // The id text is parsed to int, and the service's reply is shown as the
                     // message.
                     builder2.SetMessage(Cwep.aa.DeletChild(Convert.ToInt32(t.idChild)));
+                    // Mend: Recreate ran right after Show and tore the reply down unseen; as in Acth7
+                    // and Ddatecs it now runs on close, reloading the list without the deleted child.
                     builder2.SetPositiveButton("اغلاق", delegate
                     {
-                        return;
-
-
+                        this.Recreate();
                     });
                     builder2.Show();
-                    // Recreate reloads the list from the service, so the deleted child no longer
-                    // appears.
-                    this.Recreate();
 
                 });
                 builder.Show();
