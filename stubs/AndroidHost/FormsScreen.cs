@@ -169,6 +169,7 @@ namespace AndroidHost
                     node.Text = picker.Title;
                     node.State = picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : null;
                     node.Pick = i => picker.SelectedIndex = i;
+                    node.Children.AddRange(picker.Items.Select((item, i) => new Node("item", i.ToString(), item)));
                     break;
                 case DatePicker date:
                     node.State = date.Date.ToString(date.Format, CultureInfo.CurrentCulture);
@@ -183,6 +184,9 @@ namespace AndroidHost
                     break;
                 case ItemsView items:
                     children = Items(items, node);
+                    break;
+                case TableView table:
+                    children = TableCells(table);
                     break;
             }
             if (element is ListView or ItemsView or RefreshView)
@@ -288,6 +292,26 @@ namespace AndroidHost
             var rows = Rows(list);
             node.Pick = i => list.NotifyRowTapped(rows[i].Group, rows[i].Index, null);
             return rows.Select((row, i) => Item(i, row.Cell, () => node.Pick(i)));
+        }
+
+        /// <summary>A table's sections and cells; a tap on a cell or on what it shows taps the cell.</summary>
+        static IEnumerable<Node> TableCells(TableView table)
+        {
+            return table.Root.Select(section =>
+            {
+                var node = new Node("section", text: section.Title);
+                foreach (var cell in section)
+                {
+                    var row = new Node(cell.GetType().Name, cell.StyleId, (cell as TextCell)?.Text, (cell as TextCell)?.Detail);
+                    row.Children.AddRange(cell is ViewCell view ? Elements(view.View) : Enumerable.Empty<Node>());
+                    foreach (var shown in row.All())
+                    {
+                        shown.Tap ??= () => ((ITableViewController)table).Model.RowSelected(cell);
+                    }
+                    node.Children.Add(row);
+                }
+                return node;
+            });
         }
 
         static readonly ConditionalWeakTable<ItemsView, Dictionary<object, Element>> realized = new ConditionalWeakTable<ItemsView, Dictionary<object, Element>>();
