@@ -5,7 +5,7 @@ using System.Net.Http.Headers;
 using Xamarin.Forms;
 
 
-using App5.Cards;
+using Cards;
 using App5.Modele;
 
 namespace App5

@@ -4,7 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -64,7 +66,7 @@ namespace AndroidHost
                     AddPage(node, tabs.CurrentPage);
                     break;
                 case FlyoutPage flyout:
-                    node.Children.Add(new Node("flyout", state: flyout.IsPresented ? "open" : "closed") { Tap = () => flyout.IsPresented = !flyout.IsPresented });
+                    node.Children.Add(new Node("flyout", "flyout", state: flyout.IsPresented ? "open" : "closed") { Tap = () => flyout.IsPresented = !flyout.IsPresented });
                     AddPage(node, flyout.IsPresented ? flyout.Flyout : null);
                     AddPage(node, flyout.Detail);
                     break;
@@ -148,6 +150,12 @@ namespace AndroidHost
                 case ItemsView items:
                     children = Items(items, node);
                     break;
+                case WebView web:
+                    // The page's text: the HTML without its style and tags.
+                    node.Text = web.Source is HtmlWebViewSource html
+                        ? WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "<style.*?</style>|<[^>]*>", " ", RegexOptions.Singleline), @"\s+", " ")).Trim()
+                        : (web.Source as UrlWebViewSource)?.Url;
+                    break;
             }
             if (element is IButtonController clickable)
             {
@@ -158,6 +166,11 @@ namespace AndroidHost
                 node.Tap = () => taps.ForEach(t => t.SendTapped(view));
             }
             node.Children.AddRange(children);
+            // A touch on a child without a tap of its own reaches its nearest parent's tap gesture.
+            foreach (var child in node.Tap == null ? Enumerable.Empty<Node>() : node.Children.SelectMany(c => c.All()).Where(c => c.Tap == null))
+            {
+                child.Tap = node.Tap;
+            }
             return node.Name == null && node.Text == null && node.State == null && node.Tap == null && node.Type == null && node.Pick == null && element is not ListView && element is not ItemsView
                 ? node.Children
                 : new[] { node };

@@ -29,6 +29,7 @@ api.MapAccounts(store);
 api.MapUsers(store);
 api.MapPosts(store);
 api.MapMessages(store);
+api.MapEventApp();
 app.MapClassicSignalR("/signalr");
 
 app.Run();

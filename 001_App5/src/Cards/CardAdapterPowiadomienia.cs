@@ -29,7 +29,7 @@ namespace Cards
             {
                 // Appends in list order. An empty list adds nothing; a null list throws at the
                 // foreach.
-                cardstack.Children.Add(new CardViewPowiadomienia(k));
+                cardstack.Children.Add(new ShadowCardViewPowiadomienia(k));
             }
         }
 
@@ -46,7 +46,7 @@ namespace Cards
 
         public void dodajKarte(CardPowiadomienia c)
         {
-            cardstack.Children.Add(new CardViewPowiadomienia(c));
+            cardstack.Children.Add(new ShadowCardViewPowiadomienia(c));
         }
 
         /// <summary>
