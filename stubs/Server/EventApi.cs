@@ -94,8 +94,7 @@ namespace Server
             {
                 if (string.IsNullOrEmpty(user.username) || string.IsNullOrEmpty(user.password) || users.Any(u => u.username == user.username))
                     return Results.Conflict();
-                user.Token = null;
-                users.Add(user);
+                users.Add(new User { username = user.username, password = user.password, reset_password = user.reset_password });
                 return Results.Ok();
             });
             admin.MapPost("events/", (Event e) =>

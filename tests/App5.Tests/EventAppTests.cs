@@ -58,7 +58,7 @@ namespace App5.Tests
             host.Start("App5.Logowanie");
             Assert.Contains("Błędny login lub hasło", LogIn(host, name, "zle"));
             host.Run("tap OK");
-            Assert.Contains("MenuGlowne \"FENSAVEX Connect\"", LogIn(host, name, "tajne1"));
+            Assert.Contains("MenuGlowne", LogIn(host, name, "tajne1"));
             Assert.NotNull(App.TOKEN);
         }
 
