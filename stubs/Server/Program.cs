@@ -30,6 +30,7 @@ api.MapAccounts(store);
 api.MapUsers(store);
 api.MapPosts(store);
 api.MapMessages(store);
+api.MapEventApp();
 app.MapClassicSignalR("/signalr");
 app.MapLicences();
 Server.Children.ChildrenService.Map(app);
