@@ -5,8 +5,10 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.IO;
+using System.Net;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using Android.Host;
 using Android.Graphics;
 using FFImageLoading.Forms;
@@ -82,7 +84,7 @@ namespace AndroidHost
                     AddPage(node, tabs.CurrentPage);
                     break;
                 case FlyoutPage flyout:
-                    node.Children.Add(new Node("flyout", state: flyout.IsPresented ? "open" : "closed") { Tap = () => flyout.IsPresented = !flyout.IsPresented });
+                    node.Children.Add(new Node("flyout", "flyout", state: flyout.IsPresented ? "open" : "closed") { Tap = () => flyout.IsPresented = !flyout.IsPresented });
                     AddPage(node, flyout.IsPresented ? flyout.Flyout : null);
                     AddPage(node, flyout.Detail);
                     break;
@@ -187,6 +189,12 @@ namespace AndroidHost
                     break;
                 case TableView table:
                     children = TableCells(table);
+                    break;
+                case WebView web:
+                    // The page's text: the HTML without its style and tags.
+                    node.Text = web.Source is HtmlWebViewSource html
+                        ? WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "<style.*?</style>|<[^>]*>", " ", RegexOptions.Singleline), @"\s+", " ")).Trim()
+                        : (web.Source as UrlWebViewSource)?.Url;
                     break;
             }
             if (element is ListView or ItemsView or RefreshView)
