@@ -14,6 +14,9 @@ namespace Android.Content
         public const string InputMethodService = "input_method";
         static readonly Resources resources = new Resources();
 
+        /// <summary>The launch this context belongs to: a relaunch ends the old process, so its left-over threads broadcast nothing.</summary>
+        readonly int launch = Phone.Launches;
+
         internal virtual Assembly ResourceAssembly => Phone.AppAssembly;
 
         public Context ApplicationContext => Application.Context;
@@ -38,6 +41,12 @@ namespace Android.Content
 
         public void StartService(Intent service) => Phone.StartService(service);
 
-        public void SendBroadcast(Intent intent) => Phone.SendBroadcast(intent);
+        public void SendBroadcast(Intent intent)
+        {
+            if (launch == Phone.Launches)
+            {
+                Phone.SendBroadcast(intent);
+            }
+        }
     }
 }

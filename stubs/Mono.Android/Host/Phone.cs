@@ -30,6 +30,9 @@ namespace Android.Host
 
         public static Assembly AppAssembly { get; private set; }
 
+        /// <summary>How many times the app was started afresh.</summary>
+        public static int Launches { get; private set; }
+
         public static Activity Top => Activities.Count == 0 ? null : Activities[^1];
 
         /// <summary>The app's data folder: LocalApplicationData (XDG_DATA_HOME on Linux).</summary>
@@ -44,6 +47,7 @@ namespace Android.Host
             Toasts.Clear();
             services.Clear();
             MainLoop.Attach();
+            Launches++;
             AppAssembly = app ?? activity.Assembly;
             Application.Context = new Application();
             Application.Context.StartActivity(new Intent(Application.Context, activity));
