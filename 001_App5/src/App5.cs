@@ -9,7 +9,7 @@ using Xamarin.Forms;
 
 namespace App5
 {
-    public class Constants
+    public partial class Constants
     {
         public const string mykey = "YOUR_API_KEY";
         public const string disclaim = "The verification service is intended solely for the facilitation of online queries and to provide immediate access for the convenience of interested individual and / or group. While the Professional Regulation Commission(PRC) believes the information to be reliable, human or mechanical error remains a possibility, as does delay in the posting or updating of the information.";

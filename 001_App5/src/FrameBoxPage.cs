@@ -50,6 +50,11 @@ namespace App5
 				RGB = String.Format("{0:X2}-{1:X2}-{2:X2}", (int)(255 * Color.Aqua.R), (int)(255 * Color.Aqua.G), (int)(255 * Color.Aqua.B)),
 				HRGB = String.Format("{0:F2}, {1:F2}, {2:F2}", Color.Aqua.Hue, Color.Aqua.Saturation, Color.Aqua.Luminosity)
 			});
+
+			foreach (var colorObj in ColorList)
+			{
+				colorStack.Children.Add(CreateColorView(colorObj.color, colorObj.name));
+			}
 		}
 
 		/// <summary>

@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Newtonsoft.Json;
 using Xamarin.Forms;
+using ViewModelOperations;
 
 namespace App5
 {
@@ -27,7 +28,7 @@ namespace App5
 				{   
 					Task.Delay(5000).Wait();
 					HttpClient client = new HttpClient(new HttpClientHandler());
-                    HttpResponseMessage response = client.GetAsync("http://192.168.0.110:120/api/TodoAPI/GetTodoItems?myId=1").Result;
+                    HttpResponseMessage response = client.GetAsync(ServerAddress.Resolve("http://192.168.0.110:120/api/TodoAPI/GetTodoItems?myId=1")).Result;
 					string json = response.Content.ReadAsStringAsync().Result;
 					List<TodoItem> Result = JsonConvert.DeserializeObject<List<TodoItem>>(json.ToString());
 					tcs.SetResult(Result);

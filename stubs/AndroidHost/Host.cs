@@ -133,7 +133,9 @@ namespace AndroidHost
             }
             var roots = Roots();
             var reachable = roots[^2].Concat(roots[^1]).SelectMany(n => n.All()).Where(can).ToList();
+            // A touch on a text with no handler of its own reaches the nearest one around it.
             return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(n => n.Text?.Trim() == query)
+                ?? reachable.LastOrDefault(n => n.All().Any(c => c.Text?.Trim() == query))
                 ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
         }
 

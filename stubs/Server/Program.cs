@@ -29,6 +29,9 @@ api.MapAccounts(store);
 api.MapUsers(store);
 api.MapPosts(store);
 api.MapMessages(store);
+api.MapJobs();
+api.MapTrends();
+api.MapTodo();
 app.MapClassicSignalR("/signalr");
 
 app.Run();

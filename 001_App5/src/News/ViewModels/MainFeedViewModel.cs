@@ -35,10 +35,17 @@ namespace App5.News.ViewModels
         /// </summary>
         public static MainFeedViewModel Instance { get; } = new MainFeedViewModel();
 
+        /// <summary>Pull to refresh: the current tab's articles again.</summary>
+        public System.Windows.Input.ICommand RefreshCommand { get; }
+        /// <summary>Tap to retry: loads the current tab, which is empty after an error.</summary>
+        public System.Windows.Input.ICommand ReloadCommand { get; }
+
         public MainFeedViewModel()
         {
             TabItems = new ObservableRangeCollection<Tab>();
             CurrentTab = new Tab();
+            RefreshCommand = new Xamarin.Forms.Command(async () => await LoadTabData(CurrentTab, true));
+            ReloadCommand = new Xamarin.Forms.Command(async () => await LoadTabData(CurrentTab));
             // Not awaited. Before its first await, GetUserData has already built the tabs and set
             // CurrentTab, so both are ready when the constructor returns; articles arrive later.
             GetUserData();

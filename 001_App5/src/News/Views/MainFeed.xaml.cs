@@ -35,7 +35,7 @@ namespace App5.News.Views
 
         async void ListView_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            var item = e.Item as ArticleItem;
+            var item = e.Item as TrendItem;
         }
     }
 }
