@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Input;
 
+using MvvmHelpers;
 using Xamarin.Forms;
 
 namespace App5.ViewModels

@@ -1,4 +1,5 @@
 using App5.Models;
+using MvvmHelpers;
 
 namespace App5.ViewModels
 {
