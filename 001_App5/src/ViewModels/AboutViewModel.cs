@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Input;
 
-using MvvmHelpers;
 using Xamarin.Forms;
 
 namespace App5.ViewModels

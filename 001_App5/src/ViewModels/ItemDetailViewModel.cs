@@ -1,5 +1,4 @@
 using App5.Models;
-using MvvmHelpers;
 
 namespace App5.ViewModels
 {
