@@ -33,5 +33,6 @@ api.MapJobs();
 api.MapTrends();
 api.MapTodo();
 app.MapClassicSignalR("/signalr");
+app.MapLicences();
 
 app.Run();
