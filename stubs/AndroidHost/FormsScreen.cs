@@ -242,12 +242,18 @@ namespace AndroidHost
             _ => source.GetType().Name
         };
 
+        static readonly Dictionary<string, string> loaded = new Dictionary<string, string>();
+
         /// <summary>A file image as Android loads it: the file at that path, else the app's drawable of that name.</summary>
         static string Loaded(string file)
         {
+            if (loaded.TryGetValue(file, out var state))
+            {
+                return state;
+            }
             using var stream = File.Exists(file) ? File.OpenRead(file) : null;
             var bitmap = stream != null ? BitmapFactory.DecodeStream(stream) : BitmapFactory.DecodeResource(null, AppResources.Value(Phone.AppAssembly, "Drawable", Path.GetFileNameWithoutExtension(file)));
-            return bitmap == null ? "failed" : $"loaded {bitmap.Width}x{bitmap.Height}";
+            return loaded[file] = bitmap == null ? "failed" : $"loaded {bitmap.Width}x{bitmap.Height}";
         }
 
         /// <summary>Down: the list scrolls to its end, its items appear and the remaining-items threshold is reached. Up: a pull at the top refreshes it.</summary>

@@ -148,12 +148,13 @@ namespace AndroidHost
                 ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
         }
 
-        /// <summary>The first node named so, else the first showing that text (as printed, or one of its lines or spans).</summary>
+        /// <summary>The first node named so, else the first showing that text (as printed, or one of its lines or spans), else the last around such a text.</summary>
         static Node Match(IEnumerable<Node> nodes, string query, Func<Node, bool> can)
         {
+            bool Shows(Node n) => n.Text != null && (n.Text.Trim().Replace("\n", "\\n") == query || n.Text.Split('\n').Concat(n.Parts ?? new string[0]).Any(part => part?.Trim() == query));
             var reachable = nodes.Where(can).ToList();
-            return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(n => n.Text != null
-                && (n.Text.Trim().Replace("\n", "\\n") == query || n.Text.Split('\n').Concat(n.Parts ?? new string[0]).Any(part => part?.Trim() == query)));
+            // A touch on a text with no handler of its own reaches the nearest one around it.
+            return reachable.FirstOrDefault(n => n.Name == query) ?? reachable.FirstOrDefault(Shows) ?? reachable.LastOrDefault(n => n.All().Any(Shows));
         }
 
         /// <summary>The push service: delivers a message with that notification to the app's service for com.google.firebase.MESSAGING_EVENT.</summary>
