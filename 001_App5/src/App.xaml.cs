@@ -492,6 +492,7 @@ namespace App5
 
         public static async Task OpenUserPosts(string username, string userid)
         {
+            CurrentTargetedUserId = userid;
             var url = $"UserPosts?id={userid}&name={username}";
             await Shell.Current.GoToAsync(url);
         }

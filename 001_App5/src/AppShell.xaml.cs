@@ -35,7 +35,7 @@ namespace App5
             routes.Add("Points", typeof(PointsPage));
             routes.Add("EditPhotos", typeof(Views.Users.EditUserPhotos));
             routes.Add("UpdateLoginData", typeof(UpdateNamePassword));
-            routes.Add("UserPosts", typeof(UserPosts));
+            routes.Add("UserPosts", typeof(Views.Users.UserPostsControl));
             routes.Add("UserFollowers", typeof(UserFollowers));
             routes.Add("TopUsers", typeof(TopUsers));
             routes.Add("FeedbackNot", typeof(FeedbackNotifications));

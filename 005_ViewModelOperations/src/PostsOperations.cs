@@ -28,9 +28,9 @@ namespace App5.ViewModelOperations
             return Get<bool>($"Posts/DeletePost?postId={E(postId)}");
         }
 
-        public Task<List<PostFinalEntity>> GetFollowingPosts(int pageNo, string userName, string userId)
+        public Task<PostList> GetFollowingPosts(int pageNo, string userName, string userId)
         {
-            return Get<List<PostFinalEntity>>($"Posts/GetFollowingPosts?pageNo={pageNo}&userName={E(userName)}&userId={E(userId)}");
+            return Get<PostList>($"Posts/GetFollowingPosts?pageNo={pageNo}&userName={E(userName)}&userId={E(userId)}");
         }
 
         /// <summary>
@@ -45,14 +45,14 @@ namespace App5.ViewModelOperations
         /// The newest posts, of one mood or interest when moodOrTopicId is given, of one user when
         /// userId is given.
         /// </summary>
-        public Task<List<PostFinalEntity>> GetRecentPosts(int pageNo, string userName, string moodOrTopicId, PostType postType, string userId = null, bool isTopic = false)
+        public Task<PostList> GetRecentPosts(int pageNo, string userName, string moodOrTopicId, PostType postType, string userId = null, bool isTopic = false)
         {
-            return Get<List<PostFinalEntity>>($"Posts/GetRecentPosts?pageNo={pageNo}&userName={E(userName)}&topicOrMoodId={E(moodOrTopicId)}&postType={(int)postType}&userId={E(userId)}&isTopic={isTopic}");
+            return Get<PostList>($"Posts/GetRecentPosts?pageNo={pageNo}&userName={E(userName)}&topicOrMoodId={E(moodOrTopicId)}&postType={(int)postType}&userId={E(userId)}&isTopic={isTopic}");
         }
 
-        public Task<List<PostFinalEntity>> GetSameInterestsPosts(int pageNo, string userName, string userId)
+        public Task<PostList> GetSameInterestsPosts(int pageNo, string userName, string userId)
         {
-            return Get<List<PostFinalEntity>>($"Posts/GetSameInterestsPosts?pageNo={pageNo}&userName={E(userName)}&userId={E(userId)}");
+            return Get<PostList>($"Posts/GetSameInterestsPosts?pageNo={pageNo}&userName={E(userName)}&userId={E(userId)}");
         }
 
         /// <summary>
@@ -63,14 +63,14 @@ namespace App5.ViewModelOperations
             return Get<List<sp_GetPostComments_Result>>($"Posts/GetPostComments?postId={E(postId)}");
         }
 
-        public Task<List<PostFinalEntity>> GetSelfiesPosts(int pageNo, string userName, string userId)
+        public Task<PostList> GetSelfiesPosts(int pageNo, string userName, string userId)
         {
-            return Get<List<PostFinalEntity>>($"Posts/GetSelfiesPosts?pageNo={pageNo}&userName={E(userName)}&userId={E(userId)}");
+            return Get<PostList>($"Posts/GetSelfiesPosts?pageNo={pageNo}&userName={E(userName)}&userId={E(userId)}");
         }
 
-        public Task<List<PostFinalEntity>> GetTopPosts(string userName, string topicId, PostType postType)
+        public Task<PostList> GetTopPosts(string userName, string topicId, PostType postType)
         {
-            return Get<List<PostFinalEntity>>($"Posts/GetTopPosts?userName={E(userName)}&topicId={E(topicId)}&postType={(int)postType}");
+            return Get<PostList>($"Posts/GetTopPosts?userName={E(userName)}&topicId={E(topicId)}&postType={(int)postType}");
         }
 
         /// <summary>

@@ -26,6 +26,9 @@ namespace App5.Code
         public DataTemplate TemplateNews { get; set; }
         public DataTemplate TemplateTips { get; set; }
         public DataTemplate TemplateVideo { get; set; }
+        public DataTemplate TemplateLastItem { get; set; }
+        public DataTemplate TemplateOnlyMood { get; set; }
+        public DataTemplate TemplatePhotoItem { get; set; }
 
         /// <summary>
         /// Set while the list holds reported posts (sp_GetReportPosts_Result).
@@ -37,6 +40,10 @@ namespace App5.Code
             if (ReportedPostsMode)
                 return TemplateReported;
 
+            if (item is RecentMoodVM old)
+                return old.IsFooterItem ? TemplateLastItem : !string.IsNullOrEmpty(old.NewsUrl) ? TemplateNews
+                    : string.Equals(old.UserId, TipsUserId, StringComparison.OrdinalIgnoreCase) ? TemplateTips
+                    : old.HasImage ? TemplatePhotoItem : string.IsNullOrEmpty(old.Comment) ? TemplateOnlyMood : TemplateDefaultItem;
             var post = (PostFinalEntity)item;
             if (post.IsAds)
                 return TemplateAds;

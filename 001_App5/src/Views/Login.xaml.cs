@@ -7,9 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace App5.Views
 {
-    [XamlFilePath("Views\\Login.xaml")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class Login : BasicContentPage
+    public partial class Login : BaseView
     {
         public Login()
         {
@@ -62,7 +61,7 @@ namespace App5.Views
                     SearchId = "1"
                 };
 
-                App.StoreFireBaseTokenAtServer();
+                App.UpdateFirebaseToken();
 
                 // The login page is discarded as the new root, so back cannot return to it.
                 Application.Current.MainPage = new NavigationPage(new MainTabbedPage());

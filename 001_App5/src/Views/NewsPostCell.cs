@@ -270,7 +270,7 @@ namespace App5.Views
         private void MsgImg_Success(object sender, SuccessEventArgs e)
         {                     
             double height = ImgPostImage.HeightRequest;
-            int downsampleHeight = ImgPostImage.DownsampleHeight;        
+            int downsampleHeight = (int)ImgPostImage.DownsampleHeight;        
             double height2 = ImgPostImage.Height;
         }
         private void CachedImage_Error(object sender, ErrorEventArgs e)

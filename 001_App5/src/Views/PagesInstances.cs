@@ -15,6 +15,8 @@ namespace App5.Views
         public static PostFeedbackPage FeedbackViewer;
         public static PostOptionsPopup postOptionsPopup;
         public static PostsControl PostsPage;
+        public static RecentPosts CurrentRecentPosts;
+        public static PagesV2.MainTabbedPage CurrentMainPage;
         public static ContentPage CurrentPage;
         public static MoodsPage MoodsPopup;
         public static InterestsPopup TopicsPopup;

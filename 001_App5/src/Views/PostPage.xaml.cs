@@ -38,6 +38,11 @@ namespace App5.Views
 
             }
         }
+
+        public PostPage(string postId) : this()
+        {
+            PostId = postId;
+        }
         private string _mentionedUserId;
         void LoadData()
         {

@@ -10,7 +10,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Essentials;
 using Application = Xamarin.Forms.Application;
-using AppHelper = SharedModel.AppHelper;
+using AppHelper = App5.Views.AppHelper;
 using Tag = Plugin.ImageEdit.Tag;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using App5.ViewModelOperations;

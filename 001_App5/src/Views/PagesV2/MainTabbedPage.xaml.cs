@@ -100,7 +100,7 @@ namespace App5.Views.PagesV2
                     Device.BeginInvokeOnMainThread(() => {
                         // Every switch to the Search tab shows an interstitial ad through the
                         // platform service.
-                        DependencyService.Get<App5.CustomControls.IAdInterstitial>().ShowAd();
+                        DependencyService.Get<App5.CustomControls.IAdInterstitial>().ShowFullPageAd();
                     });
                     break;
 

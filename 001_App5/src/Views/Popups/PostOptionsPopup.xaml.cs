@@ -47,6 +47,11 @@ namespace App5.Views.Popups
             }
         }
 
+        public PostOptionsPopup(RecentMoodVM post) : this()
+        {
+            ReInitiateContent(new PostFinalEntity { PostID = new Guid(post.Id), UserId = post.UserId, Name = post.Name });
+        }
+
         /// <summary>
         /// Call this before each showing. Every action reads the post stored here, and the row
         /// visibility is set per post.

@@ -156,7 +156,7 @@ namespace App5.Views.Users
             LytSave.GestureRecognizers.Add(saveChanges);
 
             // Subscribed once per page instance on a shared popup; it is never unsubscribed here.
-            PagesInstances.TopicsPopup.TopicIsSelected += TopicsPopup_TopicIsSelected;
+            PagesInstances.TopicsPopup.TopicIsSelected += () => TopicsPopup_TopicIsSelected(PagesInstances.TopicsPopup.SelectedInterests.Select(i => new SharedModel.SearchInterests_Result { ID = i.ID, CommonLikeName = i.CommonLikeName }).LastOrDefault());
             BtnOptions.Clicked += BtnOptions_Clicked;
             LoadProfileDate(App.CurrentUserId);
         }
