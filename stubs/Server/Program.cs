@@ -13,6 +13,7 @@ builder.Services.ConfigureHttpJsonOptions(options =>
     options.SerializerOptions.IncludeFields = true;
 });
 var store = new Store();
+Server.Children.ChildrenService.Add(builder.Services);
 var app = builder.Build();
 
 // One request at a time works on the store; the answers' image links point at this server as the
@@ -29,6 +30,12 @@ api.MapAccounts(store);
 api.MapUsers(store);
 api.MapPosts(store);
 api.MapMessages(store);
+api.MapEventApp();
+api.MapJobs();
+api.MapTrends();
+api.MapTodo();
 app.MapClassicSignalR("/signalr");
+app.MapLicences();
+Server.Children.ChildrenService.Map(app);
 
 app.Run();

@@ -30,13 +30,16 @@ namespace Android.Host
 
         public static Assembly AppAssembly { get; private set; }
 
+        /// <summary>How many times the app was started afresh.</summary>
+        public static int Launches { get; private set; }
+
         public static Activity Top => Activities.Count == 0 ? null : Activities[^1];
 
         /// <summary>The app's data folder: LocalApplicationData (XDG_DATA_HOME on Linux).</summary>
         public static string DataFolder => Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
 
-        /// <summary>Starts the app afresh on the calling thread (which becomes the main thread) with the given activity.</summary>
-        public static void Launch(Type activity)
+        /// <summary>Starts the app afresh on the calling thread (which becomes the main thread) with the given activity; resources come from app (else the activity's assembly).</summary>
+        public static void Launch(Type activity, Assembly app = null)
         {
             Activities.Clear();
             Dialogs.Clear();
@@ -44,7 +47,8 @@ namespace Android.Host
             Toasts.Clear();
             services.Clear();
             MainLoop.Attach();
-            AppAssembly = activity.Assembly;
+            Launches++;
+            AppAssembly = app ?? activity.Assembly;
             Application.Context = new Application();
             Application.Context.StartActivity(new Intent(Application.Context, activity));
         }
