@@ -49,6 +49,8 @@ namespace AndroidHost
         public string Start(Type activity, Assembly app = null)
         {
             Overlays.Loading = () => Acr.UserDialogs.UserDialogs.Instance.LoadingTitle;
+            // A new process shows no loading left by the last one.
+            Acr.UserDialogs.UserDialogs.Instance.HideLoading();
             Phone.Launch(activity, app);
             Pump();
             return Screen();

@@ -1,10 +1,7 @@
-using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using App5.ViewModelOperations;
-using App5.Views;
 using App5.Views.Users;
 using Xamarin.Forms;
 using Xunit;
@@ -33,11 +30,7 @@ namespace App5.Tests
                 Thread.Sleep(1000);
 
             App.OpenUserProfile(other, otherId);
-            session.Run("show");
-            // The host can't tap the unnamed counter layout that holds the profile's posts gesture.
-            typeof(UserProfile).GetMethod("OpenPosts_Tapped", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(Shell.Current.CurrentPage, new object[] { null, EventArgs.Empty });
-            var screen = session.Run("show");
+            var screen = session.Run("show", "tap OpenPosts");
             Assert.IsType<UserPostsControl>(Shell.Current.CurrentPage);
             Assert.Contains("first post of " + other, screen);
             Assert.Contains("second post of " + other, screen);
