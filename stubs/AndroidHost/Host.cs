@@ -6,10 +6,10 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
-using Android.Content;
-using Firebase.Messaging;
 using Android.App;
+using Android.Content;
 using Android.Host;
+using Firebase.Messaging;
 using Xamarin.Forms.Platform.Android;
 
 namespace AndroidHost
