@@ -10,7 +10,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Activity = Android.App.Activity;
 
-[assembly: ExportRenderer(typeof(Entry), typeof(DroidEntryRenderer))]
+[assembly: ExportRenderer(typeof(CustomEntry), typeof(DroidEntryRenderer))]
 namespace App5.Droid
 {
     /// <summary>

@@ -7,11 +7,11 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
-[assembly: ExportRenderer(typeof(Entry), typeof(NotUnderlinedEntryRenderer))]
+[assembly: ExportRenderer(typeof(App5.CustomControls.NotUnderlinedEntry), typeof(NotUnderlinedEntryRenderer))]
 namespace App5.Droid
 {
     /// <summary>
-    /// Removes the underline from every Entry and adds a small left padding.
+    /// Removes the underline from every NotUnderlinedEntry and adds a small left padding.
     /// </summary>
     public class NotUnderlinedEntryRenderer : EntryRenderer
     {

@@ -8,7 +8,7 @@ using Android.Graphics;
 using Fr.Arnaudguyon.Xmltojsonlib;
 
 [assembly: ExportRenderer(
-typeof(Editor), typeof(UnderlinedEditorRenderer))]
+typeof(UnderlinedEditor), typeof(UnderlinedEditorRenderer))]
 namespace App5.Droid
 {
     public class UnderlinedEditorRenderer : EditorRenderer
@@ -21,7 +21,7 @@ namespace App5.Droid
             base.OnElementChanged(e);
             var nativeEditText = e.NewElement;
             var customNativeEditText
-            = (NotUnderlinedEditor)Element;
+            = (UnderlinedEditor)Element;
             if (Control != null)
             {
                 nativeEditText.BackgroundColor = Xamarin.Forms.Color.Transparent;

@@ -7,7 +7,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
 [assembly: ExportRenderer(
-typeof(Entry), typeof(UnderlinedEntryRenderer))]
+typeof(UnderlinedEntry), typeof(UnderlinedEntryRenderer))]
 namespace App5.Droid
 {
     public class UnderlinedEntryRenderer : EntryRenderer

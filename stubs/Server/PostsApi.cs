@@ -224,8 +224,16 @@ namespace Server
             });
 
             var news = api.MapGroup("News");
-            // No news source stands behind this server, so there are no news.
-            news.MapGet("GetNews", () => new List<AutomaticNew>());
+            // The news items of a country or language (category: its code, e.g. "US" or "AR"), newest first.
+            news.MapGet("GetNews", (string category) => s.News.Where(n => Same(n.Category, category)).OrderByDescending(n => n.PublishedAt).ToList());
+            // Stand-in for the news source: adds an item (Category its country or language code).
+            api.MapPost("test/AddNews", (AutomaticNew item) =>
+            {
+                item.ID = s.News.Count + 1;
+                item.PublishedAt ??= DateTime.UtcNow;
+                s.News.Add(item);
+                return item.ID;
+            });
             // "channel": the channels' videos, of which there are none here; else the users' video posts.
             news.MapGet("GetYoutubes", (string category, string username, int pageNumber) =>
             {
@@ -270,6 +278,7 @@ namespace Server
         {
             var mine = viewer != null && p.Feedbacks.TryGetValue(viewer.Id, out var f) ? f.Action : 0;
             var interest = s.Interests.FirstOrDefault(i => Same(i.ID.ToString(), p.InterestId));
+            var mood = p.MoodId != null && Moods.TryGetValue(p.MoodId, out var m) ? m : null;
             return new PostFinalEntity
             {
                 PostID = p.Id,
@@ -279,7 +288,9 @@ namespace Server
                 UserImg = s.ImgUrl(p.Author.Photo),
                 Name = p.Author.Name,
                 HasMood = p.MoodId != null,
-                Hushtag = interest != null ? "#" + interest.CommonLikeName : string.IsNullOrWhiteSpace(p.Text) && p.MediaType != null ? "#media" : "#post",
+                Mood = mood,
+                MoodIcon = mood == null ? null : $"smiley_{mood}.png",
+                Hushtag = interest != null ? "#" + interest.CommonLikeName : mood != null ? "#" + mood : string.IsNullOrWhiteSpace(p.Text) && p.MediaType != null ? "#media" : "#post",
                 PostText = p.Text,
                 Comment = p.Text,
                 MediaUrl = p.MediaUrl,

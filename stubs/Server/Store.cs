@@ -103,6 +103,26 @@ namespace Server
         {
             "Music", "Movies", "Sports", "Travel", "Games", "Books", "Food", "Art", "Fashion", "Technology", "Fitness", "Photography"
         }.Select(name => new GetInterests_Result { ID = Guid.NewGuid(), CommonLikeName = name }).ToList();
+        public readonly List<AutomaticNew> News = new List<AutomaticNew>();
+        /// <summary>The moods that the app offers for a post, by id (the app's list of moods).</summary>
+        public static readonly Dictionary<string, string> Moods = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            ["21849D1C-6CFC-4C57-AB68-B9BB22291900"] = "happy", ["37D43E06-29ED-4169-8152-E7BE739FE84C"] = "good",
+            ["A1B12B8E-D80B-4FBC-98DE-F94350726E4B"] = "bored", ["66674A52-2EAC-40A3-B3CA-5319EF4AE5C1"] = "normal",
+            ["26B72B77-50E7-4429-A61F-87E4753612B4"] = "lonely", ["18A9C7D1-F307-41F9-B899-4E9AEC09E272"] = "sad",
+            ["FDE8644C-B6F8-4684-8858-E3AE73AFBC6D"] = "verysad", ["5F9B93F3-E523-4D09-8B8A-B2410D47F5CC"] = "missingsomeone",
+            ["C5A75A38-A450-49DB-A3A4-2B28607AF4A9"] = "wanttocuddle", ["710BFAF2-D6D8-4860-8342-AF6D0631291A"] = "sleepy",
+            ["0C299D25-5477-4BEC-9CCF-3B392AE5E1C4"] = "tired", ["A0ECEB47-7424-4711-AAFF-F01560745296"] = "confused",
+            ["655DEF8C-4BA7-4D88-AF4B-38CC18A5894E"] = "sleepless", ["70B550C2-029D-42EA-A37A-D78C67F0394F"] = "indescribable",
+            ["A14F12B6-A1A1-40F6-9529-E37BD4C02D60"] = "crazy", ["A550C46A-6EBE-484E-A8A1-2207A8275710"] = "depressed",
+            ["405FC1F9-32E2-46A5-9F00-058B02A14D45"] = "calm", ["5F3BDBFA-F2BB-48E7-85FC-7147AC194E89"] = "inpain",
+            ["5989D315-C6CF-4E30-B016-15B0F37784E7"] = "cold", ["72D21C88-4BCD-49C3-965F-5BE7A4684F6E"] = "lazy",
+            ["55AB1DF5-26F3-4CAA-BC73-E7C25E3FC8C6"] = "stressed", ["893B599A-7AB6-46F7-943A-67F5BD8900CE"] = "hungry",
+            ["2FE3B3D4-9B47-4C85-90BB-064FEDA8CCB0"] = "exhausted", ["04763F78-2482-4415-8B1B-6DDABE0C9495"] = "nothing",
+            ["A6E42A5B-A8FC-4CAB-AC80-C7CF13F4B856"] = "angry", ["1FFD853B-0D0E-49C4-9FB0-ABA69E41D48A"] = "annoyed",
+            ["6A0D827F-FF04-432E-AD7D-81A8FB54803A"] = "worried", ["0F2A1F00-83F1-4F7C-96E3-74225E5323C9"] = "down",
+            ["D33C81B4-E1AF-4C9E-8E96-96C82DE80F12"] = "jealous"
+        };
         public string AppVersion = "";
         /// <summary>This server's address as the current request reached it; image links point at it.</summary>
         public string Root;

@@ -11,6 +11,7 @@ using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ViewModelOperations;
 
 namespace App5.Views
 {
@@ -102,9 +103,9 @@ namespace App5.Views
                         {
                             ImgProfilePic.Source = new UriImageSource
                             {
-                                Uri = new Uri("http://profiles.example/Images/default.png"),
+                                Uri = new Uri(ServerAddress.Resolve("http://profiles.example/Images/default.png")),
                             };
-                            urlToBeSaved = "http://profiles.example/Images/default.png";
+                            urlToBeSaved = ServerAddress.Resolve("http://profiles.example/Images/default.png");
                         }
                         else
                         {

@@ -8,6 +8,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ViewModelOperations;
 
 namespace App5.Views
 {
@@ -36,7 +37,7 @@ namespace App5.Views
             {
                 try
                 {
-                        App.CurrentSearchFilters.UserId = new Guid("C21C306E-A66D-46EB-9CDB-43EE294607E3");
+                        App.CurrentSearchFilters.UserId = new Guid(App.CurrentUserId);
                         App.CurrentSearchFilters.SearchType = SearchType.ContactInterest;
                         // Rows whose UserNo is already in _loadedIds are dropped, so repeated
                         // calls from the constructor and from OnAppearing never add the same user
@@ -262,8 +263,10 @@ namespace App5.Views
                 BtnSearch.IsVisible = true;
                 LytLoading.IsVisible = false;
                 LytResults.IsVisible = true;
-                // This replaces the MyEvents binding with the search results.
-                cVUsers.ItemsSource = Users;
+                // This replaces the MyEvents binding with the search results, in the rows the cell binds.
+                cVUsers.ItemsSource = Users.Select(a => new sp_SearchUsersDetails_Result { ID = a.UserId, IdStr = a.UserId.ToString(), Name = a.Username, ImgName = a.ProfilePic,
+                    LastActive = string.Join(" / ", new[] { a.Asl_Age?.ToString(), a.Asl_SexText, a.Asl_Location }.Where(t => !string.IsNullOrEmpty(t))),
+                    UserIterests = string.Join(", ", new[] { a.Interests_1, a.Interests_2, a.Interests_3 }.Where(t => !string.IsNullOrEmpty(t))) }).ToList();
             });
         }
         /// <summary>
@@ -274,20 +277,20 @@ namespace App5.Views
         {
             if (imgName != null && imgName != Guid.Empty)
             {
-                return $"http://media.example/Images/{imgName}.jpg";
+                return ServerAddress.Resolve($"http://media.example/Images/{imgName}.jpg");
             }
             if (gender != null)
             {
                 if (!gender.Value)
                 {
-                    return "http://media.example/Images/female.png";
+                    return ServerAddress.Resolve("http://media.example/Images/female.png");
                 }
                 else
                 {
-                    return "http://media.example/Images/male.png";
+                    return ServerAddress.Resolve("http://media.example/Images/male.png");
                 }
             }
-            return "http://media.example/Images/default2.png";
+            return ServerAddress.Resolve("http://media.example/Images/default2.png");
         }
     }
 }

@@ -71,6 +71,13 @@ namespace App5.Views
                 {
                     _currentCode = "En";
                 }
+
+                // The language chosen earlier and saved stands over the device's region.
+                if (!string.IsNullOrEmpty(App.CurrentAndroidOptions?.CurrentNewsCode))
+                {
+                    _currentCode = App.CurrentAndroidOptions.CurrentNewsCode;
+                    LblLang.Text = App.CurrentAndroidOptions.CurrentNewsTitle;
+                }
             }
             catch
             {

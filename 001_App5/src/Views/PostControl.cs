@@ -154,7 +154,7 @@ namespace App5.Views
                 HeightRequest = 200,
                 WidthRequest = (double)App.CurrentAndroidOptions.CurrentScreenWidth.Value,
                 Margin = new Thickness(0),
-                LoadingPlaceholder = "http://www.media.example/img2/loading.gif",
+                LoadingPlaceholder = global::ViewModelOperations.ServerAddress.Resolve("http://www.media.example/img2/loading.gif"),
                 Transformations = new List<FFImageLoading.Work.ITransformation>()
                 {
                       new FFImageLoading.Transformations.CropTransformation(0.7,0,0)

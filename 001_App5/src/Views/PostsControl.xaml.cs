@@ -325,9 +325,9 @@ namespace App5.Views
 
                             }
 
-                            // Custom rows are inserted only after this page's posts have been
-                            // appended.
-                            if (_allPosts != null && _allPosts.Any())
+                            // Custom rows are inserted once a feed, after its first page's posts
+                            // have been appended.
+                            if (_allPosts != null && _allPosts.Any() && !_allPosts.Any(a => a.IsAds))
                                 InsertFeedCustomRows();
 
                             // rView_Refreshing replaces the collection with a new instance, so it
@@ -454,8 +454,7 @@ namespace App5.Views
             _allPosts = new ObservableCollection<PostFinalEntity>();
             _pageNo = 0;
 
-            _topicOrMoodID = null;
-            LoadPosts(_postType);
+            LoadPosts(_postType, null, _topicOrMoodID);
             LoadLastActive();
             
         }

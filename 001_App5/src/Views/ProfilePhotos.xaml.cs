@@ -4,6 +4,7 @@ using System.Linq;
 using App5.ViewModelOperations;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ViewModelOperations;
 
 
 namespace App5.Views
@@ -48,7 +49,7 @@ namespace App5.Views
                     this.IsVisible = true;
                     foreach (var item in photos)
                     {
-                        userPhotos.Add(new UserBasicPhoto() { ImgUrl = "http://photos.example/photos/" +  item + ".jpg", Width = widthReques });
+                        userPhotos.Add(new UserBasicPhoto() { ImgUrl = ServerAddress.Resolve("http://photos.example/photos/" +  item + ".jpg"), Width = widthReques });
                     }
                     BindableLayout.SetItemsSource(FytPhotos, userPhotos);
                     IndLoading.IsVisible = false;

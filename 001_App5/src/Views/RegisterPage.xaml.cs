@@ -12,6 +12,7 @@ using System.Threading.Tasks;
 using Xamarin.Essentials;
 using Color = Xamarin.Forms.Color;
 using App5.Views.Popups;
+using ViewModelOperations;
 
 namespace App5.Views
 {
@@ -244,7 +245,7 @@ namespace App5.Views
                            {
                                FFImageLoading.Forms.CachedImage img = new FFImageLoading.Forms.CachedImage
                                {
-                                   Source = "http://site.example/Images/" + item.ImgName + ".jpg",
+                                   Source = ServerAddress.Resolve("http://site.example/Images/" + item.ImgName + ".jpg"),
                                    Margin = new Thickness()
                                    {
                                        Right = 5

@@ -13,7 +13,7 @@ namespace App5.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TopUsers : ContentPage
     {
-        ObservableCollection<sp_SearchUsersDetails_Result> _usersDataSource;
+        ObservableCollection<SearchUsersThreeOptions_Result> _usersDataSource;
         bool _isLoading;
         bool noMore;
         List<int> _loadedIds;
@@ -23,7 +23,7 @@ namespace App5.Views
             {
                 InitializeComponent();
                 _loadedIds = new List<int>();
-                _usersDataSource = new ObservableCollection<sp_SearchUsersDetails_Result>();
+                _usersDataSource = new ObservableCollection<SearchUsersThreeOptions_Result>();
                 LvUsers.ItemsSource = _usersDataSource;
                 // App.CurrentSearchFilters is shared, so the cursor is cleared and the search type
                 // set here to make the first request start from the top.
@@ -51,7 +51,7 @@ namespace App5.Views
             {
                 try
                 {
-                    var sres = await LanberaApiClient.Instance.PostRequest<SearchFilters, List<sp_SearchUsersDetails_Result>>("users/SearchV2", App.CurrentSearchFilters, false);
+                    var sres = await LanberaApiClient.Instance.PostRequest<SearchFilters, List<SearchUsersThreeOptions_Result>>("users/SearchV3", App.CurrentSearchFilters, false);
 
                     // Drops users already in the list, so a page that repeats rows from the
                     // previous one adds no duplicates.
@@ -64,7 +64,7 @@ namespace App5.Views
                         return;
                     }
                     // The last user's LastActiveTime becomes the cursor for the next request; if
-                    // that user's LastActiveTime is T, the next SearchV2 call sends T.
+                    // that user's LastActiveTime is T, the next SearchV3 call sends T.
                     App.CurrentSearchFilters.LastActiveTime = sres[sres.Count - 1].LastActiveTime;
                     foreach (var item in sres)
                     {
@@ -87,7 +87,7 @@ namespace App5.Views
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var item = LvUsers.SelectedItem as sp_SearchUsersDetails_Result;
+                var item = LvUsers.SelectedItem as SearchUsersThreeOptions_Result;
                 if (item is null)
                 {
                     await App.Current.MainPage.DisplayAlert("Error!", "An error occured, please try again later", "OK");
@@ -105,7 +105,7 @@ namespace App5.Views
                 if (noMore || _isLoading) return;
                 // The item whose LastActiveTime equals the cursor is the last one loaded, so its
                 // appearance asks for the next page.
-                if ((e.Item as sp_SearchUsersDetails_Result).LastActiveTime
+                if ((e.Item as SearchUsersThreeOptions_Result).LastActiveTime
                     == App.CurrentSearchFilters.LastActiveTime)
                 {
                     _isLoading = true;
@@ -147,7 +147,7 @@ namespace App5.Views
                     if (item is null) return;
                     Device.BeginInvokeOnMainThread(async () =>
                     {
-                        await App.OpenUserProfile(item.Name, item.IdStr);
+                        await App.OpenUserProfile(item.Name, item.ID.ToString());
                     });
                 }
             }

@@ -1,4 +1,5 @@
-// Stand-in for Google Mobile Ads (Android.Gms.Ads): no ad is ever served here; each load reports "no fill" to its listener.
+// Stand-in for Google Mobile Ads (Android.Gms.Ads): banners and native ads never fill; interstitials and rewarded ads load, show and close as test ads do.
+using System;
 using Android.App;
 using Android.Content;
 using Android.Gms.Ads.Rewarded;
@@ -15,6 +16,12 @@ namespace Android.Gms.Ads
         {
             public AdRequest Build() => new AdRequest();
         }
+    }
+
+    static class Ad
+    {
+        /// <summary>How long a shown ad stays open.</summary>
+        public static readonly TimeSpan ShowTime = TimeSpan.FromMilliseconds(200);
     }
 
     public class AdSize : Java.Lang.Object
@@ -75,14 +82,24 @@ namespace Android.Gms.Ads
 
         public string AdUnitId { get; set; }
 
-        public bool IsLoaded => false;
+        public bool IsLoaded { get; private set; }
 
         public AdListener AdListener { get; set; }
 
-        public void LoadAd(AdRequest request) => MainLoop.Post(() => AdListener?.OnAdFailedToLoad(AdRequest.ErrorCodeNoFill));
+        public void LoadAd(AdRequest request) => MainLoop.Post(() =>
+        {
+            IsLoaded = true;
+            AdListener?.OnAdLoaded();
+        });
 
+        /// <summary>Opens the ad; it closes a moment later, as when the user closes a test ad.</summary>
         public void Show()
         {
+            if (!IsLoaded)
+                return;
+            IsLoaded = false;
+            MainLoop.Post(() => AdListener?.OnAdOpened());
+            MainLoop.Post(() => AdListener?.OnAdClosed(), Ad.ShowTime);
         }
     }
 
@@ -143,17 +160,42 @@ namespace Android.Gms.Ads.Rewarded
         int Amount { get; }
     }
 
+    /// <summary>The reward of the test ad: 10 coins.</summary>
+    class RewardItem : Java.Lang.Object, IRewardItem
+    {
+        public int Amount => 10;
+    }
+
     public class RewardedAd : Java.Lang.Object
     {
         public RewardedAd(Context context, string adUnitId)
         {
         }
 
-        public bool IsLoaded => false;
+        public bool IsLoaded { get; private set; }
 
-        public void LoadAd(AdRequest request, RewardedAdLoadCallback callback) => MainLoop.Post(() => callback.OnRewardedAdFailedToLoad(AdRequest.ErrorCodeNoFill));
+        public void LoadAd(AdRequest request, RewardedAdLoadCallback callback) => MainLoop.Post(() =>
+        {
+            IsLoaded = true;
+            callback.OnRewardedAdLoaded();
+        });
 
-        public void Show(Activity activity, RewardedAdCallback callback) => callback.OnRewardedAdFailedToShow(0);
+        /// <summary>Opens the ad, which plays to its end and earns the reward; it closes a moment later.</summary>
+        public void Show(Activity activity, RewardedAdCallback callback)
+        {
+            if (!IsLoaded)
+            {
+                callback.OnRewardedAdFailedToShow(0);
+                return;
+            }
+            IsLoaded = false;
+            MainLoop.Post(() =>
+            {
+                callback.OnRewardedAdOpened();
+                callback.OnUserEarnedReward(new RewardItem());
+            });
+            MainLoop.Post(callback.OnRewardedAdClosed, Ads.Ad.ShowTime);
+        }
     }
 
     public class RewardedAdLoadCallback : Java.Lang.Object

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ViewModelOperations;
 
 namespace App5.Views.Users
 {
@@ -177,7 +178,7 @@ namespace App5.Views.Users
                 HorizontalOptions = LayoutOptions.Center,
                 HeightRequest = width,
                 Transformations = new List<FFImageLoading.Work.ITransformation>() { new FFImageLoading.Transformations.CropTransformation() },
-                Source = $"http://photos.example/photos/{imgUrl}.jpg",
+                Source = ServerAddress.Resolve($"http://photos.example/photos/{imgUrl}.jpg"),
                 Aspect = Aspect.AspectFill
             };
             photoLayout.Children.Add(mainImage);

@@ -8,6 +8,7 @@ using FFImageLoading.Transformations;
 using SharedModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using ViewModelOperations;
 
 namespace App5.Views.Users
 {
@@ -61,7 +62,7 @@ namespace App5.Views.Users
                         {
                             // The URL is captured per iteration, so each tap handler opens its own
                             // photo rather than the last one built.
-                            var url = $"http://media-host.example/photos/{result[i]}.jpg";
+                            var url = ServerAddress.Resolve($"http://media-host.example/photos/{result[i]}.jpg");
                            
                             var layout = new CachedImage
                             {
