@@ -53,6 +53,14 @@ namespace App5.Tests
             return Run("type TxtCode " + TestServer.Get("test/LastVerificationCode?email=" + name + "@example.com").Trim('"'), "tap BtnRefresh");
         }
 
+        /// <summary>Runs a page's own handler, for controls that the host can't reach yet.</summary>
+        public string Call(object page, string handler, params object[] args)
+        {
+            page.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .First(m => m.Name == handler && m.GetParameters().Length == args.Length).Invoke(page, args);
+            return Run("show");
+        }
+
         public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
     }
 }

@@ -52,5 +52,24 @@ namespace App5.Tests
             using (var client = new HttpClient())
                 return client.GetStringAsync(url.Value + "/" + path).Result;
         }
+
+        public static string Post(string path, object body)
+        {
+            using (var client = new HttpClient())
+                return client.PostAsync(url.Value + "/" + path, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), System.Text.Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        public static string IdOf(string name) =>
+            Newtonsoft.Json.Linq.JObject.Parse(Post("users/Login", new { username = name, password = "secret1" }))["UserId"].ToString();
+
+        /// <summary>A second user, over the REST API: registers and, when text is given, posts it.</summary>
+        public static string NewUser(string text = null, string moodId = null, string topicId = null)
+        {
+            var name = Session.NewName();
+            Post("users/Register", new { Name = name, Password = "secret1", Email = name + "@example.com" });
+            if (text != null)
+                Post("Posts/SubmitPost", new { Name = name, Content = "&" + text, MoodId = moodId, TopicId = topicId });
+            return name;
+        }
     }
 }

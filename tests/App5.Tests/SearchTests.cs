@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using App5.Views;
+using SharedModel;
+using Xamarin.Forms;
+using Xunit;
+
+namespace App5.Tests
+{
+    public class SearchTests
+    {
+        [Fact]
+        public void AslAndInterestsSearchesListTheMatchingUsersByName()
+        {
+            var music = new[] { new { ID = TestServer.Get("Interests/GetInterests").Split('"').SkipWhile(t => t != "ID").ElementAt(2) } };
+            var other = TestServer.NewUser();
+            var otherId = TestServer.IdOf(other);
+            TestServer.Post("hmu/AddUserHmu", new { UserId = otherId, TypeId = 0, Asl_Age = 25, Asl_Sex = true, Asl_SexText = "Male", Asl_Location = "Egypt" });
+            TestServer.Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = music });
+            var session = new Session();
+            session.RegisterVerified(Session.NewName());
+            TestServer.Post("hmu/AddUserHmu", new { UserId = App.CurrentUserId, TypeId = 0, Asl_Age = 30 });
+            TestServer.Post("UserProfile/UpdateProfile", new { Id = App.CurrentUserId, CommonLikes = music });
+
+            Shell.Current.GoToAsync("InterestsSearch");
+            Assert.Contains("Label \"" + other, session.Run("wait 2"));
+            var rows = ((IEnumerable<sp_SearchUsersDetails_Result>)Shell.Current.CurrentPage.FindByName<CollectionView>("cVUsers").ItemsSource).ToList();
+            Assert.Contains(rows, r => r.Name == other && r.UserIterests == "Music");
+
+            var page = Shell.Current.CurrentPage;
+            page.FindByName<Entry>("TxtAge").Text = "25";
+            session.Call(page, "Button_Clicked", null, EventArgs.Empty);
+            var screen = session.Run("wait 1");
+            Assert.Contains("Label \"" + other, screen);
+            Assert.Contains("25 / Male / Egypt", screen);
+        }
+
+        [Fact]
+        public void TopUsersShowAgeGenderAndCountry()
+        {
+            var other = TestServer.NewUser("a post to earn points");
+            TestServer.Post("UserProfile/UpdateProfile", new { Id = TestServer.IdOf(other), Age = "27", Gender = "Female", Latitude = "Kenya" });
+            var session = new Session();
+            session.RegisterVerified(Session.NewName());
+            Shell.Current.GoToAsync("TopUsers");
+            var screen = session.Run("wait 1");
+            Assert.Contains("\"" + other, screen);
+            Assert.Contains("\"Kenya\"", screen);
+            Assert.Contains("\"Female\"", screen);
+        }
+    }
+}
