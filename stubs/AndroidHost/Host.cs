@@ -26,12 +26,12 @@ namespace AndroidHost
         /// <summary>True once the app has no activity left.</summary>
         public bool Exited => Phone.Activities.Count == 0;
 
-        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5"), an activity by full type name, or a Forms page by full type name
+        /// <summary>Starts a project folder's [Activity(MainLauncher = true)] (e.g. "001_App5"; its MainActivity where it has several), an activity by full type name, or a Forms page by full type name
         /// (asDetail: as the Detail of a plain MasterDetailPage), on the calling thread; returns the screen.</summary>
         public string Start(string target, bool asDetail = false)
         {
             var type = folders.TryGetValue(target.TrimEnd('/'), out var assembly)
-                ? Assembly.Load(assembly).GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
+                ? Assembly.Load(assembly).GetTypes().Where(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true).MinBy(t => t.Name != "MainActivity")
                 : folders.Values.Select(a => Assembly.Load(a).GetType(target)).FirstOrDefault(t => t != null);
             if (type != null && typeof(Xamarin.Forms.Page).IsAssignableFrom(type))
             {
