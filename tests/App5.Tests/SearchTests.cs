@@ -48,6 +48,7 @@ namespace App5.Tests
             Assert.Contains("\"" + other, screen);
             Assert.Contains("\"Kenya\"", screen);
             Assert.Contains("\"Female\"", screen);
+            Assert.Matches("Label #LblName \"" + other, session.Run("tap " + other));
         }
     }
 }
