@@ -32,7 +32,7 @@ namespace App5.Tests
             App.OpenUserProfile(other, otherId);
             var screen = session.Run("show");
             Assert.Contains("UserProfile", screen);
-            Assert.Matches("Label #LblName \"" + other, screen);
+            Assert.Matches("Label #LblName \"" + other, session.WaitFor("Label #LblName \"" + other));
         }
 
         [Fact]
