@@ -56,6 +56,22 @@ namespace App5.Tests
         /// <summary>The index of the list item that shows the text.</summary>
         public string ItemOf(string text) => Regex.Matches(Screen[..Screen.IndexOf(text)], @"item #(\d+)")[^1].Groups[1].Value;
 
+        /// <summary>Runs a page's own handler, for controls that the host can't reach yet.</summary>
+        public string Call(object page, string handler, params object[] args)
+        {
+            page.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)
+                .First(m => m.Name == handler && m.GetParameters().Length == args.Length).Invoke(page, args);
+            return Run("show");
+        }
+
+        /// <summary>Waits (10 s at most) until the screen matches the pattern: what comes over the network may take longer than the host's quiet time.</summary>
+        public string WaitFor(string pattern)
+        {
+            for (int i = 0; i < 20 && !Regex.IsMatch(Screen, pattern); i++)
+                Run("wait 0.5");
+            return Screen;
+        }
+
         public static string NewName() => "u" + Guid.NewGuid().ToString("N").Substring(0, 10);
     }
 }

@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Http;
-using System.Net.Http.Json;
 using System.Net.Sockets;
-using System.Text.Json;
 using System.Threading;
 
 namespace App5.Tests
@@ -58,7 +56,20 @@ namespace App5.Tests
         public static string Post(string path, object body)
         {
             using (var client = new HttpClient())
-                return client.PostAsync(url.Value + "/" + path, JsonContent.Create(body, options: new JsonSerializerOptions())).Result.Content.ReadAsStringAsync().Result;
+                return client.PostAsync(url.Value + "/" + path, new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(body), System.Text.Encoding.UTF8, "application/json")).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        public static string IdOf(string name) =>
+            Newtonsoft.Json.Linq.JObject.Parse(Post("users/Login", new { username = name, password = "secret1" }))["UserId"].ToString();
+
+        /// <summary>A second user, over the REST API: registers and, when text is given, posts it.</summary>
+        public static string NewUser(string text = null, string moodId = null, string topicId = null)
+        {
+            var name = Session.NewName();
+            Post("users/Register", new { Name = name, Password = "secret1", Email = name + "@example.com" });
+            if (text != null)
+                Post("Posts/SubmitPost", new { Name = name, Content = "&" + text, MoodId = moodId, TopicId = topicId });
+            return name;
         }
     }
 }
