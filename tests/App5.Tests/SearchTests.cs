@@ -41,6 +41,8 @@ namespace App5.Tests
         {
             var other = TestServer.NewUser("a post to earn points");
             TestServer.Post("UserProfile/UpdateProfile", new { Id = TestServer.IdOf(other), Age = "27", Gender = "Female", Latitude = "Kenya" });
+            // The page holds the 20 users with the most points of all the tests' users.
+            TestServer.Get("users/AddPointsToUser?userid=" + TestServer.IdOf(other) + "&amount=1000");
             var session = new Session();
             session.RegisterVerified(Session.NewName());
             Shell.Current.GoToAsync("TopUsers");
