@@ -217,8 +217,9 @@ namespace App5.Views
                         photoView.GestureRecognizers.Add(tapRecognizer);
                         // This cast holds only for bubbles built by the unsent constructor; the
                         // sent constructor's Grid would make it throw.
-                        StackLayout contentLayout = (StackLayout)Content;
-                        contentLayout.Children.Insert(contentLayout.Children.Count - 1, photoView);
+                        OnPropertyChanged(nameof(ImageUrl));
+                        if (Content is StackLayout contentLayout)
+                            contentLayout.Children.Insert(contentLayout.Children.Count - 1, photoView);
                     });
                 }
                 string result = await MessagesOperations.Instance.SendMessage(BubbleConvo);
@@ -401,9 +402,18 @@ namespace App5.Views
         {
             set
             {
-                Device.BeginInvokeOnMainThread(() => { _lblTime.Text = GetTimeString(value); });
+                Device.BeginInvokeOnMainThread(() => { _lblTime.Text = GetTimeString(value); OnPropertyChanged(nameof(MsgTimeAgo)); });
             }
         }
+
+        // What the message cells bind to.
+        public string MsgContent => BubbleConvo.MsgContent;
+        public string ImageUrl => ImgUrl;
+        public bool ImgIsVisible => _hasImage;
+        public bool IsOnlyEmojis => _isOnlyEmojis;
+        public int FontSize => _fontSize;
+        public string MsgTimeAgo => _lblTime?.Text;
+        public string TimePosition => IsSelfMsg ? "End" : "Start";
 
         #region Constructors
 

@@ -143,7 +143,7 @@ namespace App5.Views
             }
         }
 
-        private void NavBar_OnTitleClick(object sender)
+        protected virtual void NavBar_OnTitleClick(object sender)
         {
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -217,7 +217,7 @@ namespace App5.Views
             Device.BeginInvokeOnMainThread(async() =>
             {
                 txtMsg.Text = string.Empty;
-                layoutLabels.Children.Add(labelChat);
+                AddChatBubble(labelChat);
 
                 await Task.Run(() => Task.Delay(100));
             });
@@ -312,7 +312,7 @@ namespace App5.Views
             Device.BeginInvokeOnMainThread(() =>
             {
                 txtMsg.Text = string.Empty;
-                layoutLabels.Children.Add(labelChat);
+                AddChatBubble(labelChat);
 
                 this.scrView.ScrollToAsync(labelChat, ScrollToPosition.End, false);
             });
@@ -450,7 +450,7 @@ namespace App5.Views
 
                     chatBubbles.Add(lastBubble);
 
-                    layoutLabels.Children.Add(lastBubble);
+                    AddChatBubble(lastBubble);
 
                     scrView.ScrollToAsync(lastBubble, ScrollToPosition.End, false);
                 }
@@ -458,7 +458,7 @@ namespace App5.Views
                 {
                     var gg = new ChatBubble(item, false);
                     chatBubbles.Add(gg);
-                    layoutLabels.Children.Add(gg);
+                    AddChatBubble(gg);
                 }
 
                 // This records the id so the same message from an overlapping poll is skipped next
@@ -468,8 +468,9 @@ namespace App5.Views
         }
 
 
-        private void AddChatBubble()
+        protected virtual void AddChatBubble(ChatBubble bubble)
         {
+            layoutLabels.Children.Add(bubble);
         }
         #endregion
         #region Events

@@ -1,11 +1,15 @@
 using App5.CustomControls;
+using App5.Views.Popups;
+using FFImageLoading.Forms;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace App5.Views
 {
     /// <summary>
     /// The chat page of the shell (route "ChatPage?id=&amp;name="): ChatPage, which chats with the
-    /// user App.CurrentTargetedUserId/Name, told its user by the route's query.
+    /// user App.CurrentTargetedUserId/Name, told its user by the route's query. Above the messages
+    /// it holds the warning and the question of shared interests; the messages show in the chat cells.
     /// </summary>
     [QueryProperty(nameof(CurrentTargetedUserId), "id")]
     [QueryProperty(nameof(CurrentTargetedUserName), "name")]
@@ -14,6 +18,17 @@ namespace App5.Views
         // Runs before ChatPage's constructor, so that it loads no earlier chat; the chat loads
         // once the route gives its user.
         readonly bool _targetCleared = ClearTarget();
+        readonly StackLayout _messagesLayout;
+        ChatInterestsBox _interestsBox;
+
+        public NewChatPage()
+        {
+            _messagesLayout = (StackLayout)this.FindByName<Frame>("gridPanel").Parent;
+            _messagesLayout.Children.Insert(0, new ChatWarning());
+            var tapPhoto = new TapGestureRecognizer();
+            tapPhoto.Tapped += (s, e) => PopupNavigation.Instance.PushAsync(new ProfileOptionsPopup(CurrentTargetedUserId, CurrentTargetedUserName));
+            this.FindByName<ChatNavigationBar>("NavBar").FindByName<CachedImage>("ImgUserPhoto").GestureRecognizers.Add(tapPhoto);
+        }
 
         public string CurrentTargetedUserId
         {
@@ -22,6 +37,7 @@ namespace App5.Views
             {
                 App.CurrentTargetedUserId = value;
                 LoadConvos();
+                ShowInterestsQuestion();
             }
         }
 
@@ -32,21 +48,62 @@ namespace App5.Views
             {
                 App.CurrentTargetedUserName = value;
                 this.FindByName<ChatNavigationBar>("NavBar").ChatToName = value;
+                ShowInterestsQuestion();
             }
         }
 
         /// <summary>
-        /// This page shows no interests question, so there is none to close.
+        /// Closes the question of shared interests when it is open.
         /// </summary>
         public bool CloseInterestsQuestion()
         {
-            return false;
+            if (_interestsBox == null || !_interestsBox.IsVisible || !_interestsBox.HasInterests)
+                return false;
+            _interestsBox.IsVisible = false;
+            return true;
+        }
+
+        protected override void AddChatBubble(ChatBubble bubble)
+        {
+            bubble.Content = bubble.ImgIsVisible ? bubble.IsSelfMsg ? new SelfImageChatCell() : new ImageChatCell()
+                : bubble.IsOnlyEmojis ? new EmojiChatCell() : bubble.IsSelfMsg ? new SelfChatCell() : (View)new ChatCell();
+            bubble.Content.BindingContext = bubble;
+            bubble.Padding = bubble.Margin = 0;
+            bubble.BackgroundColor = bubble.BorderColor = Color.Transparent;
+            bubble.HasShadow = false;
+            bubble.HorizontalOptions = LayoutOptions.Fill;
+            base.AddChatBubble(bubble);
+        }
+
+        protected override void NavBar_OnTitleClick(object sender)
+        {
+            Device.BeginInvokeOnMainThread(async () => await App.OpenUserProfile(CurrentTargetedUserName, CurrentTargetedUserId));
         }
 
         protected override void OnAppearing()
         {
             PagesInstances.CurrentPage = this;
             base.OnAppearing();
+            ShowInterestsQuestion();
+        }
+
+        /// <summary>
+        /// The box reads its user from the current page as it is built, so it comes once the page
+        /// is current and the route has given its user.
+        /// </summary>
+        void ShowInterestsQuestion()
+        {
+            if (_interestsBox == null && PagesInstances.CurrentPage == this
+                && !string.IsNullOrEmpty(CurrentTargetedUserId) && !string.IsNullOrEmpty(CurrentTargetedUserName))
+            {
+                _interestsBox = new ChatInterestsBox();
+                _interestsBox.InterestIsSelected += interest =>
+                {
+                    this.FindByName<Entry>("txtMsg").Text = interest;
+                    CloseInterestsQuestion();
+                };
+                _messagesLayout.Children.Insert(1, _interestsBox);
+            }
         }
 
         protected override void OnDisappearing()

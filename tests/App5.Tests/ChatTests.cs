@@ -1,0 +1,55 @@
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Json;
+using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using App5.Views;
+using Xamarin.Forms;
+using Xunit;
+
+namespace App5.Tests
+{
+    public class ChatTests
+    {
+        static JsonElement Post(string path, object body)
+        {
+            using (var client = new HttpClient())
+                return client.PostAsync(TestServer.NewDevice() + "/" + path, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"))
+                    .Result.Content.ReadFromJsonAsync<JsonElement>().Result;
+        }
+
+        [Fact]
+        public void TheChatAsksOfSharedInterestsSendsAndReceives()
+        {
+            var session = new Session();
+            session.RegisterVerified(Session.NewName());
+            var other = Session.NewName();
+            Post("users/Register", new { Name = other, Password = "secret1" });
+            var otherId = Post("users/Login", new { username = other, password = "secret1" }).GetProperty("UserId").GetString();
+            var interests = JsonDocument.Parse(TestServer.Get("Interests/GetInterests")).RootElement.EnumerateArray()
+                .Select(i => new { ID = i.GetProperty("ID").GetString() }).ToList();
+            Post("UserProfile/UpdateProfile", new { Id = App.CurrentUserId, CommonLikes = interests.Take(2) });
+            Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = interests.Take(3) });
+
+            Shell.Current.GoToAsync($"ChatPage?id={otherId}&name={other}");
+            var screen = session.Run("wait 1");
+            Assert.Contains("#C1 \"Common interests between you and " + other, screen);
+            Assert.Equal(2, Regex.Matches(screen.Substring(screen.IndexOf("#LayoutUserTopics\n"), screen.IndexOf("#NC1") - screen.IndexOf("#LayoutUserTopics\n")), "Frame").Count);
+
+            session.Run("type txtMsg hello there", "tap ImgSend");
+            TestServer.Get($"Messages/NotifyAll?userName={other}&status=2");
+            TestServer.Get($"Messages/SetUserChatStatus?userName={other}&targetUserName={App.CurrentUserName}&isTyping=true");
+            Assert.Contains("#LblStatus \"Typing...\"", session.Run("wait 1"));
+            Post("Messages/SendMessage", new { UserFromId = otherId, UserToId = App.CurrentUserId, MsgContent = "fine thanks" });
+            Post("Messages/SendMessage", new { UserFromId = otherId, UserToId = App.CurrentUserId, MsgContent = "😀" });
+            session.Run("wait 2");
+            var page = Assert.IsType<NewChatPage>(PagesInstances.CurrentPage);
+            Assert.Equal(new[] { "SelfChatCell", "ChatCell", "EmojiChatCell" },
+                page.FindByName<StackLayout>("layoutLabels").Children.Select(b => ((ChatBubble)b).Content.GetType().Name));
+
+            Assert.DoesNotContain("Common interests", session.Run("back"));
+            Assert.Same(page, PagesInstances.CurrentPage);
+        }
+    }
+}
