@@ -37,7 +37,6 @@ namespace App5.Views
             {
                 App.CurrentTargetedUserId = value;
                 LoadConvos();
-                ShowInterestsQuestion();
             }
         }
 
@@ -48,7 +47,6 @@ namespace App5.Views
             {
                 App.CurrentTargetedUserName = value;
                 this.FindByName<ChatNavigationBar>("NavBar").ChatToName = value;
-                ShowInterestsQuestion();
             }
         }
 
@@ -84,17 +82,9 @@ namespace App5.Views
         {
             PagesInstances.CurrentPage = this;
             base.OnAppearing();
-            ShowInterestsQuestion();
-        }
-
-        /// <summary>
-        /// The box reads its user from the current page as it is built, so it comes once the page
-        /// is current and the route has given its user.
-        /// </summary>
-        void ShowInterestsQuestion()
-        {
-            if (_interestsBox == null && PagesInstances.CurrentPage == this
-                && !string.IsNullOrEmpty(CurrentTargetedUserId) && !string.IsNullOrEmpty(CurrentTargetedUserName))
+            // The box reads its user from the current page as it is built, so it comes once the
+            // page is current and the route has given its user.
+            if (_interestsBox == null && !string.IsNullOrEmpty(CurrentTargetedUserId))
             {
                 _interestsBox = new ChatInterestsBox();
                 _interestsBox.InterestIsSelected += interest =>
