@@ -142,6 +142,7 @@ namespace App5.Views
                             _items.Clear();
                             _noMore = false;
                             LoadConvos(App.CurrentUserId);
+                            UpdateRequestsTitle();
                         }
                         else
                         {
@@ -353,11 +354,8 @@ namespace App5.Views
                 {
                     var count = await LanberaApiClient.Instance.GetRequest<int>("Messages/GetChatRequests?userToId=" + App.CurrentUserId);
 
-                    // A zero count leaves the title unchanged. Failures are ignored.
-                    if (count > 0)
-                    {
-                        subRequests.Title = $"Requests ({count})";
-                    }
+                    // Failures are ignored.
+                    subRequests.Title = count > 0 ? $"Requests ({count})" : "Requests";
                 }
                 catch
                 {
