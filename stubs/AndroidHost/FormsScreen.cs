@@ -4,7 +4,9 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 
@@ -64,7 +66,7 @@ namespace AndroidHost
                     AddPage(node, tabs.CurrentPage);
                     break;
                 case FlyoutPage flyout:
-                    node.Children.Add(new Node("flyout", state: flyout.IsPresented ? "open" : "closed") { Tap = () => flyout.IsPresented = !flyout.IsPresented });
+                    node.Children.Add(new Node("flyout", "flyout", state: flyout.IsPresented ? "open" : "closed") { Tap = () => flyout.IsPresented = !flyout.IsPresented });
                     AddPage(node, flyout.IsPresented ? flyout.Flyout : null);
                     AddPage(node, flyout.Detail);
                     break;
@@ -133,6 +135,7 @@ namespace AndroidHost
                     node.Text = picker.Title;
                     node.State = picker.SelectedIndex >= 0 ? picker.Items[picker.SelectedIndex] : null;
                     node.Pick = i => picker.SelectedIndex = i;
+                    node.Children.AddRange(picker.Items.Select((item, i) => new Node("item", i.ToString(), item)));
                     break;
                 case DatePicker date:
                     node.State = date.Date.ToString(date.Format, CultureInfo.CurrentCulture);
@@ -148,6 +151,15 @@ namespace AndroidHost
                 case ItemsView items:
                     children = Items(items, node);
                     break;
+                case TableView table:
+                    children = TableCells(table);
+                    break;
+                case WebView web:
+                    // The page's text: the HTML without its style and tags.
+                    node.Text = web.Source is HtmlWebViewSource html
+                        ? WebUtility.HtmlDecode(Regex.Replace(Regex.Replace(html.Html ?? "", "<style.*?</style>|<[^>]*>", " ", RegexOptions.Singleline), @"\s+", " ")).Trim()
+                        : (web.Source as UrlWebViewSource)?.Url;
+                    break;
             }
             if (element is IButtonController clickable)
             {
@@ -158,6 +170,11 @@ namespace AndroidHost
                 node.Tap = () => taps.ForEach(t => t.SendTapped(view));
             }
             node.Children.AddRange(children);
+            // A touch on a child without a tap of its own reaches its nearest parent's tap gesture.
+            foreach (var child in node.Tap == null ? Enumerable.Empty<Node>() : node.Children.SelectMany(c => c.All()).Where(c => c.Tap == null))
+            {
+                child.Tap = node.Tap;
+            }
             return node.Name == null && node.Text == null && node.State == null && node.Tap == null && node.Type == null && node.Pick == null && element is not ListView && element is not ItemsView
                 ? node.Children
                 : new[] { node };
@@ -181,6 +198,26 @@ namespace AndroidHost
             }
             node.Pick = i => list.NotifyRowTapped(rows[i].Group, rows[i].Index, null);
             return rows.Select((row, i) => Item(i, row.Item, list.ItemTemplate, list, () => node.Pick(i)));
+        }
+
+        /// <summary>A table's sections and cells; a tap on a cell or on what it shows taps the cell.</summary>
+        static IEnumerable<Node> TableCells(TableView table)
+        {
+            return table.Root.Select(section =>
+            {
+                var node = new Node("section", text: section.Title);
+                foreach (var cell in section)
+                {
+                    var row = new Node(cell.GetType().Name, cell.StyleId, (cell as TextCell)?.Text, (cell as TextCell)?.Detail);
+                    row.Children.AddRange(cell is ViewCell view ? Elements(view.View) : Enumerable.Empty<Node>());
+                    foreach (var shown in row.All())
+                    {
+                        shown.Tap ??= () => ((ITableViewController)table).Model.RowSelected(cell);
+                    }
+                    node.Children.Add(row);
+                }
+                return node;
+            });
         }
 
         static IEnumerable<Node> Items(ItemsView items, Node node)
