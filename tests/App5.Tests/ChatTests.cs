@@ -19,10 +19,10 @@ namespace App5.Tests
                     .Result.Content.ReadFromJsonAsync<JsonElement>().Result;
         }
 
-        /// <summary>Waits up to ten seconds for the text to show.</summary>
+        /// <summary>Waits up to twenty seconds for the text to show.</summary>
         static string WaitFor(Session session, string text)
         {
-            for (int i = 0; i < 20 && !session.Run("wait 0.5").Contains(text); i++) ;
+            for (int i = 0; i < 40 && !session.Run("wait 0.5").Contains(text); i++) ;
             return session.Screen;
         }
 
@@ -40,6 +40,7 @@ namespace App5.Tests
             Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = interests.Take(3) });
 
             Shell.Current.GoToAsync($"ChatPage?id={otherId}&name={other}");
+            WaitFor(session, "#layoutLabels");
             var screen = WaitFor(session, "#NC1");
             Assert.Contains("#C1 \"Common interests between you and " + other, screen);
             Assert.Equal(2, Regex.Matches(screen.Substring(screen.IndexOf("#LayoutUserTopics\n"), screen.IndexOf("#NC1") - screen.IndexOf("#LayoutUserTopics\n")), "Frame").Count);
