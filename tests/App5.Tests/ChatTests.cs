@@ -29,6 +29,9 @@ namespace App5.Tests
         [Fact]
         public void TheChatAsksOfSharedInterestsSendsAndReceives()
         {
+            // A new process: no hub connection of an earlier test's user.
+            App.CurrentSignalRClient?.CloseConnection();
+            App.CurrentSignalRClient = null;
             var session = new Session();
             session.RegisterVerified(Session.NewName());
             var other = Session.NewName();
