@@ -16,6 +16,8 @@ namespace AndroidHost
 {
     public class Host
     {
+        static Host() => HttpWatch.Start();
+
         static readonly Dictionary<string, string> folders = new Dictionary<string, string>
         {
             ["001_App5"] = "App5",

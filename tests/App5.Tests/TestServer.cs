@@ -42,6 +42,8 @@ namespace App5.Tests
         /// <summary>Points the app at the server and gives it a new, empty data folder.</summary>
         public static string NewDevice()
         {
+            // The whole suite shares one process with the server: a second of quiet, not the host's 300 ms, tells that the app is done.
+            AndroidHost.Host.Quiet = TimeSpan.FromSeconds(1);
             Environment.SetEnvironmentVariable("APP5_SERVER_URL", url.Value);
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", Directory.CreateTempSubdirectory().FullName);
             return url.Value;

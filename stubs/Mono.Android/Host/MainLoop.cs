@@ -17,6 +17,9 @@ namespace Android.Host
 
         public static bool IsMainThread => Environment.CurrentManagedThreadId == ThreadId;
 
+        /// <summary>True while the app waits for something that will post here (a reply from the network): the loop is not quiet then.</summary>
+        public static Func<bool> Busy { get; set; }
+
         /// <summary>Raised on the main thread each time the queue has run dry.</summary>
         public static event Action Idle;
 
@@ -83,7 +86,7 @@ namespace Android.Host
                     idleRaised = true;
                     Idle?.Invoke();
                 }
-                else if (clock.ElapsedMilliseconds - lastWork >= quiet.TotalMilliseconds)
+                else if (clock.ElapsedMilliseconds - lastWork >= quiet.TotalMilliseconds && Busy?.Invoke() != true)
                 {
                     return;
                 }
