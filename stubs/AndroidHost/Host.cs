@@ -53,6 +53,8 @@ namespace AndroidHost
             Overlays.Loading = () => Acr.UserDialogs.UserDialogs.Instance.LoadingTitle;
             // A new process shows no loading left by the last one.
             Acr.UserDialogs.UserDialogs.Instance.HideLoading();
+            // Nor pages of the last one that still listen to MessagingCenter.
+            typeof(Xamarin.Forms.MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             Phone.Launch(activity, app);
             Pump();
             return Screen();

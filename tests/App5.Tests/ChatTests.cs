@@ -1,7 +1,4 @@
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Json;
-using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using App5.Views;
@@ -12,12 +9,7 @@ namespace App5.Tests
 {
     public class ChatTests
     {
-        static JsonElement Post(string path, object body)
-        {
-            using (var client = new HttpClient())
-                return client.PostAsync(TestServer.NewDevice() + "/" + path, new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json"))
-                    .Result.Content.ReadFromJsonAsync<JsonElement>().Result;
-        }
+        static JsonElement Post(string path, object body) => JsonDocument.Parse(TestServer.Post(path, body)).RootElement;
 
         /// <summary>Waits up to twenty seconds for the text to show.</summary>
         static string WaitFor(Session session, string text)
@@ -29,9 +21,6 @@ namespace App5.Tests
         [Fact]
         public void TheChatAsksOfSharedInterestsSendsAndReceives()
         {
-            // A new process: no hub connection of an earlier test's user.
-            App.CurrentSignalRClient?.CloseConnection();
-            App.CurrentSignalRClient = null;
             var session = new Session();
             session.RegisterVerified(Session.NewName());
             var other = Session.NewName();

@@ -15,6 +15,10 @@ namespace App5.Tests
         {
             if (newDevice)
                 TestServer.NewDevice();
+            // A new process: no user or hub connection of the last session (the hub client starts as soon as a user id is set).
+            App.CurrentSignalRClient?.CloseConnection();
+            App.CurrentSignalRClient = null;
+            App.CurrentUserId = App.CurrentUserName = null;
             Screen = Host.Start("002_App5Droid");
         }
 
