@@ -11,13 +11,6 @@ namespace App5.Tests
     {
         static JsonElement Post(string path, object body) => JsonDocument.Parse(TestServer.Post(path, body)).RootElement;
 
-        /// <summary>Waits up to twenty seconds for the text to show.</summary>
-        static string WaitFor(Session session, string text)
-        {
-            for (int i = 0; i < 40 && !session.Run("wait 0.5").Contains(text); i++) ;
-            return session.Screen;
-        }
-
         [Fact]
         public void TheChatAsksOfSharedInterestsSendsAndReceives()
         {
@@ -32,18 +25,18 @@ namespace App5.Tests
             Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = interests.Take(3) });
 
             Shell.Current.GoToAsync($"ChatPage?id={otherId}&name={other}");
-            WaitFor(session, "#layoutLabels");
-            var screen = WaitFor(session, "#NC1");
+            session.WaitFor("#layoutLabels");
+            var screen = session.WaitFor("#NC1");
             Assert.Contains("#C1 \"Common interests between you and " + other, screen);
             Assert.Equal(2, Regex.Matches(screen.Substring(screen.IndexOf("#LayoutUserTopics\n"), screen.IndexOf("#NC1") - screen.IndexOf("#LayoutUserTopics\n")), "Frame").Count);
 
             session.Run("type txtMsg hello there", "tap ImgSend");
             TestServer.Get($"Messages/NotifyAll?userName={other}&status=2");
             TestServer.Get($"Messages/SetUserChatStatus?userName={other}&targetUserName={App.CurrentUserName}&isTyping=true");
-            Assert.Contains("#LblStatus \"Typing...\"", WaitFor(session, "Typing..."));
+            Assert.Contains("#LblStatus \"Typing...\"", session.WaitFor("Typing..."));
             Post("Messages/SendMessage", new { UserFromId = otherId, UserToId = App.CurrentUserId, MsgContent = "fine thanks" });
             Post("Messages/SendMessage", new { UserFromId = otherId, UserToId = App.CurrentUserId, MsgContent = "😀" });
-            WaitFor(session, "😀");
+            session.WaitFor("😀");
             var page = Assert.IsType<NewChatPage>(PagesInstances.CurrentPage);
             Assert.Equal(new[] { "SelfChatCell", "ChatCell", "EmojiChatCell" },
                 page.FindByName<StackLayout>("layoutLabels").Children.Select(b => ((ChatBubble)b).Content.GetType().Name));

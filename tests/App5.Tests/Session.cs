@@ -68,10 +68,10 @@ namespace App5.Tests
             return Run("show");
         }
 
-        /// <summary>Waits (10 s at most) until the screen matches the pattern: what comes over the network may take longer than the host's quiet time.</summary>
+        /// <summary>Waits (20 s at most) until the screen matches the pattern: what comes over the network may take longer than the host's quiet time.</summary>
         public string WaitFor(string pattern)
         {
-            for (int i = 0; i < 20 && !Regex.IsMatch(Screen, pattern); i++)
+            for (int i = 0; i < 40 && !Regex.IsMatch(Screen, pattern); i++)
                 Run("wait 0.5");
             return Screen;
         }
