@@ -146,12 +146,20 @@ namespace AndroidHost
             {
                 throw new ArgumentException("say what to act on");
             }
-            var roots = Roots();
-            var top = roots[^2].Concat(roots[^1]).SelectMany(n => n.All()).ToList();
             var item = Regex.Match(query, @"^(.+) (\d+)$");
-            return Match(top, query, can)
-                ?? (item.Success ? Match(top.Where(n => n.Kind == "item" && n.Name == item.Groups[2].Value).SelectMany(n => n.All()), item.Groups[1].Value, can) : null)
-                ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
+            // As a user does, the host gives a page that is still coming up a few seconds to show the control.
+            for (int tries = 0; ; tries++)
+            {
+                var roots = Roots();
+                var top = roots[^2].Concat(roots[^1]).SelectMany(n => n.All()).ToList();
+                var found = Match(top, query, can)
+                    ?? (item.Success ? Match(top.Where(n => n.Kind == "item" && n.Name == item.Groups[2].Value).SelectMany(n => n.All()), item.Groups[1].Value, can) : null);
+                if (found != null || tries == 40)
+                {
+                    return found ?? throw new ArgumentException($"nothing on the screen answers \"{query}\"");
+                }
+                MainLoop.Pump(TimeSpan.FromMilliseconds(250), TimeSpan.FromMilliseconds(250));
+            }
         }
 
         /// <summary>The first node named so, else the first showing that text (as printed, or one of its lines or spans), else the last around such a text.</summary>
