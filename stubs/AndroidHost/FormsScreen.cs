@@ -123,7 +123,7 @@ namespace AndroidHost
             {
                 case Label label:
                     node.Text = label.FormattedText?.ToString() ?? label.Text;
-                    node.Parts = label.FormattedText?.Spans.Select(span => span.Text).ToArray();
+                    node.Parts = label.FormattedText?.Spans.Where(span => !span.GestureRecognizers.OfType<TapGestureRecognizer>().Any()).Select(span => span.Text).ToArray();
                     children = (label.FormattedText?.Spans ?? new List<Span>()).Where(span => span.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
                         .Select(span => new Node("Span", span.StyleId, span.Text) { Tap = () => span.GestureRecognizers.OfType<TapGestureRecognizer>().ToList().ForEach(t => t.SendTapped(label)) });
                     break;

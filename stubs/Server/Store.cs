@@ -171,7 +171,8 @@ namespace Server
             return id;
         }
 
-        public string ImgUrl(Guid? photo) => photo == null ? "" : $"{Root}/Images/{photo}.jpg";
+        // A user without a photo has the default picture, as the app stores it for such a user.
+        public string ImgUrl(Guid? photo) => photo == null ? $"{Root}/Images/default.png" : $"{Root}/Images/{photo}.jpg";
 
         public void AddPoints(Account account, int amount, string activity)
         {

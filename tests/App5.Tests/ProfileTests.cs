@@ -18,8 +18,7 @@ namespace App5.Tests
                 File.WriteAllBytes(file, bitmap.Encode(SkiaSharp.SKEncodedImageFormat.Jpeg, 80).ToArray());
             var session = new Session();
             session.RegisterVerified(Session.NewName());
-            session.Run("tap News");
-            session.Call(Shell.Current.CurrentPage.FindByName<HomePageHeader>("PageHeader"), "OpenProfile_Tapped", null, EventArgs.Empty);
+            session.Run("tap News", "tap Profile");
             Assert.IsType<EditProfile>(Shell.Current.CurrentPage);
 
             session.Run("tap ImgPick", "tap OK", "type file " + file, "tap OK");

@@ -18,6 +18,8 @@ namespace App5.Tests
             var otherId = TestServer.IdOf(other);
             TestServer.Post("hmu/AddUserHmu", new { UserId = otherId, TypeId = 0, Asl_Age = 25, Asl_Sex = true, Asl_SexText = "Male", Asl_Location = "Egypt" });
             TestServer.Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = music });
+            var third = TestServer.NewUser();
+            TestServer.Post("hmu/AddUserHmu", new { UserId = TestServer.IdOf(third), TypeId = 0, Asl_Age = 25, Asl_Sex = true, Asl_SexText = "Male", Asl_Location = "Kenya" });
             var session = new Session();
             session.RegisterVerified(Session.NewName());
             TestServer.Post("hmu/AddUserHmu", new { UserId = App.CurrentUserId, TypeId = 0, Asl_Age = 30 });
@@ -30,10 +32,19 @@ namespace App5.Tests
 
             var page = Shell.Current.CurrentPage;
             page.FindByName<Entry>("TxtAge").Text = "25";
+            session.Run("tap LblCountry", "pick CvCountries 0");
             session.Call(page, "Button_Clicked", null, EventArgs.Empty);
             var screen = session.Run("wait 1");
             Assert.Contains("Label \"" + other, screen);
             Assert.Contains("25 / Male / Egypt", screen);
+            Assert.Contains("Label \"" + third, screen);
+            Assert.Contains("25 / Male / Kenya", screen);
+
+            // A second visit, after Top users, starts its list from the top again.
+            Shell.Current.GoToAsync("TopUsers");
+            session.Run("wait 1");
+            Shell.Current.GoToAsync("InterestsSearch");
+            Assert.Contains("Label \"" + other, session.Run("wait 2"));
         }
 
         [Fact]
@@ -50,6 +61,9 @@ namespace App5.Tests
             Assert.Contains("\"" + other, screen);
             Assert.Contains("\"Kenya\"", screen);
             Assert.Contains("\"Female\"", screen);
+            // A user without a photo shows the default picture.
+            Assert.Matches("PhotoViewer\n.*Images/default.png", session.Run("tap ViewUserPhoto " + session.ItemOf(other)));
+            session.Run("back");
             Assert.Matches("Label #LblName \"" + other, session.Run("tap " + other));
         }
     }

@@ -24,6 +24,8 @@ namespace App5.Views
             InitializeComponent();
             _loadedIds = new List<int>();
             MyEvents = new ObservableCollection<sp_SearchUsersDetails_Result>();
+            // App.CurrentSearchFilters is shared: the first request starts from the top, not from the last visit's cursor.
+            App.CurrentSearchFilters.LastActiveTime = null;
             GetEvents();
             BindingContext = this;
         }
@@ -159,7 +161,7 @@ namespace App5.Views
             if (countrySelected)
             {
                 LblCountry.Text = country;
-                LblCountry.TextColor = country == "WorldWide" ? Color.Gray : Color.Black;
+                LblCountry.TextColor = country == "Worldwide" ? Color.Gray : Color.Black;
             }
         }
         private void Button_Clicked(object sender, EventArgs e)

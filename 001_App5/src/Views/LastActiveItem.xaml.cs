@@ -6,12 +6,16 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.PancakeView;
 using Xamarin.Forms.Xaml;
+using ViewModelOperations;
 
 namespace App5.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LastActiveItem : ContentView
     {
+        /// <summary>The photo address of a user's ImgName, on the server that APP5_SERVER_URL names.</summary>
+        public static string ImgFormat => ServerAddress.Resolve("http://images.example/Images/") + "{0}.jpg";
+
         public LastActiveItem()
         {
             InitializeComponent();

@@ -7,7 +7,7 @@ using Xamarin.Forms.Xaml;
 namespace App5.Views.Popups
 {
     /// <summary>
-    /// Picks a country; TopicIsSelected tells the choice. Unless IsRequired, "WorldWide" (no
+    /// Picks a country; TopicIsSelected tells the choice. Unless IsRequired, "Worldwide" (no
     /// country) is offered first and a tap outside closes the popup.
     /// </summary>
     [XamlCompilation(XamlCompilationOptions.Compile)]
@@ -32,7 +32,7 @@ namespace App5.Views.Popups
                 .Where(r => r.TwoLetterISORegionName.All(char.IsLetter))
                 .Select(r => r.EnglishName).Distinct().OrderBy(n => n).ToList();
             if (!IsRequired)
-                countries.Insert(0, "WorldWide");
+                countries.Insert(0, "Worldwide");
             CvCountries.ItemsSource = countries;
         }
 
