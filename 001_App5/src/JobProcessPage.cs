@@ -4,8 +4,9 @@ namespace App5
 {
     /// <summary>
     /// The selected job (Constants.Contact_Selected): one entry per further label that
-    /// Constants.LabelsRecord names, a preview of a photo label's files, and Save, which stores
-    /// the job and goes back to the job list. A changed value is sent again on the next upload.
+    /// Constants.LabelsRecord names, a preview of a photo label's files (a tap on its caption), and
+    /// Save, which stores the job and goes back to the job list. A changed value is sent again on
+    /// the next upload.
     /// </summary>
     public class JobProcessPage : ContentPage
     {
@@ -28,7 +29,14 @@ namespace App5
                     label.SetValue(job, e.NewTextValue);
                     typeof(Contacts).GetProperty(label.Name + "_Upload").SetValue(job, false);
                 };
-                layout.Children.Add(new Label { Text = caption });
+                var captionLabel = new Label { Text = caption };
+                if ((string)typeof(Contacts).GetProperty(label.Name + "_Type").GetValue(Constants.LabelsRecord) == "Photo")
+                {
+                    var preview = new TapGestureRecognizer();
+                    preview.Tapped += (sender, e) => Navigation.PushAsync(new JobPreviewPage(entry.Text));
+                    captionLabel.GestureRecognizers.Add(preview);
+                }
+                layout.Children.Add(captionLabel);
                 layout.Children.Add(entry);
             }
             var save = new Button { Text = "Save" };
