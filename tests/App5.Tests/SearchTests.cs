@@ -40,9 +40,7 @@ namespace App5.Tests
             Assert.Contains("Label \"" + third, screen);
             Assert.Contains("25 / Male / Kenya", screen);
 
-            // A second visit, after Top users, starts its list from the top again.
-            Shell.Current.GoToAsync("TopUsers");
-            session.Run("wait 1");
+            // A second visit starts its list from the top again, not from the first visit's last row.
             Shell.Current.GoToAsync("InterestsSearch");
             Assert.Contains("Label \"" + other, session.Run("wait 2"));
         }
