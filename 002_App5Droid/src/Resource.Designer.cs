@@ -24,6 +24,11 @@ namespace App5.Droid
             public const int shadow0240 = 2130837518;
             public const int small_clock = 2130837519;
             public const int smallIcon = 2130837520;
+            public const int blocked = 2130837521;
+            public const int error = 2130837522;
+            public const int seen = 2130837523;
+            public const int sending = 2130837524;
+            public const int sent = 2130837525;
         }
 
         public partial class Id

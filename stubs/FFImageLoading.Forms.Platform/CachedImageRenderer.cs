@@ -1,5 +1,8 @@
-// Stand-in for FFImageLoading.Forms.Platform (not served here): the Android renderer of CachedImage; the image view loads on its own here, so there is nothing to set up.
+// Stand-in for FFImageLoading.Forms.Platform (not served here): the Android renderer of CachedImage; the image view loads on its own here, taking a file name that is no file from the app's drawables.
+using System.IO;
+using System.Linq;
 using Android.Content;
+using Android.Host;
 using Xamarin.Forms.Platform.Android;
 
 namespace FFImageLoading.Forms.Platform
@@ -12,6 +15,8 @@ namespace FFImageLoading.Forms.Platform
 
         public static void Init(bool? enableFastRenderer)
         {
+            CachedImage.BundledImage = name => Phone.AppAssembly.GetManifestResourceNames().FirstOrDefault(n => n.StartsWith($"Resources/drawable/{Path.GetFileNameWithoutExtension(name)}."))
+                is string drawable ? Phone.AppAssembly.GetManifestResourceStream(drawable) : null;
         }
     }
 }

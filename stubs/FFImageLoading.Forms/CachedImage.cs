@@ -15,6 +15,9 @@ namespace FFImageLoading.Forms
     {
         private static readonly HttpClient http = new HttpClient();
 
+        /// <summary>The platform's image of a file name that is no file (its bundled images), or null; the platform's renderer sets it.</summary>
+        public static Func<string, Stream> BundledImage;
+
         public static readonly BindableProperty SourceProperty = BindableProperty.Create(nameof(Source), typeof(ImageSource), typeof(CachedImage), null,
             propertyChanged: (bindable, oldValue, newValue) => ((CachedImage)bindable).Load((ImageSource)newValue));
 
@@ -110,6 +113,8 @@ namespace FFImageLoading.Forms
             {
                 case UriImageSource uri:
                     return await http.GetByteArrayAsync(uri.Uri);
+                case FileImageSource file when !File.Exists(file.File) && BundledImage?.Invoke(file.File) is Stream bundled:
+                    return await Read(ImageSource.FromStream(() => bundled));
                 case FileImageSource file:
                     return await File.ReadAllBytesAsync(file.File);
                 case StreamImageSource stream:

@@ -13,14 +13,16 @@ namespace Server
         public static void MapMessages(this IEndpointRouteBuilder api, Store s)
         {
             var messages = api.MapGroup("Messages");
-            // The message's id; "0" when it cannot be delivered (no such user, or blocked by them).
+            // The message's id; "0" when it cannot be delivered (no such user, or nothing to send), "Blocked" when either has blocked the other.
             messages.MapPost("SendMessage", (AbstractMessage m) =>
             {
                 var from = s.Find(m.UserFromID != Guid.Empty ? m.UserFromID.ToString() : m.UserFromId) ?? s.Find(m.UserFrom);
                 var to = s.Find(m.UserToID != Guid.Empty ? m.UserToID.ToString() : m.UserToId) ?? s.Find(m.UserTo);
-                if (from == null || to == null || from == to || from.Banned || to.Blocked.Contains(from.Id)
+                if (from == null || to == null || from == to || from.Banned
                     || string.IsNullOrEmpty(m.MsgContent) && string.IsNullOrEmpty(m.AttachedImg))
                     return Results.Json("0");
+                if (to.Blocked.Contains(from.Id) || from.Blocked.Contains(to.Id))
+                    return Results.Json("Blocked");
                 var convo = Between(s, from, to);
                 if (convo == null)
                     s.Convos.Add(convo = new Convo { First = from, Second = to });

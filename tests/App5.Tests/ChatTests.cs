@@ -22,15 +22,17 @@ namespace App5.Tests
             var interests = JsonDocument.Parse(TestServer.Get("Interests/GetInterests")).RootElement.EnumerateArray()
                 .Select(i => new { ID = i.GetProperty("ID").GetString() }).ToList();
             Post("UserProfile/UpdateProfile", new { Id = App.CurrentUserId, CommonLikes = interests.Take(2) });
-            Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = interests.Take(3) });
+            Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = new[] { interests[0], interests[2] } });
 
             Shell.Current.GoToAsync($"ChatPage?id={otherId}&name={other}");
             session.WaitFor("#layoutLabels");
             var screen = session.WaitFor("#NC1");
             Assert.Contains("#C1 \"Common interests between you and " + other, screen);
-            Assert.Equal(2, Regex.Matches(screen.Substring(screen.IndexOf("#LayoutUserTopics\n"), screen.IndexOf("#NC1") - screen.IndexOf("#LayoutUserTopics\n")), "Frame").Count);
+            Assert.Single(Regex.Matches(screen[screen.IndexOf("#LayoutUserTopics\n")..screen.IndexOf("#NC1")], "Frame"));
+            Assert.Single(Regex.Matches(screen[screen.IndexOf("#LayoutUserTopics2")..screen.IndexOf("#scrView")], "Frame"));
 
             session.Run("type txtMsg hello there", "tap ImgSend");
+            Assert.Matches("\"hello there\"\n +CachedImage \\[loaded 1x1\\] \"sent.png\"", session.WaitFor("sent.png"));
             TestServer.Get($"Messages/NotifyAll?userName={other}&status=2");
             TestServer.Get($"Messages/SetUserChatStatus?userName={other}&targetUserName={App.CurrentUserName}&isTyping=true");
             Assert.Contains("#LblStatus \"Typing...\"", session.WaitFor("Typing..."));
@@ -43,6 +45,9 @@ namespace App5.Tests
 
             Assert.DoesNotContain("Common interests", session.Run("back"));
             Assert.Same(page, PagesInstances.CurrentPage);
+            TestServer.Get($"users/BlockUser?userId={otherId}&toBeBlockedID={App.CurrentUserId}");
+            session.Run("type txtMsg still there", "tap ImgSend");
+            Assert.Contains("\"blocked.png\"", session.WaitFor("blocked.png"));
         }
     }
 }

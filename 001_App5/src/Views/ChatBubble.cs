@@ -147,6 +147,7 @@ namespace App5.Views
             // the layout is built.
             _lblTime = GetTimeLabel(time);
             _lblStatus = GetStatusLabel(isSeen);
+            _lblStatus.PropertyChanged += (s, e) => { if (e.PropertyName == nameof(Label.Text)) OnPropertyChanged(nameof(StatusIcon)); };
             StackLayout statusLayout = new StackLayout();
             statusLayout.Orientation = StackOrientation.Horizontal;
             statusLayout.Children.Add(_lblTime);
@@ -414,6 +415,12 @@ namespace App5.Views
         public int FontSize => _fontSize;
         public string MsgTimeAgo => _lblTime?.Text;
         public string TimePosition => IsSelfMsg ? "End" : "Start";
+        // The state as the status label tells it (none while it is empty); the text as GetTextLabel sets it; the bubble shows no profile photo.
+        public string StatusIcon => string.IsNullOrEmpty(_lblStatus?.Text) ? null : _lblStatus.Text.ToLowerInvariant() + ".png";
+        public string UserImg => IsSelfMsg ? App.CurrentUserImage : App.CurrentTargetedUserImg;
+        public bool ImgProfileVisible => false;
+        public string EmojiPadding => "5,2,5,2";
+        public Color TextColor => Color.Black;
 
         #region Constructors
 

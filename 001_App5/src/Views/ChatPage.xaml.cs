@@ -260,7 +260,7 @@ namespace App5.Views
         }
 
         #region Signal
-        void OnMessageReceived(string message, string username)
+        protected void OnMessageReceived(string message, string username)
         {
             Device.BeginInvokeOnMainThread(() =>
             {

@@ -82,6 +82,13 @@ namespace App5.Views
         {
             PagesInstances.CurrentPage = this;
             base.OnAppearing();
+            // While the chat is open, a push from its user comes here under "5" (with the user's name), not to the notifications.
+            App.CurrentChatWith = CurrentTargetedUserName ?? string.Empty;
+            MessagingCenter.Subscribe<App, string>(this, "5", (app, name) =>
+            {
+                if (name.Equals(CurrentTargetedUserName, System.StringComparison.InvariantCultureIgnoreCase))
+                    OnMessageReceived("Messages", name);
+            });
             // The box reads its user from the current page as it is built, so it comes once the
             // page is current and the route has given its user.
             if (_interestsBox == null && !string.IsNullOrEmpty(CurrentTargetedUserId))
@@ -99,6 +106,8 @@ namespace App5.Views
         protected override void OnDisappearing()
         {
             PagesInstances.CurrentPage = null;
+            App.CurrentChatWith = string.Empty;
+            MessagingCenter.Unsubscribe<App, string>(this, "5");
             base.OnDisappearing();
         }
 
