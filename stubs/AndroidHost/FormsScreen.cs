@@ -244,7 +244,7 @@ namespace AndroidHost
 
         static readonly Dictionary<string, string> loaded = new Dictionary<string, string>();
 
-        /// <summary>A file image as Android loads it: the file at that path, else the app's drawable of that name.</summary>
+        /// <summary>A file image as Android loads it: the file at that path, else the app's drawable of that name, whatever its case.</summary>
         static string Loaded(string file)
         {
             if (loaded.TryGetValue(file, out var state))
@@ -252,7 +252,7 @@ namespace AndroidHost
                 return state;
             }
             using var stream = File.Exists(file) ? File.OpenRead(file) : null;
-            var bitmap = stream != null ? BitmapFactory.DecodeStream(stream) : BitmapFactory.DecodeResource(null, AppResources.Value(Phone.AppAssembly, "Drawable", Path.GetFileNameWithoutExtension(file)));
+            var bitmap = stream != null ? BitmapFactory.DecodeStream(stream) : BitmapFactory.DecodeResource(null, AppResources.Value(Phone.AppAssembly, "Drawable", Path.GetFileNameWithoutExtension(file), ignoreCase: true));
             return loaded[file] = bitmap == null ? "failed" : $"loaded {bitmap.Width}x{bitmap.Height}";
         }
 

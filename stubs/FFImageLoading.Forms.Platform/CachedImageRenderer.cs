@@ -1,4 +1,5 @@
-// Stand-in for FFImageLoading.Forms.Platform (not served here): the Android renderer of CachedImage; the image view loads on its own here, taking a file name that is no file from the app's drawables.
+// Stand-in for FFImageLoading.Forms.Platform (not served here): the Android renderer of CachedImage; the image view loads on its own here, taking a file name that is no file from the app's drawables, whatever its case.
+using System;
 using System.IO;
 using System.Linq;
 using Android.Content;
@@ -15,7 +16,7 @@ namespace FFImageLoading.Forms.Platform
 
         public static void Init(bool? enableFastRenderer)
         {
-            CachedImage.BundledImage = name => Phone.AppAssembly.GetManifestResourceNames().FirstOrDefault(n => n.StartsWith($"Resources/drawable/{Path.GetFileNameWithoutExtension(name)}."))
+            CachedImage.BundledImage = name => Phone.AppAssembly.GetManifestResourceNames().FirstOrDefault(n => n.StartsWith($"Resources/drawable/{Path.GetFileNameWithoutExtension(name)}.", StringComparison.OrdinalIgnoreCase))
                 is string drawable ? Phone.AppAssembly.GetManifestResourceStream(drawable) : null;
         }
     }

@@ -74,9 +74,7 @@ namespace FFImageLoading.Forms
                 {
                     if (key == null || !ImageService.Instance.MemoryCache.TryGetValue(key, out byte[] bytes))
                         bytes = await Read(source);
-                    SKImageInfo size = SKBitmap.DecodeBounds(bytes);
-                    if (size.IsEmpty)
-                        throw new InvalidDataException("Not an image");
+                    var size = Size(bytes);
                     if (key != null)
                         ImageService.Instance.MemoryCache[key] = bytes;
                     // Decoding only shrinks, keeping the ratio, to the requested (or view) size.
@@ -107,7 +105,16 @@ namespace FFImageLoading.Forms
             }
         }
 
-        private static async Task<byte[]> Read(ImageSource source)
+        /// <summary>The image's size in pixels; throws when the bytes hold no image.</summary>
+        protected virtual (int Width, int Height) Size(byte[] bytes)
+        {
+            SKImageInfo size = SKBitmap.DecodeBounds(bytes);
+            if (size.IsEmpty)
+                throw new InvalidDataException("Not an image");
+            return (size.Width, size.Height);
+        }
+
+        protected virtual async Task<byte[]> Read(ImageSource source)
         {
             switch (source)
             {

@@ -19,8 +19,9 @@ namespace Android.Host
         public static string Name(Assembly assembly, string kind, int value) =>
             Fields(assembly, kind).FirstOrDefault(f => (int)f.GetValue(null) == value)?.Name;
 
-        public static int Value(Assembly assembly, string kind, string name) =>
-            (int?)Fields(assembly, kind).FirstOrDefault(f => f.Name == name)?.GetValue(null) ?? 0;
+        /// <summary>The value of the field <paramref name="name"/> in Resource.<paramref name="kind"/>, or 0; with <paramref name="ignoreCase"/>, as Forms finds a drawable by its name.</summary>
+        public static int Value(Assembly assembly, string kind, string name, bool ignoreCase = false) =>
+            (int?)Fields(assembly, kind).FirstOrDefault(f => string.Equals(f.Name, name, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))?.GetValue(null) ?? 0;
 
         static FieldInfo[] Fields(Assembly assembly, string kind) =>
             assembly.GetTypes().Where(t => t.Name == "Resource" && !t.IsNested).Select(t => t.GetNestedType(kind))
