@@ -114,7 +114,7 @@ namespace App5
                 App.CurrentDb.DeleteData(LocalDB.LocalDBTables.UserLocalInfo);
                 Application.Current.Properties["LastTimeTokenUpdated"] = DateTime.MinValue;
                 Application.Current.Properties["ProfileUpdated"] = null;
-                App.CurrentSignalRClient.CloseConnection();
+                App.CurrentSignalRClient?.CloseConnection();
                 Application.Current.MainPage = new RegisterOptions();
             });
         }

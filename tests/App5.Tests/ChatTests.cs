@@ -24,6 +24,8 @@ namespace App5.Tests
             Post("UserProfile/UpdateProfile", new { Id = App.CurrentUserId, CommonLikes = interests.Take(2) });
             Post("UserProfile/UpdateProfile", new { Id = otherId, CommonLikes = new[] { interests[0], interests[2] } });
 
+            // The app makes its hub client, with its push handler, on a 5 s timer once a user is in; a chat opened before then makes one without it.
+            session.Run("wait 5");
             Shell.Current.GoToAsync($"ChatPage?id={otherId}&name={other}");
             session.WaitFor("#layoutLabels");
             var screen = session.WaitFor("#NC1");

@@ -24,6 +24,7 @@ namespace App5.Tests
 
             session = new Session(newDevice: false);
             Assert.Contains("RateUsPopup", session.Screen);
+            Assert.DoesNotMatch("\\[failed\\] \"(?!http)", session.Screen);
             var screen = session.Run("tap Img2", "tap BtnSend", "type TxtFeedback too slow");
             Assert.Contains("Would you mind telling us why?", screen);
             var popup = Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Last();

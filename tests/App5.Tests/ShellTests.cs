@@ -10,8 +10,12 @@ namespace App5.Tests
         [Fact]
         public void AVerifiedUserLandsOnTheShellAndSwitchesTabs()
         {
-            var screen = new Session().RegisterVerified(Session.NewName());
+            var first = new Session();
+            first.RegisterVerified(Session.NewName());
+            var screen = first.WaitFor("#ImgInactive \\[loaded");
             Assert.IsType<AppShell>(Forms.Current.MainPage);
+            Assert.Contains("SvgCachedImage #ImgMenu [loaded 24x24]", screen);
+            Assert.DoesNotMatch("\\[failed\\] \"(?!http)", screen);
             Assert.Contains("tab #TapHome [x] \"Home\"", screen);
             Assert.Contains("PostsControl", screen);
 

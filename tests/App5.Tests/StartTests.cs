@@ -16,6 +16,9 @@ namespace App5.Tests
 
             Assert.Contains("RegisterOptions", screen);
             Assert.Contains("Button \"SIGN UP\"", screen);
+            // The app's own images (no URL) are its drawables, found whatever the case of their names.
+            Assert.Contains("Image #Logo [loaded 1x1] \"LogoWithTitleSmaller\"", screen);
+            Assert.DoesNotMatch("\\[failed\\] \"(?!http)", screen);
             var stored = new LanberaDatabase().GetAndroidOptions();
             Assert.Equal(1, stored.ID);
             Assert.False(string.IsNullOrEmpty(stored.PhoneID));

@@ -15,7 +15,7 @@ namespace App5.Tests
             using (var file = File.Create(photo))
                 bitmap.Encode(file, SKEncodedImageFormat.Png, 100);
             var session = new Session();
-            Assert.Contains("Image [failed] \"edit.png\"", session.RegisterVerified(Session.NewName()));
+            Assert.Contains("Image [loaded 1x1] \"edit.png\"", session.RegisterVerified(Session.NewName()));
 
             session.Run("tap edit.png", "tap I Understand", "tap newpost_pic.png", "tap OK", "type file " + photo);
             Assert.Matches(@"ImgPreview \[loaded \d+x\d+\]", session.Run("tap OK"));
