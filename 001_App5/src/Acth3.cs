@@ -136,9 +136,19 @@ namespace App5
                                     child_name = edn.Text;
                                   
 
-                                    // Height and weight must be whole numbers; Convert.ToInt32
-                                    // throws otherwise.
-                                    string reuslt = Cwep.aa.InsertChild(user_id, child_name, Convert.ToInt32(edh.Text), Convert.ToInt32(edw.Text), databirth11, food.ToString(), diabete);
+                                    // Height and weight must be whole numbers; anything else
+                                    // shows the error dialog instead.
+                                    int height, weight;
+                                    if (!int.TryParse(edh.Text, out height) || !int.TryParse(edw.Text, out weight))
+                                    {
+                                        var builder3 = new AlertDialog.Builder(this);
+                                        builder3.SetTitle("خطأ");
+                                        builder3.SetMessage("يرجى ادخال بيانات الطفل كاملة \nاضغط موافق للمحاولة من جديد ");
+                                        builder3.SetNeutralButton("موافق", delegate { return; });
+                                        builder3.Show();
+                                        return;
+                                    }
+                                    string reuslt = Cwep.aa.InsertChild(user_id, child_name, height, weight, databirth11, food.ToString(), diabete);
 
                                     int n;
                                     // A numeric reply is the new child's id; any other reply is an
