@@ -23,9 +23,9 @@ namespace App5.Classes
         public object ConvertBack(object value, Type targetType, object parameter,
             CultureInfo culture)
         {
-            // Passes the value back unchanged rather than inverting it, so a two-way binding does
-            // not undo the inversion made by Convert.
-            return value;
+            // Inverts the value again, so a two-way binding undoes the inversion made by Convert
+            // before the value reaches the source.
+            return !(bool)value;
         }
 
         public object ProvideValue(IServiceProvider serviceProvider)
