@@ -156,10 +156,10 @@ namespace App5
                             if (_LabelType == "Photo")
                             {
                                 string FolderPath = DependencyService.Get<IPicture>().GetPhotosFolderPath();
-                                // IsSuccess is overwritten by each file in turn. The last file's
-                                // result decides whether the entry goes on, and an earlier failure
-                                // can be hidden by a later success.
-                                foreach (var image in LabelText.Split(','))
+                                // IsSuccess is overwritten by each file in turn, and any failed
+                                // file keeps the entry from going on.
+                                Boolean FileFailed = false;
+                                foreach (var image in (LabelText ?? "").Split(','))
                                 {
                                     var attch = new LocalFile(FolderPath, image);
                                     // A file with no bytes counts as done, so an entry whose
@@ -188,10 +188,14 @@ namespace App5
                                             {
                                                 IsSuccess = true;
                                             }
+                                            else
+                                            {
+                                                FileFailed = true;
+                                            }
                                         }
                                         catch (Exception)
                                         {
-
+                                            FileFailed = true;
                                         }
                                     }
                                     else
@@ -199,8 +203,12 @@ namespace App5
                                         IsSuccess = true;
                                     }
                                 }
-                                // After the files are sent, the entry text itself is sent. Any
-                                // reply, or no reply at all, leaves IsSuccess true.
+                                if (FileFailed)
+                                {
+                                    IsSuccess = false;
+                                }
+                                // After the files are sent, the entry text itself is sent. Only a
+                                // reply with a success status leaves IsSuccess true.
                                 if (IsSuccess)
                                 {
                                     client = new HttpClient();
@@ -213,11 +221,12 @@ namespace App5
                                     try
                                     {
                                         var response = await client.GetAsync(uri);
-                                        IsSuccess = true;
+                                        IsSuccess = response.IsSuccessStatusCode;
 
                                     }
                                     catch (Exception)
                                     {
+                                        IsSuccess = false;
                                     }
                                 }
                             }
