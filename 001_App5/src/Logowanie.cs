@@ -95,7 +95,7 @@ namespace App5
                     client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", encodedValue);
                     client.DefaultRequestHeaders.CacheControl = new System.Net.Http.Headers.CacheControlHeaderValue { NoCache = true };
                     Task<HttpResponseMessage> response = client.PostAsync(App.ADRES + "login/", null); ;
-                    var statusCode = response.Result.StatusCode;
+                    var statusCode = (await response).StatusCode;
                     if (200 == (int)statusCode)
                     {
                         //jezeli się udało to następuje odczyt otrzymanej odpowiedzi coi powinna być tokenem
