@@ -84,9 +84,9 @@ namespace App5.News.ViewModels
             CurrentTab = TabItems[0];
             foreach (var tab in TabItems)
             {
-                // Tabs load one after another, in order. With ConfigureAwait(false), later tab
-                // updates may be raised off the calling thread.
-                await LoadTabData(tab).ConfigureAwait(false);
+                // Tabs load one after another, in order. Resuming on the calling context keeps
+                // later tab updates on the calling thread.
+                await LoadTabData(tab);
             }
         }
 
