@@ -22,7 +22,7 @@ namespace App5
             NavigationPage.SetHasNavigationBar(this, true);
             NavigationPage.SetHasBackButton(this, true);
             this.p = p;
-            Title = p.date;
+            Title = p?.date;
             pokaz(p);
         }
 
