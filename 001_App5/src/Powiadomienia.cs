@@ -23,7 +23,6 @@ namespace App5
             
 			punkty = new List<Punkt> ();
 			
-			liczbaPunktow ();
 			List<Cards.CardPowiadomienia> cards = new List<Cards.CardPowiadomienia> ();
 			foreach(Punkt p in punkty)
 			{
@@ -40,6 +39,7 @@ namespace App5
 			c = new CardAdapterPowiadomienia ();
 			c.dodajKarty (cards);
 			this.Content = (View)c.content;
+			liczbaPunktow ();
 			ilePunktów ();
 		}
 
@@ -57,14 +57,20 @@ namespace App5
 						CacheControl  = new CacheControlHeaderValue{ NoCache = true }
 					}
 				};
-				// response.Result blocks this thread until headers arrive; a 5 s timeout or
+				// The response is awaited; a 5 s timeout or
 				// network error throws and lands in the catch.
-				var response = client.GetAsync(App.ADRES + "score_list/");
-				var statusCode = response.Result.StatusCode;
+				var response = await client.GetAsync(App.ADRES + "score_list/");
+				var statusCode = response.StatusCode;
 				if (HttpStatusCode.OK == statusCode)
 				{
-					var t = await response.Result.Content.ReadAsStringAsync();
+					var t = await response.Content.ReadAsStringAsync();
 					punkty.AddRange(JsonConvert.DeserializeObject<Punkt[]>(t));
+					List<Cards.CardPowiadomienia> cards = new List<Cards.CardPowiadomienia> ();
+					foreach (Punkt p in punkty)
+						cards.Add(new Cards.CardPowiadomienia { punkty = p.score, Title = p.description, id = p.id, Czas = DateTime.Parse(p.created).ToString("dd\\-MM\\-yyyy HH\\:mm") });
+					c = new CardAdapterPowiadomienia ();
+					c.dodajKarty (cards);
+					this.Content = (View)c.content;
 
 				}
 				else
@@ -97,7 +103,7 @@ namespace App5
 					}
 				};
 				var response = client.GetAsync(App.ADRES + "score/");
-				var statusCode = response.Result.StatusCode;
+				var statusCode = (await response).StatusCode;
 				if (HttpStatusCode.OK == statusCode)
 				{
 					var t = await response.Result.Content.ReadAsStringAsync();
