@@ -79,11 +79,12 @@ namespace App5
 
                string  x;
                 // The values are sent only if they differ from the loaded ones and both height and
-                // weight are filled in; height and weight must be whole numbers or the conversion
-                // throws.
-                if (checkUpdate != checkUpdate1 & edh.Text!="" &edw.Text!="")
+                // weight are filled in; height and weight must be whole numbers, otherwise the
+                // fill-in message is shown.
+                int h, w;
+                if (checkUpdate != checkUpdate1 & edh.Text!="" &edw.Text!="" & int.TryParse(edh.Text, out h) & int.TryParse(edw.Text, out w))
                 {
-                    x = Cwep.aa.UpdateChild(child_id, System.Convert.ToInt32(edh.Text), System.Convert.ToInt32(edw.Text), food, diabete).ToString();
+                    x = Cwep.aa.UpdateChild(child_id, h, w, food, diabete).ToString();
                 }
                 else if (checkUpdate == checkUpdate1 & edh.Text != "" & edw.Text != "") { x = "لم تقم بتغيير اي بيانات! "; }
                 else { x = "الرجاء ملئ جميع البيانات"; }
