@@ -100,9 +100,9 @@ namespace App5.Views
                         imgBase64 = System.Convert.ToBase64String(_selectedBytes);
 
 
-                    // Only a Guid.Empty value counts here; a null mood compares unequal to
-                    // Guid.Empty, so with no mood chosen the type is left as it was.
-                    if (_selectedMoodId == Guid.Empty && String.IsNullOrEmpty(txtMsg.Text))
+                    // A null or Guid.Empty value both count here as no mood chosen, so a
+                    // media-only post becomes a single post.
+                    if ((_selectedMoodId == null || _selectedMoodId == Guid.Empty) && String.IsNullOrEmpty(txtMsg.Text))
                     {
                         if (_selectedBytes != null || !String.IsNullOrEmpty(_selectedVideo))
                             currentType = PostType.SinglePost;
@@ -337,6 +337,9 @@ namespace App5.Views
         protected override void OnDisappearing()
         {
             MessagingCenter.Unsubscribe<byte[]>(this, "ImageSelected");
+            PagesInstances.MoodsPopup.MoodIsSelected -= MoodsPopup_MoodIsSelected;
+            PagesInstances.TopicsPopup.TopicIsSelected -= TopicsPopup_TopicIsSelected;
+            PagesInstances.VideoPopup.VideoIsSelected -= VideoPopup_VideoIsSelected;
             // Only the photo is dropped when the page leaves. The video, mood and topic are kept.
             _selectedBytes = null;
         }
