@@ -260,6 +260,14 @@ namespace App5.Views
             });
         }
 
+        private bool IsAttached() {
+            Element element = this;
+            while (element.Parent != null) {
+                element = element.Parent;
+            }
+            return element is Application;
+        }
+
         private int GetFontSize(string message) {
             _isOnlyEmojis = false;
             if (_hasImage)
@@ -319,10 +327,13 @@ namespace App5.Views
         /// Check if message status changed (seen/not seen)
         /// </summary>
         private void TrackMsgStatus() {
-            // Polling ends once the bubble is no longer the last message or is already seen; only
-            // the last own message shows a read status.
-            if (!IsLastMsg || _msgStatus == MessageStatus.seen) {
+            // Polling ends once the bubble is no longer the last message, is already seen or is no
+            // longer on screen; only the last own message shows a read status.
+            if (!IsLastMsg || _msgStatus == MessageStatus.seen || !IsAttached()) {
                 _bubbleTimer.Stop();
+                _bubbleTimer.Elapsed -= BubbleTimer_Elapsed;
+                _bubbleTimer.Dispose();
+                _bubbleTimer = null;
                 return;
             }
             // The read check is started without awaiting, so the check below sees the status of an
