@@ -30,6 +30,8 @@ namespace App5.Views
         string currentConvoId;
         private string msgChanges = string.Empty;
         private bool _isTyping = false;
+        private bool _pollStatus = true;
+        private bool _statusTimerRunning = false;
         #endregion
 
 
@@ -96,10 +98,19 @@ namespace App5.Views
 
         private void GetLiveUserStatus()
         {
-            // The timer returns true, so the status is polled every 4 seconds for the life of the
-            // app. Nothing here stops it when the page goes away.
+            // The timer returns true, so the status is polled every 4 seconds while the page is
+            // showing. It stops after the page disappears, and OnAppearing starts it again.
+            if (_statusTimerRunning)
+                return;
+            _statusTimerRunning = true;
             Device.StartTimer(TimeSpan.FromSeconds(4), () =>
             {
+                if (!_pollStatus)
+                {
+                    _statusTimerRunning = false;
+                    return false;
+                }
+
                 Task.Run(async () =>
                 {
                     var status = await MessagesOperations.Instance.GetUserChatStatus(App.CurrentTargetedUserName, App.CurrentUserName);
@@ -325,9 +336,7 @@ namespace App5.Views
             if (!msgsIds.Contains(msgId))
                 msgsIds.Add(msgId);
 
-            // This assigns the id to whatever bubble is last at this moment. If a newer bubble has
-            // replaced it first, that newer bubble gets the id instead.
-            this.lastBubble.MsgId = msgId;
+            // The sending bubble wrote this id into its own MsgId before raising MessageSent.
 
             LoadNewAddedConvos();
         }
@@ -486,6 +495,9 @@ namespace App5.Views
 
             App.IsChatting = true;
 
+            _pollStatus = true;
+            GetLiveUserStatus();
+
             if(App.CurrentSignalRClient==null)
             {
                 // A single shared client is created lazily and reused across pages.
@@ -532,6 +544,7 @@ namespace App5.Views
 
         protected override void OnDisappearing()
         {            
+            _pollStatus = false;
 
         }
 
