@@ -27,6 +27,8 @@ namespace App5.Views
         /// Once set, no more pages are requested until Reload or a delete clears it.
         /// </summary>
         bool _noMore;
+        bool _loading;
+        int _loadGen;
         ObservableCollection<sp_GetUserConversations_Result> _items;
         bool _isSelecting = false;
         /// <summary>
@@ -69,7 +71,7 @@ namespace App5.Views
         /// </summary>
         private void LvConvos_ItemAppearing(object sender, ItemVisibilityEventArgs e)
         {
-            if (_noMore)
+            if (_noMore || _loading)
                 return;
 
             // The cast holds because ItemsSource is _items, which holds only
@@ -84,6 +86,8 @@ namespace App5.Views
 
         private void LoadConvos(string userId)
         {
+            var gen = ++_loadGen;
+            _loading = true;
             Device.BeginInvokeOnMainThread(async () =>
             {
                 try
@@ -91,6 +95,8 @@ namespace App5.Views
                     lvConvos.IsRefreshing = true;
 
                     var convos = await MessagesOperations.Instance.GetConvos(userId, _pageNo, false);
+                    if (gen != _loadGen)
+                        return;
                     // A null page is treated as the end of the list.
                     if (convos == null)
                     {
@@ -130,11 +136,18 @@ namespace App5.Views
                         guids.Add(_lastItemId);
                         _items.Add(convo);
                     }
+                    lvConvos.IsVisible = true;
+                    FrmEmptyData.IsVisible = false;
                     lvConvos.IsRefreshing = false;
                 }
                 catch (Exception ex)
                 {
                     Crashes.TrackError(ex);
+                }
+                finally
+                {
+                    if (gen == _loadGen)
+                        _loading = false;
                 }
             });
         }
