@@ -49,8 +49,8 @@ namespace App5.Views
             // they run.
             Device.BeginInvokeOnMainThread(async () =>
             {
-                // Any exception from blocking, the request or navigation ends the handler without
-                // telling the user.
+                // Any exception from blocking, the request or navigation ends the handler with an
+                // error alert.
                 try
                 {
                     //if user is currently on the chat page
@@ -109,7 +109,7 @@ namespace App5.Views
                     }
                 }
 
-                catch { return; }
+                catch { await App.Current.MainPage.DisplayAlert("Error!", "Process failed please try again ", "OK"); }
             });
         }
     }
