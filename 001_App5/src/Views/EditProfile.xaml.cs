@@ -21,13 +21,14 @@ namespace App5.Views
         private bool _firstLoaded = true;
         Label _AddLabel;
         /// <summary>
-        /// Static, so a photo picked here stays set for every later EditProfile instance and is
-        /// sent with each save until another photo replaces it.
+        /// Static, but cleared when a new EditProfile is created, so a photo picked here is
+        /// sent with each save of this page until another photo replaces it.
         /// </summary>
         static byte[]? SelectedBytes;
         UserProfileEntity? CurrentProfile;
         public EditProfile()
         {
+            SelectedBytes = null;
             try
             {
                 InitializeComponent();
@@ -152,7 +153,7 @@ namespace App5.Views
             try
             {
                 Navigation.PopAsync();
-                return false;
+                return true;
             }
             catch (Exception)
             {
