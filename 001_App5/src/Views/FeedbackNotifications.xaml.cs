@@ -31,6 +31,7 @@ namespace App5.Views
                          // notice.
                          if (data == null)
                          {
+                             RviewRefresh.IsRefreshing = false;
                              await DisplayAlert("Error!", "Error occurred please try again later.", "Ok");
                              return;
                          }
