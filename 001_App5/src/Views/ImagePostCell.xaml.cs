@@ -20,12 +20,14 @@ namespace App5.Views
     public partial class ImagePostCell  : ContentView
     {
 		string _thumbnail;
+		GridLength _postTextRowHeight;
 
 		public ImagePostCell()
         {
             try
             {
 				InitializeComponent();
+				_postTextRowHeight = RowPostText.Height;
 				// The thumbnail is kept per cell so the image error handler can build a fallback
 				// from it.
 				_thumbnail = string.Empty;
@@ -197,6 +199,7 @@ namespace App5.Views
                 // Collapses the text row when there is no text, so no blank gap is left above the
                 // media.
                 if (string.IsNullOrWhiteSpace(item.Comment)) RowPostText.Height = 0;
+                else RowPostText.Height = _postTextRowHeight;
 
                 LblTime.Text = item.NameTime.Replace(item.Name.Trim(), "").Split('-')[1];
                 LblMood.Text = item.Mood;
