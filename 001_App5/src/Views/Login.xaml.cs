@@ -33,13 +33,19 @@ namespace App5.Views
 
         protected override bool OnBackButtonPressed()
         {
-            if (Navigation.NavigationStack.Any())
+            if (Navigation.NavigationStack.Count > 1)
+            {
                 Navigation.PopAsync();
+                return true;
+            }
 
             if (Navigation.ModalStack.Any())
+            {
                 Navigation.PopModalAsync();
+                return true;
+            }
 
-            return false;
+            return base.OnBackButtonPressed();
         }
 
         private void LoginContext_LoginDone(string username, string userId)
