@@ -31,7 +31,7 @@ namespace App5.Views
         {
             base.OnAppearing();
 
-            Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await ViewAnimations.FadeAnimY(Logo);
                 await ViewAnimations.FadeAnimY(lytMain);
@@ -155,6 +155,17 @@ namespace App5.Views
 
                                             App.Current.MainPage = new VerifyPage();
                                         }
+                                        else
+                                        {
+                                            App.ClearUserSavedData();
+                                            indLoading.IsVisible = false;
+                                            await DisplayAlert("Process Failed!!", "Please try again later.", "Ok");
+                                        }
+                                    }
+                                    else
+                                    {
+                                        App.ClearUserSavedData();
+                                        indLoading.IsVisible = false;
                                     }
                                     break;
                         }
