@@ -62,9 +62,12 @@ namespace App5.Views
         /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            // Returning false still lets the platform handle the back press after the pop.
-            if (Navigation.NavigationStack.Any())
+            // Returning true after the pop keeps the platform from handling the back press again.
+            if (Navigation.NavigationStack.Count > 1)
+            {
                 Navigation.PopAsync();
+                return true;
+            }
 
             return false;
         }
