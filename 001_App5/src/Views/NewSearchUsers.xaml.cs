@@ -70,7 +70,7 @@ namespace App5.Views
             if (Navigation.NavigationStack.Count > 1)
             {
                 Navigation.PopAsync();
-
+                return true;
             }
             return false;
         }
