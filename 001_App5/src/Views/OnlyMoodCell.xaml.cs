@@ -19,12 +19,18 @@ namespace App5.Views
 	public partial class OnlyMoodCell : ContentView
 	{
 		bool _loaded;
+		ImageSource _defaultLikeSource;
+		ImageSource _defaultHugSource;
+		ImageSource _defaultCommentSource;
 
 		public OnlyMoodCell()
 		{
 			try
 			{
 				InitializeComponent();
+				_defaultLikeSource = this.ImgLike.Source;
+				_defaultHugSource = this.ImgHug.Source;
+				_defaultCommentSource = this.ImgComment.Source;
 			}
 			catch (Exception e)
 			{
@@ -185,6 +191,10 @@ namespace App5.Views
 				// ago". If there is no '-', index 1 throws and the catch below ends the update.
 				this.LblTime.Text = item.NameTime.Replace(item.Name.Trim(), "").Split('-')[1];
 				this.LblMood.Text = item.Mood;
+
+				this.ImgLike.Source = _defaultLikeSource;
+				this.ImgHug.Source = _defaultHugSource;
+				this.ImgComment.Source = _defaultCommentSource;
 
 				if (item.FeedbackValue == 1)
 				{
