@@ -242,11 +242,11 @@ namespace App5.Views.Popups
                             await ShowLoadingAsync(false, false);
                             return;
                         case AuthStatus.NotEmailVerified:
-                        // These statuses return at once without an alert and without hiding the
-                        // loading animation.
+                        // These statuses leave the switch and reach the general error alert below
+                        // it, which also hides the loading animation.
                         case AuthStatus.Banned:
                         case AuthStatus.HasNoEmail:
-                            return;
+                            break;
                         // AuthError leaves the switch and reaches the general error alert below
                         // it.
                         case AuthStatus.AuthError:
@@ -286,7 +286,7 @@ namespace App5.Views.Popups
 
         private bool IsValidEmail(string strIn)
         {
-            return Regex.IsMatch(strIn, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+            return Regex.IsMatch(strIn, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
         }
 
         private bool IsValidCode(string strIn)
