@@ -55,17 +55,17 @@ namespace App5.Views.Popups
             await PopupNavigation.Instance.PopAsync();
         }
 
-        private void ViewProfileTapped(object sender, EventArgs e)
+        private async void ViewProfileTapped(object sender, EventArgs e)
         {
-            ClosePage();
+            await ClosePage();
 
-            Navigation.PushAsync(new EditProfileTabbedPage());
+            await Application.Current.MainPage.Navigation.PushAsync(new EditProfileTabbedPage());
         }
 
-        private void NewPostTapped(object sender, EventArgs e)
+        private async void NewPostTapped(object sender, EventArgs e)
         {
-            ClosePage();
-            Navigation.PushAsync(new AddPostsTabbedPage());
+            await ClosePage();
+            await Application.Current.MainPage.Navigation.PushAsync(new AddPostsTabbedPage());
         }
 
         private void RateUsTapped(object sender, EventArgs e)
