@@ -101,7 +101,7 @@ namespace App5.Views.Popups
 
         private async void GoBackClicked(object sender, EventArgs e)
         {
-            await Navigation.PopAsync();
+            await PopupNavigation.Instance.PopAsync();
         }
 
         private void UpdateSelectedCategory(object sender)
