@@ -108,6 +108,7 @@ namespace App5.Views.Popups
                 var IsSent = await LanberaApiClient.Instance.PostRequest<UserHmu, bool>($"hmu/AddUserHmu", userHmu);
                 if (IsSent)
                 {
+                    _aslCreated = true;
                     AslIsCreated?.Invoke(userHmu, IsSent);
                 }
                 await ClosePage();
