@@ -149,10 +149,10 @@ namespace App5.Views
                 VerticalOptions = LayoutOptions.CenterAndExpand,
 
                 Source = new UriImageSource { Uri = new Uri(imgSource, UriKind.Absolute) },
-                DownsampleWidth = (double)App.CurrentAndroidOptions.CurrentScreenWidth.Value,
+                DownsampleWidth = (double)(App.CurrentAndroidOptions.CurrentScreenWidth ?? 0),
                 DownsampleHeight = Convert.ToDouble(200),
                 HeightRequest = 200,
-                WidthRequest = (double)App.CurrentAndroidOptions.CurrentScreenWidth.Value,
+                WidthRequest = (double)(App.CurrentAndroidOptions.CurrentScreenWidth ?? -1),
                 Margin = new Thickness(0),
                 LoadingPlaceholder = global::ViewModelOperations.ServerAddress.Resolve("http://www.media.example/img2/loading.gif"),
                 Transformations = new List<FFImageLoading.Work.ITransformation>()
@@ -473,10 +473,13 @@ namespace App5.Views
                 {"Content", ""}
             };
 
+            _feedbackSent = true;
             var response = await PostsOperations.Instance.SubmitFeedback(dict);
 
-            // The flag is set only after a "Succeeded" reply, so any other reply leaves the post
-            // open for another like or hug.
+            // The flag is held while the request runs and stays set only after a "Succeeded"
+            // reply, so any other reply leaves the post open for another like or hug.
+            if (response != "Succeeded")
+                _feedbackSent = false;
             if (response == "Succeeded")
             {
                 _feedbackSent = true;
