@@ -80,6 +80,7 @@ namespace App5.Views
                 // "2" and "3" everywhere.
                 ActionType = activeTabIndex.ToString();
                 PostId = postId;
+                PostWriterId = postWriterId ?? PostWriterId;
                 UpdateActiveHeaderOption(activeTabIndex.ToString());
                 LoadPost();
             }
@@ -283,6 +284,7 @@ namespace App5.Views
                 if (response == "Succeeded")
                 {
                     TxtMsg.Text = string.Empty;
+                    _mentionedUserId = null;
                     // Reloads the current tab so the new comment and count show up.
                     LoadPost();
                     await App.UpdatePoints();
@@ -324,6 +326,7 @@ namespace App5.Views
                     bool doneOrNot = await LanberaApiClient.Instance.GetRequest<bool>("Posts/DeleteComments?commentId=" + PostId + "&type=2");
                     if (doneOrNot)
                     {
+                        LoadPost();
                         await Application.Current.MainPage.DisplayAlert("Done!", "Comments deleted successfully", "OK");
                     }
                 }
