@@ -262,8 +262,8 @@ namespace App5.Views
                     return;
                 }
                 // UserId is the post writer and FeedbackUserId is the current user.
-                // MentionedUserId holds the value from the last ReplyToComment call, or null if it
-                // was never called.
+                // MentionedUserId holds the value from the last ReplyToComment call, or null if no
+                // reply is pending.
                 var dic = new Dictionary<string, object>()
                 {
                     { "PostId",PostId }, { "Action","3" }, { "UserId", PostWriterId },
@@ -277,6 +277,7 @@ namespace App5.Views
                 if (rslt == "Succeeded")
                 {
                     TxtMsg.Text = string.Empty;
+                    _mentionedUserId = null;
                     // Reloads both the post and the comments so that the new comment appears.
                     LoadData();
                     await App.UpdatePoints(null);
@@ -315,6 +316,9 @@ namespace App5.Views
                     var result = await LanberaApiClient.Instance.GetRequest<bool>("Posts/DeleteComments?commentId=" + PostId + "&type=2", false);
                     if (result)
                     {
+                        LvComments.ItemsSource = null;
+                        LytComments.IsVisible = false;
+                        LoadComments();
                         await Application.Current.MainPage.DisplayAlert("Done!", "Comments deleted successfully", "OK");
                     }
                 }
