@@ -67,6 +67,10 @@ namespace App5.Views
             };
             // The flag is set before the await below, so a second tap while the request is in
             // flight already sees true and returns.
+            var oldFeedbackValue = Post.FeedbackValue;
+            var oldLikeImg = Post.LikeImg;
+            var oldHugImg = Post.HugImg;
+            var oldCommentImg = Post.CommentImg;
             Post.FeedBackSent = true;
             App.ShowPoints();
 
@@ -104,8 +108,41 @@ namespace App5.Views
             });
 
             // Points are refreshed only when the server answers exactly "Succeeded"; the
-            // optimistic count and icon stay as they are on any other reply.
-            if ((await PostsOperations.Instance.SubmitFeedback(data)) == "Succeeded")
+            // optimistic count and icon stay as they are on any other answer of the server.
+            var result = await PostsOperations.Instance.SubmitFeedback(data);
+            // A failed request answers null: the optimistic change is undone and the caller shows
+            // the error.
+            if (result == null)
+            {
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    switch (action)
+                    {
+                        case 1:
+                            Post.FeedbackValue = oldFeedbackValue;
+                            Post.LikeImg = oldLikeImg;
+                            Post.Likes -= 1;
+                            LblLikes.Text = Post.Likes.ToString();
+                            break;
+                        case 2:
+                            Post.FeedbackValue = oldFeedbackValue;
+                            Post.HugImg = oldHugImg;
+                            Post.Hugs -= 1;
+                            LblHugs.Text = Post.Hugs.ToString();
+                            break;
+                        case 3:
+                            Post.CommentImg = oldCommentImg;
+                            Post.NumOfComments -= 1;
+                            LblComments.Text = Post.NumOfComments.ToString();
+                            break;
+                        default:
+                            break;
+                    }
+                    Post.FeedBackSent = false;
+                });
+                throw new System.Net.Http.HttpRequestException("Feedback not sent");
+            }
+            if (result == "Succeeded")
             {
                 await App.UpdatePoints(null);
             }
@@ -173,7 +210,17 @@ namespace App5.Views
             // The request runs off the UI thread; SubmitFeedback marshals its own UI updates.
             Task.Run(async () =>
             {
-                await SubmitFeedback((int)FeedbackType.Hug, item);
+                try
+                {
+                    await SubmitFeedback((int)FeedbackType.Hug, item);
+                }
+                catch (Exception)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await Application.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+                    });
+                }
             });
         }
         void SendLike_Tapped(object sender, EventArgs e)
@@ -191,7 +238,17 @@ namespace App5.Views
 
             Task.Run(async () =>
             {
-                await SubmitFeedback((int)FeedbackType.Like, item);
+                try
+                {
+                    await SubmitFeedback((int)FeedbackType.Like, item);
+                }
+                catch (Exception)
+                {
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        await Application.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+                    });
+                }
             });
         }
         void YoutubeIcon_Tapped(object sender, EventArgs e)
