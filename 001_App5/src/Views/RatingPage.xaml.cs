@@ -100,7 +100,7 @@ namespace App5.Views
                 DisplayAlert("", "Input 6-digit Application number", "Okay");
                 return;
             }
-            if (!System.Text.RegularExpressions.Regex.IsMatch(txtYear.Text, @"^\d{4}$"))
+            if (!System.Text.RegularExpressions.Regex.IsMatch(txtYear.Text, @"^\d{4}$") || Int32.Parse(txtYear.Text) == 0)
             {
                 DisplayAlert("", "Input Full Year", "Okay");
                 return;
@@ -114,8 +114,8 @@ namespace App5.Views
             // collection.
             string ProfessionCode = Professions.ElementAt(pckProfession.SelectedIndex).ProfessionCode;
             // Month index is zero-based, so +1 gives 1..12; the day is fixed at 1. Example: year
-            // "2023" with "March" (index 2) gives 2023-03-01. A "0000" year passes the regex but
-            // makes this constructor throw.
+            // "2023" with "March" (index 2) gives 2023-03-01. A "0000" year is rejected above, so
+            // this constructor only sees years it accepts.
             DateTime selectedDate = new DateTime(Int32.Parse(txtYear.Text), pckMonth.SelectedIndex + 1, 1);
             Go(txtAppNo.Text, txtFName.Text, txtLName.Text, ProfessionCode, selectedDate, txtBDate.Date);
         }
