@@ -34,6 +34,7 @@ namespace App5.Views
         HomeOptionsPopup options;
         int counter = 0;
         bool _newLoading = true;
+        int _feedVersion = 0;
         public RecentPosts()
         {
             try
@@ -214,19 +215,21 @@ namespace App5.Views
         }
 
         /// <summary>
-        /// Returning false lets the platform's default back handling run as well, after the pops
-        /// above.
+        /// Returning true after a pop stops the platform's default back handling from running as
+        /// well; with nothing to pop, it runs.
         /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            if (Navigation.NavigationStack.Any())
+            if (Navigation.NavigationStack.Count > 1)
             {
                 Navigation.PopAsync();
+                return true;
             }
 
             if (Navigation.ModalStack.Any())
             {
                 Navigation.PopModalAsync();
+                return true;
             }
 
             return false;
@@ -264,6 +267,7 @@ namespace App5.Views
         /// </summary>
         public void ReloadPosts(string id)
         {
+            _feedVersion++;
             postsIds.Clear();
             _tempPosts.Clear();
             _allPosts.Clear();
@@ -381,6 +385,7 @@ namespace App5.Views
             }
 
             var result = new List<RecentMoodVM>();
+            var version = _feedVersion;
             Task.Run(async () =>
             {
                 // Top posts take no page number. Targeted loads the All feed filtered by
@@ -422,7 +427,7 @@ namespace App5.Views
                     {
                         try
                         {
-                            Device.BeginInvokeOnMainThread(() => { DisplayPosts(result); LoadTempPosts(postType); });
+                            Device.BeginInvokeOnMainThread(() => { if (version != _feedVersion) return; DisplayPosts(result); LoadTempPosts(postType); });
                         }
                         catch (Exception)
                         {
@@ -492,6 +497,7 @@ namespace App5.Views
         private void LoadTempPosts(PostType postType)
         {
             var result = new List<RecentMoodVM>();
+            var version = _feedVersion;
             Task.Run(async () =>
             {
                 switch (postType)
@@ -521,6 +527,11 @@ namespace App5.Views
                         break;
                 }
 
+                if (version != _feedVersion)
+                {
+                    return;
+                }
+
                 if (result != null && result.Any())
                 {
                     // _tempPosts is replaced, not appended. Only one prefetched page is held at a
@@ -536,7 +547,7 @@ namespace App5.Views
 
         private void LoadHeaderOptions()
         {
-            Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 CreateTopicLabel("All", "1");
                 CreateTopicLabel("TOP", "2");
