@@ -29,7 +29,7 @@ namespace App5.Views
             // face login.
             _isSignup = false;
             base.OnAppearing();
-            _ = Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 LytOptions.IsVisible = true;
                 LytAgree.IsVisible = false;
