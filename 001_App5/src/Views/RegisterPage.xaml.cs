@@ -168,13 +168,15 @@ namespace App5.Views
 
         private bool IsValidEmail(string strIn)
         {
-            return Regex.IsMatch(strIn, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,4}|[0-9]{1,3})(\]?)$");
+            return Regex.IsMatch(strIn, @"^([\w-\.]+)@((\[[0-9]{1,3}\.[0-9]{1,3}\.[0-9]{1,3}\.)|(([\w-]+\.)+))([a-zA-Z]{2,}|[0-9]{1,3})(\]?)$");
         }
 
         private void LoginAutomatically()
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
+                try
+                {
                 CredentialOptions credentialOptions = new CredentialOptions() { username = txtUsername.Text, password = txtPassword.Text, phoneId = App.CurrentAndroidOptions.PhoneID, DeviceName = AppHelper.GetDeviceName(), firebaseToken = App.CurrentAndroidOptions.FireBaseToken };
                 var result = await LanberaApiClient.Instance.PostRequest<CredentialOptions, LoginResult>("users/Login", credentialOptions);
 
@@ -214,6 +216,17 @@ namespace App5.Views
                         indLoading.IsVisible = false;
                         await DisplayAlert("Process Failed!!", "Please try again later.", "Ok");
                     }
+                }
+                else
+                {
+                    indLoading.IsVisible = false;
+                    await DisplayAlert("Process Failed!!", "Please try again later.", "Ok");
+                }
+                }
+                catch
+                {
+                    indLoading.IsVisible = false;
+                    await DisplayAlert("Process Failed!!", "Please try again later.", "Ok");
                 }
             });
         }
