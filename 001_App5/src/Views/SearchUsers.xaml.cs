@@ -18,6 +18,7 @@ namespace App5.Views
         private List<int> _loadedIds;
         private bool _isloading;
         int counter = 0;
+        private int _requestVersion;
         public SearchUsers()
         {
             try
@@ -50,7 +51,7 @@ namespace App5.Views
 
         public void LoadUsers(bool loadingMore = false)
         {
-
+            var version = _requestVersion;
             Task.Run(async () =>
             {
                 try
@@ -59,6 +60,10 @@ namespace App5.Views
                     // Runs on a worker thread, so the shared collection and _loadedIds are only
                     // changed inside the main-thread callback below.
                     var userList = await ViewModelOperations.LanberaApiClient.Instance.PostRequest<SearchFilters, List<sp_SearchUsersDetails_Result>>("users/SearchV2", App.CurrentSearchFilters);
+                    if (version != _requestVersion)
+                    {
+                        return;
+                    }
                     // Drops users already shown. If a page holds only users already listed, the
                     // filtered list is empty and paging stops as if the server had no more.
                     userList = userList.Where(a => !_loadedIds.Contains(a.UserNo)).ToList();
@@ -77,6 +82,10 @@ namespace App5.Views
                     }
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        if (version != _requestVersion)
+                        {
+                            return;
+                        }
                         foreach (var user in userList)
                         {
                             _loadedIds.Add(user.UserNo);
@@ -84,13 +93,18 @@ namespace App5.Views
                         }
 
                     });
-                    // Both flags are cleared when the adds are queued, not after they run. They
-                    // are cleared only on success.
+                    // Both flags are cleared when the adds are queued, not after they run. A
+                    // request superseded by a filter change leaves them to the newer request.
                     isLoading = false;
                     _isloading = false;
                 }
                 catch (Exception ex)
                 {
+                    if (version == _requestVersion)
+                    {
+                        isLoading = false;
+                        _isloading = false;
+                    }
                 }
             });
 
@@ -103,6 +117,7 @@ namespace App5.Views
             // The ids are cleared at once so the next request's duplicate check starts empty. The
             // visible list is cleared through the main-thread queue, which runs before the new
             // page's adds are queued.
+            _requestVersion++;
             _loadedIds.Clear();
             // A null cursor makes the next request start from the first page.
             App.CurrentSearchFilters.LastActiveTime= new DateTime?();
@@ -155,16 +170,16 @@ namespace App5.Views
                 {
                     return;
                 }
-                if (isLoading)
+                if (isLoading || _isloading)
                 {
                     return;
                 }
                 // The card whose LastActiveTime equals the cursor is the last one loaded, so
-                // seeing it triggers the next page. This uses isLoading, which the filter switches
-                // share. LvUsers_RemainingItemsThresholdReached uses _isloading instead.
+                // seeing it triggers the next page. This checks both flags and sets _isloading,
+                // the flag LvUsers_RemainingItemsThresholdReached also sets.
                 if ((e.Item as sp_SearchUsersDetails_Result).LastActiveTime == App.CurrentSearchFilters.LastActiveTime)
                 {
-                    isLoading = true;
+                    _isloading = true;
                     LoadUsers(true);
                 }
             }
@@ -388,7 +403,7 @@ namespace App5.Views
         /// </summary>
         private void LvUsers_RemainingItemsThresholdReached(object sender, EventArgs e)
         {
-            if (_isloading)
+            if (_isloading || isLoading)
             {
                 return;
             }
