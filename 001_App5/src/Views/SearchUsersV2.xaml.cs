@@ -42,6 +42,12 @@ namespace App5.Views
                 // starts from page one and matches the photo switch, which starts off.
                 App.CurrentSearchFilters.LastActiveTime = null;
                 App.CurrentSearchFilters.WithPic = false;
+                App.CurrentSearchFilters.SearchType = SearchType.UtcLatest;
+                App.CurrentSearchFilters.SearchId = null;
+                App.CurrentSearchFilters.Age = null;
+                App.CurrentSearchFilters.Location = default;
+                App.CurrentSearchFilters.OnlyMale = false;
+                App.CurrentSearchFilters.OnlyFemale = false;
 
                 _loadedIds = new List<int>();
                 _usersDataSource = new ObservableCollection<SearchUsersThreeOptions_Result>();
@@ -64,6 +70,7 @@ namespace App5.Views
                 {   
                     this._isloading = true;
                     RvContent.IsRefreshing = true;
+                    _requestPending = true;
 
                     List<SearchUsersThreeOptions_Result> response = await App5.ViewModelOperations.LanberaApiClient.Instance.PostRequest<SearchFilters, List<SearchUsersThreeOptions_Result>>("users/SearchV3", App.CurrentSearchFilters, false);
                     // Users already shown are dropped, since paging resumes from the last
@@ -124,6 +131,7 @@ namespace App5.Views
                         _usersDataSource.Add(user);
                     }//end foreach
 
+                    _requestPending = false;
                     RvContent.IsRefreshing = false;
                     _isloading = false;
 
@@ -132,6 +140,7 @@ namespace App5.Views
                 {
                     // On failure the flags are reset but noMore is left unchanged, so the next
                     // scroll or switch change tries again.
+                    _requestPending = false;
                     RvContent.IsRefreshing = false;
                     _isloading = false;
                 }
@@ -174,6 +183,11 @@ namespace App5.Views
         /// page has loaded; LoadUsers clears it when a load ends.
         /// </summary>
         bool _isloading = true;
+
+        /// <summary>
+        /// True while a users/SearchV3 request started by LoadUsers has not yet returned.
+        /// </summary>
+        bool _requestPending = false;
 
         private void CBoxFemales_Toggled(object sender, ToggledEventArgs e)
         {
@@ -470,9 +484,9 @@ namespace App5.Views
 
         private void RvContent_Refreshing(object sender, EventArgs e)
         {
-            // Pulling down only cancels the spinner and does not reload. The spinner is otherwise
-            // driven by LoadUsers.
-            RvContent.IsRefreshing = false;
+            // Pulling down does not reload. It cancels the spinner unless a request is still
+            // running. The spinner is otherwise driven by LoadUsers.
+            RvContent.IsRefreshing = _requestPending;
         }
     }//end partial class
 }
