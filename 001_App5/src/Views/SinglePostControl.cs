@@ -258,6 +258,8 @@ namespace App5.Views
                     // Add Tab Profile
                     if (Navigation.ModalStack.Any())
                         Navigation.PushModalAsync(new Users.ProfileTabbedPage());
+                    else
+                        Navigation.PushAsync(new Users.ProfileTabbedPage());
                       
                 });
             };
@@ -326,8 +328,8 @@ namespace App5.Views
 
         async Task SubmitFeedback(int action)
         {
-            // The flag is set only after the server replies "Succeeded". Two quick taps before
-            // that reply can both submit.
+            // The flag is held while the request runs and stays set only after the server replies
+            // "Succeeded", so two quick taps submit once.
             if (_feedbackSent) return;
             Dictionary<string, object> values = new Dictionary<string,object>();
             // Post.Id, Post.UserId and App.CurrentUserId must be GUID strings. The Guid
@@ -342,7 +344,10 @@ namespace App5.Views
             values.Add("FeedbackUserId", guidId);
 			values.Add("Content", "");
 
+            _feedbackSent = true;
             var result = await PostsOperations.Instance.SubmitFeedback(values);
+            if (result != "Succeeded")
+                _feedbackSent = false;
             if (result == "Succeeded")
             {
                 _feedbackSent = true;
