@@ -42,11 +42,10 @@ namespace App5.Views
 
         static void TitlePropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
-            // A null Title makes ToString throw; the catch swallows it and the label keeps its
-            // previous text.
+            // A null Title clears the label text.
             try
             {
-                (bindable as SubcategoryItem).LblName.Text = newValue.ToString();
+                (bindable as SubcategoryItem).LblName.Text = newValue?.ToString();
             }
             catch { }
         }
