@@ -18,12 +18,16 @@ namespace App5.Views
     public partial class TipsPostCell : ContentView
     {
         private bool _loaded;
+        private ImageSource _plainLike, _plainHug, _plainComment;
 
         public TipsPostCell()
         {
             try
             {
                 InitializeComponent();
+                _plainLike = ImgLike.Source;
+                _plainHug = ImgHug.Source;
+                _plainComment = ImgComment.Source;
             }
             catch (Exception ex)
             {
@@ -197,8 +201,11 @@ namespace App5.Views
                 // counts after this line are not set.
                 LblTime.Text = item.NameTime.Replace(item.Name.Trim(), "").Split('-')[1];
 
-                // Only the filled icons are set here. The plain ones come from the XAML. Like and
+                // The plain icons from the XAML are restored first, then the filled ones are set. Like and
                 // hug are exclusive because FeedbackValue holds a single value.
+                ImgLike.Source = _plainLike;
+                ImgHug.Source = _plainHug;
+                ImgComment.Source = _plainComment;
                 if (item.FeedbackValue == 1) 
                     ImgLike.Source = "liked.png";
                 else if (item.FeedbackValue == 2) 
