@@ -76,6 +76,7 @@ namespace App5.Views
                 }
                 catch (Exception ex)
                 {
+                    _isLoading = false;
 
                 }
 
