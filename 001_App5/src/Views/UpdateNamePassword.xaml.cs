@@ -64,8 +64,8 @@ namespace App5.Views
                         return;
                     }
 
-                    // The indicator is hidden only in LoginAutomatically, after its login call
-                    // returns.
+                    // On success the indicator is hidden in LoginAutomatically, after its login call
+                    // returns; otherwise it is hidden here.
                     indLoading.IsVisible = true;
 
                     // OldName identifies the account being renamed; the page's constructor
@@ -82,6 +82,8 @@ namespace App5.Views
                     // The server returns a status code: 1 means success, 0 failure, 2 blocked, -1
                     // name taken, and anything else is shown as a generic failure.
                     var updaterResult = await LanberaApiClient.Instance.PostRequest<UserProfileEntity, int>("Anon/UpdateLoginData", options, false);
+                    if (updaterResult != 1)
+                        indLoading.IsVisible = false;
 
                     switch (updaterResult)
                     {
@@ -107,7 +109,8 @@ namespace App5.Views
                 }
                 catch (Exception)
                 {
-
+                    indLoading.IsVisible = false;
+                    await DisplayAlert("Process Failed!!", "Please try again later.", "OK");
                 }
 
 
