@@ -44,15 +44,15 @@ namespace App5.Views
             try
             {
                 Title = UserName + " Followers";
-                _userFollowers = new ObservableCollection<UserFollower>();
-                loadedIds = new List<Guid>();
-                lvUsers.ItemsSource = _userFollowers;
-                lvUsers.ItemAppearing += LvUsers_ItemAppearing;
-                _pageNo = 1;
                 // Only the first appearance shows the refresh indicator and fetches page 1.
                 if (_firstLoaded)
                 {
                     _firstLoaded = false;
+                    _userFollowers = new ObservableCollection<UserFollower>();
+                    loadedIds = new List<Guid>();
+                    lvUsers.ItemsSource = _userFollowers;
+                    lvUsers.ItemAppearing += LvUsers_ItemAppearing;
+                    _pageNo = 1;
                     Device.BeginInvokeOnMainThread(() =>
                         {
                             lvUsers.IsRefreshing = true;
@@ -95,7 +95,7 @@ namespace App5.Views
                 var result = await UsersOperations.Instance.GetUseFollowers(UserId, _pageNo++);
                 // Followers already shown are dropped, so pages that overlap never list anyone
                 // twice.
-                result = result.Where(a => !loadedIds.Contains(a.ID)).ToList();
+                result = result?.Where(a => !loadedIds.Contains(a.ID)).ToList();
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     lvUsers.IsRefreshing = false;
