@@ -47,6 +47,7 @@ namespace App5.Views
 
                     if (userProfileEntity == null)
                     {
+                        RVRefresh.IsRefreshing = false;
                         await Application.Current.MainPage.DisplayAlert("Error", "Error occured! please check your connection or try again after awhile.", "Ok");
                         return;
                     }
@@ -144,7 +145,11 @@ namespace App5.Views
 
                     RVRefresh.IsRefreshing = false;
                 }
-                catch  { }
+                catch
+                {
+                    RVRefresh.IsRefreshing = false;
+                    await Application.Current.MainPage.DisplayAlert("Error", "Error occured! please check your connection or try again after awhile.", "Ok");
+                }
 
             });
         }
@@ -177,7 +182,7 @@ namespace App5.Views
             View[] elems = { ProfilePicture, ProfileInfo, FooterBar };
             StartAnimation(elems);
 
-            Task.Run(async () =>
+            Device.BeginInvokeOnMainThread(async () =>
             {
                 await this.SvMain.ScrollToAsync(0, 200, false);
             });
