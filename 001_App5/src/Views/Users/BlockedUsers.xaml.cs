@@ -116,13 +116,14 @@ namespace App5.Views.Users
                 return;
             }
 
-            // Set to true while a page is being shown and cleared once the next prefetch finishes.
-            _firstLoaded = true;
+            // Takes the prefetched page and gives the next prefetch a fresh buffer.
+            var page = _tempFollowers;
+            _tempFollowers = new List<UserFollower>();
             Device.BeginInvokeOnMainThread(() =>
             {
-                for (var i = 0; i < _tempFollowers.Count; i++)
+                for (var i = 0; i < page.Count; i++)
                 {
-                    var cItem = _tempFollowers[i];
+                    var cItem = page[i];
                     // Skips users already listed, so a page that overlaps earlier results adds no
                     // duplicate rows.
                     if (_userFollowers.Any(a => a.ID == cItem.ID))
@@ -133,16 +134,17 @@ namespace App5.Views.Users
                     _lastId = cItem.ID;
                 }
 
-                _tempFollowers.Clear();
+                page.Clear();
             });
 
 
             // Prefetches the next page; _pageNo increases once per fetch, so pages are requested
             // in order.
+            var pageNo = _pageNo++;
             Task.Run(async () =>
             {
                 _tempFollowers = await UsersOperations.Instance.GetUseFollowers(App.CurrentTargetedUserId,
-                    _pageNo++);
+                    pageNo);
                 _firstLoaded = false;
             });
         }
