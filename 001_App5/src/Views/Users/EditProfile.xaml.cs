@@ -20,6 +20,7 @@ namespace App5.Views.Users
 
         public EditProfile()
         {
+            SelectedBytes = null;
             try
             {
                 InitializeComponent();
@@ -57,13 +58,15 @@ namespace App5.Views.Users
         {
             Task.Run(async () =>
             {
-                var result = await ViewModelOperations.UsersOperations.Instance.GetUserProfile(username);
                 try
                 {
+                var result = await ViewModelOperations.UsersOperations.Instance.GetUserProfile(username);
                     // UI controls and CurrentProfile are only touched on the main thread; the
                     // fetch itself runs on a worker.
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        try
+                        {
                         this.CurrentProfile = result;
                        
                         if (!string.IsNullOrEmpty(result.Interests))
@@ -105,20 +108,24 @@ namespace App5.Views.Users
                         // Must run after CurrentProfile is assigned, because the empty case writes
                         // to CurrentProfile.CommonLikes.
                         LoadUserInterests(result.CommonLikes);
+                        }
+                        catch (Exception)
+                        {
+                        }
                         indLoading.IsVisible = false;
                     });
                 }
                 catch (Exception ex)
                 {
-
+                    Device.BeginInvokeOnMainThread(() => indLoading.IsVisible = false);
                 }
             });
         }
         protected override bool OnBackButtonPressed()
         {
             this.Navigation.PopAsync();
-            // Returning false after popping lets the platform handle back as well.
-            return false;
+            // Returning true after popping keeps the platform from handling back as well.
+            return true;
         }
         bool _firstLoaded = true;
         protected override void OnAppearing()
@@ -172,8 +179,8 @@ namespace App5.Views.Users
                 }
                 if(result.Count<4)
                 {
-                    // An empty-named tile with ClassId "1" shows the add icon; it has no "Add Your
-                    // Interests" text, so it gets the remove handler instead of the popup handler.
+                    // An empty-named tile with ClassId "1" shows the add icon and gets the popup
+                    // handler, like the "Add Your Interests" tile.
                     CreateTopicLabel("","1", false);
                 }
             }
@@ -195,7 +202,7 @@ namespace App5.Views.Users
                 p.Children.Add(l);
                 p.Children.Add(new Image { WidthRequest = 10, HeightRequest = 10, Source = id == "1" ? "add2.png" : "minus.png" });
                 var fr = new Frame() { BackgroundColor = Color.White, CornerRadius = 10, Padding = new Thickness(10, 5, 10, 5), Margin = 5, HeightRequest = 35, Content = p, ClassId = id };
-                if (name == "Add Your Interests")
+                if (name == "Add Your Interests" || (name == "" && id == "1"))
                 {
                     this._AddLabel = l;
                     var t = new TapGestureRecognizer();
@@ -317,7 +324,15 @@ namespace App5.Views.Users
             CurrentProfile.Interests = TxtAbout.Text;
             Task.Run(async () =>
             {
-                var isSuccessed = await ViewModelOperations.UsersOperations.Instance.SetUserProfile(CurrentProfile);
+                bool isSuccessed;
+                try
+                {
+                    isSuccessed = await ViewModelOperations.UsersOperations.Instance.SetUserProfile(CurrentProfile);
+                }
+                catch (Exception)
+                {
+                    isSuccessed = false;
+                }
                 if(isSuccessed)
                 {
                     Device.BeginInvokeOnMainThread(async () =>
@@ -329,9 +344,13 @@ namespace App5.Views.Users
                 }
                 else
                 {
-                    // On failure the loading indicator stays visible and the check mark stays
+                    // On failure the loading indicator is hidden and the check mark stays
                     // hidden.
-                    await DisplayAlert("Error!", "Error occurred please try again later.", "Ok");
+                    Device.BeginInvokeOnMainThread(async () =>
+                    {
+                        indLoading.IsVisible = false;
+                        await DisplayAlert("Error!", "Error occurred please try again later.", "Ok");
+                    });
                 }
             });
         }
