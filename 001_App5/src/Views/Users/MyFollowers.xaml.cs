@@ -80,6 +80,8 @@ namespace App5.Views.Users
         }
         public void LoadUsers()
         {
+            var followers = _userFollowers;
+            var ids = loadedIds;
             Task.Run(async () =>
             {
                 List<UserFollower> result = new List<UserFollower>();
@@ -102,7 +104,7 @@ namespace App5.Views.Users
                 // Rows already shown are dropped by ID, so a page that overlaps the previous one
                 // adds no duplicates. If every row of a page was already loaded, the list counts
                 // as finished.
-                result = result.Where(a => !loadedIds.Contains(a.ID)).ToList();
+                result = result?.Where(a => !ids.Contains(a.ID)).ToList();
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     lvUsers.IsRefreshing = false;
@@ -114,6 +116,8 @@ namespace App5.Views.Users
                     // lvUsers.ItemsSource.
                     Device.BeginInvokeOnMainThread(() =>
                     {
+                        if (followers != _userFollowers)
+                            return;
                         for (int i = 0; i < result.Count; i++)
                         {
                             var item = result[i];
@@ -129,7 +133,8 @@ namespace App5.Views.Users
                 {
                     // An empty page stops paging; ItemAppearing then never calls LoadUsers again
                     // until a chip resets this flag.
-                    _noMoreItems = true;
+                    if (followers == _userFollowers)
+                        _noMoreItems = true;
                 }
             });
         }
