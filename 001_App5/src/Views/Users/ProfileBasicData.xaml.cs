@@ -115,7 +115,7 @@ namespace App5.Views.Users
                 return;
             var apiResult = await UsersOperations.Instance.GetUserProfile(App.CurrentTargetedUserId);
             var result = apiResult;
-            lblSendMsg.GestureRecognizers.Add(new TapGestureRecognizer
+            Device.BeginInvokeOnMainThread(() => lblSendMsg.GestureRecognizers.Add(new TapGestureRecognizer
             {
                 Command = new Command(async () =>
             {
@@ -136,7 +136,7 @@ namespace App5.Views.Users
                 await Navigation.PushAsync(new ChatPage());
             })
 
-            });
+            }));
 
             UserFollowers = result.UserFollowers;
             Device.BeginInvokeOnMainThread(() =>
