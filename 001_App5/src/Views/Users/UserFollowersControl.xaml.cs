@@ -74,13 +74,15 @@ namespace App5.Views.Users
         {
             Task.Run(async() =>
             {
+                try
+                {
                 // The page counter is incremented before the request finishes, so a second trigger
                 // fetches the following page rather than repeating this one.
                 var result = await UsersOperations.Instance.GetUseFollowers(App.CurrentTargetedUserId, _pageNo++);
                 
                 // Followers already shown are filtered out by ID, so a page that overlaps an
                 // earlier one adds no duplicate rows.
-                result = result.Where(a => !loadedIds.Contains(a.ID)).ToList();
+                result = result?.Where(a => !loadedIds.Contains(a.ID)).ToList();
                 // The refresh spinner is turned off whether or not the page brought new followers.
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -101,6 +103,14 @@ namespace App5.Views.Users
                         }
                     }
                     );
+                }
+                }
+                catch (Exception ex)
+                {
+                    Device.BeginInvokeOnMainThread(() =>
+                    {
+                        lvUsers.IsRefreshing = false;
+                    });
                 }
             });
         }
