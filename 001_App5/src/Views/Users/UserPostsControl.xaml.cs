@@ -107,7 +107,7 @@ namespace App5.Views.Users
                 var result = await App5.ViewModelOperations.PostsOperations.Instance.GetRecentPosts(pageNo, App.CurrentUserName, string.Empty, default(PostType),
                     App.CurrentTargetedUserId, false);
 
-                await Task.Run(() =>
+                await Device.InvokeOnMainThreadAsync(() =>
                 {
                     if (result != null && result.Any())
                     {
