@@ -44,7 +44,7 @@ namespace App5
                
                 intent2.AddFlags(ActivityFlags.ClearTop);
 
-                PendingIntent pintent = PendingIntent.GetActivity(context, 0, intent2, PendingIntentFlags.OneShot);
+                PendingIntent pintent = PendingIntent.GetActivity(context, notifi_id, intent2, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
                 Notification.Builder builder = new Notification.Builder(context).SetContentTitle(" الطفل " + ChildName).
                            SetContentText(" " + MyData + " ").SetDefaults(NotificationDefaults.Sound).SetAutoCancel(true).SetContentIntent(pintent).SetSmallIcon(Resource.Drawable.smallicon);
 
