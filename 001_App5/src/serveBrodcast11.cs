@@ -41,6 +41,8 @@ namespace App5
                     int user_id = Convert.ToInt32(savedata.GetString("idUser", null));
                     if (user_id > 0)
                     {
+                        try
+                        {
                         // Drug times are updated on the server before the due doses are read.
                         Cwep.aa.UpdateDrugTimeChildren(user_id);
                        
@@ -58,7 +60,7 @@ namespace App5
                                 br.PutExtra("ChildName", ds1.Tables["TableDrug"].Rows[i]["childName"].ToString());
                                 // Substring(11, 5) takes the hour and minute from a date text such
                                 // as "2020/01/05 08:30:00" giving "08:30"; a shorter text throws
-                                // and ends this loop.
+                                // and ends this pass.
                                 br.PutExtra("MyData", " موعد " + ds1.Tables["TableDrug"].Rows[i]["drugName"].ToString() + " في " + ds1.Tables["TableDrug"].Rows[i]["drugDate"].ToString().Substring(11, 5));
                                 br.PutExtra("idChild", ds1.Tables["TableDrug"].Rows[i]["childId"].ToString());
                                 // The notification id goes up by one per broadcast so each
@@ -78,6 +80,10 @@ namespace App5
 
 
                         }
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                     Thread.Sleep(TimeSpan.FromMinutes(1));
                 }
@@ -93,6 +99,8 @@ namespace App5
                     if (user_id > 0)
                     {
 
+                        try
+                        {
                         DataSet ds1 = Cwep.aa.SelectBrodcastAttention(user_id);
 
                         if (ds1.Tables["TableAttention"].Rows.Count > 0)
@@ -117,6 +125,10 @@ namespace App5
 
 
                         }
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                     Thread.Sleep(TimeSpan.FromMinutes(1));
                 }
@@ -137,6 +149,8 @@ namespace App5
                         
                         // Vaccine rows are not marked after broadcasting, so they are sent again
                         // for as long as the server keeps returning them.
+                        try
+                        {
                         DataSet ds1 = Cwep.aa.SelectBrodcastVaccine(user_id);
 
                         if (ds1.Tables["TableVaccineChild"].Rows.Count > 0)
@@ -159,6 +173,10 @@ namespace App5
 
 
 
+                        }
+                        }
+                        catch (Exception)
+                        {
                         }
                     }
                     // Vaccines are never marked sent: a due one is reminded once a day, not on every pass.
