@@ -48,8 +48,8 @@ namespace App5.Droid
                 intent.PutExtra(MessageKey, notification.Message);
                 intent.PutExtra(IconKey, notification.Icon);
                 intent.PutExtra(TagKey, notification.Tag);
-                var pendingIntent = PendingIntent.GetActivity(MainActivity.Instance.ApplicationContext, 0, intent, PendingIntentFlags.OneShot);
-                using (var largeIcon = string.IsNullOrEmpty(notification.Icon) ? BitmapFactory.DecodeResource(MainActivity.Instance.ApplicationContext.Resources, Resource.Drawable.icon) : BitmapFactory.DecodeStream(GetStreamFromUrl(notification.Icon)))
+                var pendingIntent = PendingIntent.GetActivity(MainActivity.Instance.ApplicationContext, messageId, intent, PendingIntentFlags.OneShot | PendingIntentFlags.UpdateCurrent | PendingIntentFlags.Immutable);
+                using (var largeIcon = LoadLargeIcon(notification.Icon))
                 using (var builder = new NotificationCompat.Builder(MainActivity.Instance.ApplicationContext, channelId)
                     .SetContentIntent(pendingIntent)
                     .SetContentTitle(notification.Title)
@@ -64,6 +64,20 @@ namespace App5.Droid
             }
 
             return messageId;
+        }
+        private Bitmap LoadLargeIcon(string url)
+        {
+            if (!string.IsNullOrEmpty(url))
+            {
+                try
+                {
+                    return BitmapFactory.DecodeStream(GetStreamFromUrl(url));
+                }
+                catch (Exception)
+                {
+                }
+            }
+            return BitmapFactory.DecodeResource(MainActivity.Instance.ApplicationContext.Resources, Resource.Drawable.icon);
         }
         private System.IO.Stream GetStreamFromUrl(string url)
         {

@@ -87,7 +87,8 @@ namespace Android.App
     public enum PendingIntentFlags
     {
         OneShot = 0x40000000,
-        UpdateCurrent = 0x08000000
+        UpdateCurrent = 0x08000000,
+        Immutable = 0x04000000
     }
 
     public class PendingIntent : Java.Lang.Object
