@@ -16,7 +16,9 @@ namespace App5.Droid
             var player = new MediaPlayer();
             var fd = AApp.Context.Assets.OpenFd(fileName);
             player.Prepared += (s, e) => { player.Start(); };
+            player.Completion += (s, e) => { player.Release(); };
             player.SetDataSource(fd.FileDescriptor, fd.StartOffset, fd.Length);
+            fd.Close();
             player.Prepare();
         }
     }

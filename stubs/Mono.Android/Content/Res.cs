@@ -37,5 +37,9 @@ namespace Android.Content.Res
         public long StartOffset => 0;
 
         public long Length => 0;
+
+        public void Close()
+        {
+        }
     }
 }

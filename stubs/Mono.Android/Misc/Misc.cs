@@ -84,7 +84,7 @@ namespace Android.Net
 
 namespace Android.Media
 {
-    /// <summary>Plays nothing; keeps its state.</summary>
+    /// <summary>Plays nothing, so playback completes as soon as it starts; keeps its state.</summary>
     public class MediaPlayer : Java.Lang.Object
     {
         bool released;
@@ -92,6 +92,8 @@ namespace Android.Media
         public bool IsPlaying { get; private set; }
 
         public event EventHandler Prepared;
+
+        public event EventHandler Completion;
 
         public static MediaPlayer Create(Context context, int resid) => new MediaPlayer();
 
@@ -101,7 +103,16 @@ namespace Android.Media
 
         public void Prepare() => MainLoop.Post(() => Prepared?.Invoke(this, EventArgs.Empty));
 
-        public void Start() => IsPlaying = !released;
+        public void Start()
+        {
+            IsPlaying = !released;
+            if (IsPlaying)
+                MainLoop.Post(() =>
+                {
+                    IsPlaying = false;
+                    Completion?.Invoke(this, EventArgs.Empty);
+                });
+        }
 
         public void Release()
         {
