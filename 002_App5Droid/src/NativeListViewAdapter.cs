@@ -57,19 +57,26 @@ namespace App5.Droid
 
             if (!string.IsNullOrWhiteSpace(item.MediaUrl))
             {
+                var token = new Java.Lang.Integer(position);
+                view.Tag = token;
+                view.FindViewById<ImageView>(2131230729).SetImageBitmap(null);
                 ResourceManager.GetBitmapAsync(context.Resources, item.MediaUrl).ContinueWith(t =>
                 {
                     Bitmap bitmap = t.Result;
 
                     if (bitmap != null)
                     {
-                        view.FindViewById<ImageView>(2131230729).SetImageBitmap(bitmap);
+                        if (token.Equals(view.Tag))
+                        {
+                            view.FindViewById<ImageView>(2131230729).SetImageBitmap(bitmap);
+                        }
                         bitmap.Dispose();
                     }
                 }, TaskScheduler.FromCurrentSynchronizationContext());
             }
             else
             {
+                view.Tag = null;
                 view.FindViewById<ImageView>(2131230729).SetImageBitmap(null);
             }
 

@@ -19,6 +19,20 @@ namespace Java.Lang
         }
     }
 
+    public sealed class Integer : Object
+    {
+        readonly int value;
+
+        public Integer(int value)
+        {
+            this.value = value;
+        }
+
+        public override bool Equals(object obj) => obj is Integer other && other.value == value;
+
+        public override int GetHashCode() => value;
+    }
+
     public sealed class String : Object, ICharSequence
     {
         readonly string value;

@@ -26,6 +26,8 @@ namespace Android.Views
 
         public string ContentDescription { get; set; }
 
+        public Java.Lang.Object Tag { get; set; }
+
         public int Height => 0;
 
         public ViewGroup.LayoutParams LayoutParameters { get; set; }
