@@ -63,6 +63,12 @@ namespace App5.Droid
         }
         public override void OnRewardedAdFailedToLoad(int p0)
         {
+            MainActivity.Instance.RewardedAdIsLoading = false;
+            if (MainActivity.Instance.RewardedAdOpenWhenFinishLoading)
+            {
+                MainActivity.Instance.RewardedAdOpenWhenFinishLoading = false;
+                MessagingCenter.Send((App)Xamarin.Forms.Application.Current, "RewardPoints", "0");
+            }
         }
     }
     public class CustomRewardedAdCallback : RewardedAdCallback
@@ -90,8 +96,8 @@ namespace App5.Droid
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                var tmp = await LanberaApiClient.Instance.GetRequest<bool>(string.Format("users/AddPointsToUser?userid={0}&amount={1}", App.CurrentUserId, p0.Amount), false);
                 isRewarded = true;
+                var tmp = await LanberaApiClient.Instance.GetRequest<bool>(string.Format("users/AddPointsToUser?userid={0}&amount={1}", App.CurrentUserId, p0.Amount), false);
             });
         }
         public override void OnRewardedAdFailedToShow(int p0)
