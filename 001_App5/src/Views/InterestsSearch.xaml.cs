@@ -138,6 +138,7 @@ namespace App5.Views
             if (Navigation.NavigationStack.Count > 1)
             {
                 Navigation.PopAsync();
+                return true;
             }
             return false;
         }
