@@ -79,7 +79,7 @@ namespace App5 //odpowiedzialny za główne menu apliaccji z wszystkimi przycisk
                 var httpClient = new HttpClient()
                 { Timeout = TimeSpan.FromMilliseconds(5000), DefaultRequestHeaders = { Authorization = new AuthenticationHeaderValue("Token", App.TOKEN), CacheControl = new CacheControlHeaderValue { NoCache = true } } };
                 var response = httpClient.GetAsync(App.ADRES + "score/");
-                var statuscode = response.Result.StatusCode;
+                var statuscode = (await response).StatusCode;
                 if (200 == (int)statuscode)
                 {
                     //odczyt odpowiedzi
