@@ -62,9 +62,9 @@ namespace App5
                             var response = client.PostAsync(App.ADRES + "change_password/",
                                 new StringContent(json, Encoding.UTF8, "application/json"));
 
-                            // response.Result blocks until the POST completes or the 5 second
-                            // timeout throws.
-                            HttpStatusCode status = response.Result.StatusCode;
+                            // The POST is awaited until it completes or the 5 second timeout
+                            // throws.
+                            HttpStatusCode status = (await response).StatusCode;
 
                             if (200 == (int)status)
                             {
