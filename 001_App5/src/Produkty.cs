@@ -116,7 +116,7 @@ namespace App5
 
 
 		/// <summary>
-		/// Reading response.Result blocks the calling thread until the request completes.
+		/// The request is awaited, so the calling thread is not blocked until it completes.
 		/// </summary>
 		async void pobierz()
 		{
@@ -143,7 +143,7 @@ namespace App5
 				Task<HttpResponseMessage> response = client.GetAsync(App.ADRES+"products/");
 
 				//Sprawdzenie czy udało się
-				HttpStatusCode status = response.Result.StatusCode;
+				HttpStatusCode status = (await response).StatusCode;
 				if (200 == (int)status)
 				{
 
