@@ -87,6 +87,10 @@ namespace App5.Views
                 {"UserName" , App.CurrentUserName}
             };
 
+            var oldFeedbackValue = Post.FeedbackValue;
+            var oldLikeImg = Post.LikeImg;
+            var oldHugImg = Post.HugImg;
+            var oldCommentImg = Post.CommentImg;
             // Set before the network call so that a second tap during the await finds the flag and
             // returns.
             Post.FeedBackSent = true;
@@ -130,6 +134,42 @@ namespace App5.Views
            });
 
             var result = await PostsOperations.Instance.SubmitFeedback(dict);
+            // A failed request answers null: the optimistic change is undone and the user is told.
+            if (result == null)
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    switch (action)
+                    {
+                        case 1:
+                            {
+                                Post.FeedbackValue = oldFeedbackValue;
+                                Post.LikeImg = oldLikeImg;
+                                Post.Likes--;
+                                LblLikes.Text = Post.Likes.ToString();
+                                break;
+                            }
+                        case 2:
+                            {
+                                Post.FeedbackValue = oldFeedbackValue;
+                                Post.HugImg = oldHugImg;
+                                Post.Hugs--;
+                                LblHugs.Text = Post.Hugs.ToString();
+                                break;
+                            }
+                        case 3:
+                            {
+                                Post.CommentImg = oldCommentImg;
+                                Post.NumOfComments--;
+                                LblComments.Text = Post.NumOfComments.ToString();
+                                break;
+                            }
+                    }
+                    Post.FeedBackSent = false;
+                    await App.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+                });
+                return;
+            }
             if (result == "Succeeded")
                 await App.UpdatePoints();
         }
