@@ -65,6 +65,10 @@ namespace App5.Views
             content.Add("Content", "");
             content.Add("UserName", App.CurrentUserName);
 
+            var oldFeedbackValue = Post.FeedbackValue;
+            var oldLikeImg = Post.LikeImg;
+            var oldHugImg = Post.HugImg;
+            var oldCommentImg = Post.CommentImg;
              // Set before the request is awaited, so a second tap during the round trip already
              // returns early.
              Post.FeedBackSent = true;
@@ -106,6 +110,36 @@ namespace App5.Views
             });
             // Points are refreshed only when the service replies exactly "Succeeded".
             var result = await PostsOperations.Instance.SubmitFeedback(content);
+            // A failed request answers null: the optimistic change is undone and the user is told.
+            if (result == null)
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    switch (action)
+                    {
+                        case 1:
+                            Post.FeedbackValue = oldFeedbackValue;
+                            Post.LikeImg = oldLikeImg;
+                            Post.Likes--;
+                            LblLikes.Text = Post.Likes.ToString();
+                            break;
+                        case 2:
+                            Post.FeedbackValue = oldFeedbackValue;
+                            Post.HugImg = oldHugImg;
+                            Post.Hugs--;
+                            LblHugs.Text = Post.Hugs.ToString();
+                            break;
+                        case 3:
+                            Post.CommentImg = oldCommentImg;
+                            Post.NumOfComments--;
+                            LblComments.Text = Post.NumOfComments.ToString();
+                            break;
+                    }
+                    Post.FeedBackSent = false;
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+                });
+                return;
+            }
             if (result == "Succeeded")
                 await App.UpdatePoints();
              
