@@ -61,8 +61,11 @@ namespace App5.Views
                 {"Content", "" },
                 {"UserName", App.CurrentUserName }
             };
+            var oldFeedbackValue = Post.FeedbackValue;
+            var oldLikeImg = Post.LikeImg;
+            var oldCommentImg = Post.CommentImg;
             // Set before the first await, so a second tap during the request returns early at the
-            // check above. It is never reset, even if the submit fails.
+            // check above. It is reset below if the request fails (null answer).
             Post.FeedBackSent = true;
 
             App.ShowPoints();
@@ -87,6 +90,30 @@ namespace App5.Views
                 }
             });
             var Submitted = await PostsOperations.Instance.SubmitFeedback(d);
+            // A failed request answers null: the optimistic change is undone and the user is told.
+            if (Submitted == null)
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    switch (action)
+                    {
+                        case 1:
+                            Post.FeedbackValue = oldFeedbackValue;
+                            Post.LikeImg = oldLikeImg;
+                            Post.Likes--;
+                            LblLikes.Text = Post.Likes.ToString();
+                            break;
+                        case 3:
+                            Post.CommentImg = oldCommentImg;
+                            Post.NumOfComments--;
+                            LblComments.Text = Post.NumOfComments.ToString();
+                            break;
+                    }
+                    Post.FeedBackSent = false;
+                    await App.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+                });
+                return;
+            }
             bool eXP = Submitted == "Succeeded";
         }
         private void ViewComments_Tapped(object sender, EventArgs e)
