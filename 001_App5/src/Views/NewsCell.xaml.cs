@@ -70,6 +70,9 @@ namespace App5.Views
             InsertfeedBackDict.Add("FeedbackUserId", new System.Guid(App.CurrentUserId));
             InsertfeedBackDict.Add("Content", "");
             InsertfeedBackDict.Add("UserName", App.CurrentUserName);
+            var oldFeedbackValue = Post.FeedbackValue;
+            var oldLikeImg = Post.LikeImg;
+            var oldCommentImg = Post.CommentImg;
             // The flag is set before the server call is awaited, so a later tap on the same post
             // returns early even while the request is still pending.
             Post.FeedBackSent = true;
@@ -101,7 +104,32 @@ namespace App5.Views
                         break;
                 }
             });
-            await PostsOperations.Instance.SubmitFeedback(InsertfeedBackDict);
+            var result = await PostsOperations.Instance.SubmitFeedback(InsertfeedBackDict);
+            // A failed request answers null: the optimistic change is undone and the user is told.
+            if (result == null)
+            {
+                Device.BeginInvokeOnMainThread(async () =>
+                {
+                    switch (action)
+                    {
+                        case 1:
+                            Post.FeedbackValue = oldFeedbackValue;
+                            Post.LikeImg = oldLikeImg;
+                            Post.Likes -= 1;
+                            LblLikes.Text = Post.Likes.ToString();
+                            break;
+                        case 3:
+                            Post.CommentImg = oldCommentImg;
+                            Post.NumOfComments -= 1;
+                            LblComments.Text = Post.NumOfComments.ToString();
+                            break;
+                        default:
+                            break;
+                    }
+                    Post.FeedBackSent = false;
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+                });
+            }
         }
 
         #region Events
