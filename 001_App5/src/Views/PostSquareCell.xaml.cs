@@ -77,6 +77,9 @@ namespace App5.Views
 				{ "Content","" },
 				{ "UserName",App.CurrentUserName }
 			};
+			var oldFeedbackValue = Post.FeedbackValue;
+			var oldLikeImg = Post.LikeImg;
+			var oldHugImg = Post.HugImg;
 			// Marked before the request and the count bump, so a later tap on either button
 			// returns at the check above; a post takes one reaction in all.
 			Post.FeedBackSent = true;
@@ -108,6 +111,31 @@ namespace App5.Views
 
 			// Points are reloaded only on an exact "Succeeded" reply.
 			var post_feedback_results = await PostsOperations.Instance.SubmitFeedback(values);
+			// A failed request answers null: the optimistic change is undone and the user is told.
+			if (post_feedback_results == null)
+			{
+				Device.BeginInvokeOnMainThread(async () =>
+				{
+					switch (action)
+					{
+						case 1:
+							Post.FeedbackValue = oldFeedbackValue;
+							Post.LikeImg = oldLikeImg;
+							Post.Likes--;
+							LblLikes.Text = Post.Likes.ToString();
+							break;
+						case 2:
+							Post.FeedbackValue = oldFeedbackValue;
+							Post.HugImg = oldHugImg;
+							Post.Hugs--;
+							LblHugs.Text = Post.Hugs.ToString();
+							break;
+					}
+					Post.FeedBackSent = false;
+					await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("Warning!", "An error occured, please try again later", "OK");
+				});
+				return;
+			}
 			if (post_feedback_results == "Succeeded")
 				await App.UpdatePoints();
 
