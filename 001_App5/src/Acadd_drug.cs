@@ -51,9 +51,10 @@ namespace App5
             };
             ibt.Click += delegate
             {
-                // All four fields are required. The day and dose counts go through
-                // Convert.ToInt32, which throws on non-numeric text.
-                if (edtnumDay.Text == "" || edt1.Text == "" || time_display.Text == "00:00" || edtNtime.Text == "")
+                // All four fields are required, and the day and dose counts must be whole numbers;
+                // otherwise the fill-in message is shown.
+                int numDay, nTime;
+                if (edtnumDay.Text == "" || edt1.Text == "" || time_display.Text == "00:00" || edtNtime.Text == "" || !int.TryParse(edtnumDay.Text, out numDay) || !int.TryParse(edtNtime.Text, out nTime))
                 {
                     var builder1 = new AlertDialog.Builder(this);
                     builder1.SetTitle("تنبيه");
@@ -75,7 +76,7 @@ namespace App5
                     var builder = new AlertDialog.Builder(this);
                     // The end point is now plus the number of days, keeping the current time of
                     // day. For example, 7 gives the same time a week later.
-                    builder.SetTitle("تنبيه"); builder.SetMessage(Cwep.aa.InsertDrug(child_id, edt1.Text, timedrug, DateTime.Now.AddDays(Convert.ToInt32(edtnumDay.Text)), Convert.ToInt32(edtNtime.Text)));
+                    builder.SetTitle("تنبيه"); builder.SetMessage(Cwep.aa.InsertDrug(child_id, edt1.Text, timedrug, DateTime.Now.AddDays(numDay), nTime));
                     builder.SetNeutralButton("اغلاق", delegate
                     {
                         this.Finish();
