@@ -19,6 +19,7 @@ namespace App5.Views.Chat
         int _pageNo;
         Guid _lastItemId;
         bool _noMore;
+        bool _loading;
         /// <summary>
         /// IDs already shown. Pages are filtered against this list so a conversation never appears
         /// twice.
@@ -51,7 +52,7 @@ namespace App5.Views.Chat
 
         private void LvConvos_ItemAppearing(object sender, ItemVisibilityEventArgs e)
         {
-            if (_noMore)
+            if (_noMore || _loading)
                 return;
 
             // A page only loads when the last added row scrolls into view, and each page sets
@@ -89,6 +90,7 @@ namespace App5.Views.Chat
         {
             // The fetch runs off the UI thread, so every control and collection change goes
             // through BeginInvokeOnMainThread.
+            _loading = true;
             Task.Run(async () =>
             {
                 try
@@ -134,11 +136,17 @@ namespace App5.Views.Chat
                             guids.Add(_lastItemId);
                             _items.Add(item);
                         }
+                        lvConvos.IsVisible = true;
+                        FrmEmptyData.IsVisible = false;
                     });
                 }
                 catch (Exception ex)
                 {
 
+                }
+                finally
+                {
+                    _loading = false;
                 }
             });
         }
