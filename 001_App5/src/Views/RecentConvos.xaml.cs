@@ -23,6 +23,7 @@ namespace App5.Views
         private int _pageNo = 0;
         private Guid _lastItemId;
         private bool _noMore = false;
+        private bool _loading = false;
         private bool _isSelecting = false;
         List<Guid> guids;
         private ObservableCollection<sp_GetUserConversations_Result> _items;
@@ -35,6 +36,7 @@ namespace App5.Views
 
         public void LoadConvos(string userId)
         {
+            _loading = true;
             Device.BeginInvokeOnMainThread(async () =>
             {
                 try
@@ -99,6 +101,7 @@ namespace App5.Views
                     // Always stops the spinner, even when loading throws. The XAML starts the
                     // RefreshView already refreshing.
                     RvContent.IsRefreshing = false;
+                    _loading = false;
                 }
             });
         }
@@ -159,7 +162,7 @@ namespace App5.Views
        
         private void LvConvos_ItemAppearing(object sender, ItemVisibilityEventArgs e)
         {
-            if (_noMore)
+            if (_noMore || _loading)
             {
                 return;
             }

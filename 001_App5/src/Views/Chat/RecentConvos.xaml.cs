@@ -18,6 +18,7 @@ namespace App5.Views.Chat
         int _pageNo;
         Guid _lastItemId;
         bool _noMore;
+        bool _loading;
         bool _isSelecting;
 
         List<Guid> guids;
@@ -162,7 +163,7 @@ namespace App5.Views.Chat
         /// </summary>
         private void LvConvos_ItemAppearing(object sender, ItemVisibilityEventArgs e)
         {
-            if (_noMore)
+            if (_noMore || _loading)
                 return;
 
             if ((e.Item as sp_GetUserConversations_Result).ConvoID == _lastItemId)
@@ -219,6 +220,7 @@ namespace App5.Views.Chat
         /// </summary>
         void LoadConvos(string userId)
         {
+            _loading = true;
             Task.Run(async () =>
             {
                 try
@@ -277,6 +279,7 @@ namespace App5.Views.Chat
                     });
                 }
                 catch (Exception) { }
+                finally { _loading = false; }
             });
         }
 
