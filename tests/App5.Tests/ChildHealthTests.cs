@@ -49,6 +49,10 @@ namespace App5.Tests
             Assert.Contains("لقد قمت باختيار تاريخا في المستقبل", screen);
             Assert.Contains("TextView #h3tx10\n", Run("tap حاول من جديد"));
 
+            Run("type aded1 Sara", "tap h3tx10", "type date " + DateTime.Today.AddDays(-20).ToString("yyyy-MM-dd"), "tap OK", "type h3ed3 60.5", "type h3ed4 6", "tap rd1", "tap r2", "tap ibt1", "tap موافق");
+            Assert.StartsWith("activity #App5.Acth3", screen);
+            Assert.Contains("يرجى ادخال بيانات الطفل كاملة", screen);
+            Run("tap موافق");
             Assert.StartsWith("activity #App5.Acth4", AddChild("Sara", DateTime.Today.AddDays(-20)));
             Assert.Contains("TextView #tx9 \"Sara\"", screen);
         }
@@ -66,7 +70,8 @@ namespace App5.Tests
 
             Assert.Contains("TextView #tx9 \"Omar\"", Run("tap Omar"));
             Assert.Contains("EditText #editText4 \"60\"", Run("tap h4tx14"));
-            Assert.Contains("تم تعديل بيانات الطفل", Run("type editText4 75", "tap button1"));
+            Assert.Contains("الرجاء ملئ جميع البيانات", Run("type editText4 75.5", "tap button1"));
+            Assert.Contains("تم تعديل بيانات الطفل", Run("tap اغلاق", "type editText4 75", "tap button1"));
             Assert.Contains("EditText #editText4 \"75\"", Run("tap اغلاق", "back", "tap h4tx14"));
 
             Run("back", "back", "tap testmenu1", "tap Omar");

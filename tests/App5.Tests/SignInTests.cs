@@ -36,6 +36,9 @@ namespace App5.Tests
             TestServer.Get("users/DeactivateUser?userId=" + id);
             session.Run("tap Ok", "type txtPassword secret1", "tap btnLogin");
             Assert.Contains("Do you want to reactivate it?", session.PassCaptcha());
+            Assert.DoesNotContain("#indLoading", session.Run("tap No"));
+            session.Run("tap btnLogin");
+            Assert.Contains("Do you want to reactivate it?", session.PassCaptcha());
             session.Run("tap Yes");
             Assert.IsType<VerifyPage>(Forms.Current.MainPage);
             Assert.Equal(id, App.CurrentUserId);
