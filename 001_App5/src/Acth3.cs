@@ -148,15 +148,15 @@ namespace App5
                                         builder3.Show();
                                         return;
                                     }
-                                    string reuslt = Cwep.aa.InsertChild(user_id, child_name, height, weight, databirth11, food.ToString(), diabete);
+                                    string result = Cwep.aa.InsertChild(user_id, child_name, height, weight, databirth11, food.ToString(), diabete);
 
                                     int n;
                                     // A numeric reply is the new child's id; any other reply is an
                                     // error message to show.
-                                    bool isNumeric = int.TryParse(reuslt, out n);
+                                    bool isNumeric = int.TryParse(result, out n);
                                     if (isNumeric)
                                     {
-                                        int child_id = Convert.ToInt32(reuslt);
+                                        int child_id = Convert.ToInt32(result);
                                         // Vaccine rows are created right after the child is
                                         // inserted, before the child's screen opens.
                                         Cwep.aa.InsertVaccineChild(child_id);
@@ -167,7 +167,7 @@ namespace App5
                                     else
                                     {
                                         var builder2 = new AlertDialog.Builder(this); builder2.SetTitle("تنبيه");
-                                        builder2.SetMessage(reuslt); builder2.SetNeutralButton("اغلاق", delegate
+                                        builder2.SetMessage(result); builder2.SetNeutralButton("اغلاق", delegate
                                         {
                                             return;
 
