@@ -183,8 +183,8 @@ namespace App5
                                             image1.Headers.ContentType = new MediaTypeHeaderValue("image/jpeg");
                                             content.Add(image1);
                                             _client.BaseAddress = new Uri(Constants.Url);
-                                            var responce = await _client.PostAsync(@"FileUploadAPI", content);
-                                            if (responce.IsSuccessStatusCode)
+                                            var response = await _client.PostAsync(@"FileUploadAPI", content);
+                                            if (response.IsSuccessStatusCode)
                                             {
                                                 IsSuccess = true;
                                             }
