@@ -288,6 +288,9 @@ namespace App5.Views.Users
         private SharedModel.UserProfileEntity CurrentProfile;
         private void SaveChanges()
         {
+            // CurrentProfile is null until the profile has loaded, so a tap before then does nothing.
+            if (CurrentProfile == null)
+                return;
             // A new picked photo satisfies the rule even when the stored URL fails the check.
             if(!App.CheckProfilePic(CurrentProfile.ImgUrl) && EditProfile.SelectedBytes == null )
             {
@@ -366,7 +369,8 @@ namespace App5.Views.Users
             FrmFemale.BackgroundColor = Color.FromHex("#f4f4f4");
             LblMale.TextColor = Color.White;
             LblFemale.TextColor = Color.Black;
-            CurrentProfile.Gender = "Male";
+            if (CurrentProfile != null)
+                CurrentProfile.Gender = "Male";
         }
         void Female_Tapped(object sender, System.EventArgs e)
         {
@@ -374,7 +378,8 @@ namespace App5.Views.Users
             FrmMale.BackgroundColor = Color.FromHex("#f4f4f4");
             LblFemale.TextColor = Color.White;
             LblMale.TextColor = Color.Black;
-            CurrentProfile.Gender = "Female";
+            if (CurrentProfile != null)
+                CurrentProfile.Gender = "Female";
         }
     }
 }
