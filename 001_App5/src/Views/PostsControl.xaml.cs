@@ -341,17 +341,18 @@ namespace App5.Views
                         {
                             LvPosts.ItemsSource = _allPosts;
                         }
-                        // The RefreshView starts with IsRefreshing true in XAML. This line is what
-                        // stops the spinner.
+                        // The RefreshView starts with IsRefreshing true in XAML. This line, or the
+                        // catches' on a failure, stops the spinner.
                         rView.IsRefreshing = false;
                     }
                     catch
                     {
+                        rView.IsRefreshing = false;
                     }
                 }
                 catch (Exception x)
                 {
-
+                    rView.IsRefreshing = false;
                 }
             });
         }
