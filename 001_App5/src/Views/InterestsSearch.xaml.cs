@@ -258,10 +258,16 @@ namespace App5.Views
                 userHmu.UserId = new Guid(App.CurrentUserId);
                 userHmu.TypeId = 0;
                 var Users = await LanberaApiClient.Instance.PostRequest<UserHmu, List<UserHmuView>>("hmu/SearchUserHmu", userHmu, false);
+                if (Users == null)
+                {
+                    BtnSearch.IsVisible = true;
+                    LytLoading.IsVisible = false;
+                    return;
+                }
                 foreach (var item in Users)
                 {
                     item.ProfilePic = GetUserImageUrl(item.ImgName, item.Asl_Sex);
-                    item.Username = item.Username.Trim();
+                    item.Username = item.Username?.Trim();
                 }
                 BtnSearch.IsVisible = true;
                 LytLoading.IsVisible = false;
