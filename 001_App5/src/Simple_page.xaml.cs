@@ -24,12 +24,12 @@ namespace App5
 			// callback, not when this method returns.
 			var tcs = new TaskCompletionSource<List<TodoItem>>();
 
-			Device.BeginInvokeOnMainThread(() =>
+			Device.BeginInvokeOnMainThread(async () =>
 				{   
-					Task.Delay(5000).Wait();
+					await Task.Delay(5000);
 					HttpClient client = new HttpClient(new HttpClientHandler());
-                    HttpResponseMessage response = client.GetAsync(ServerAddress.Resolve("http://192.168.0.110:120/api/TodoAPI/GetTodoItems?myId=1")).Result;
-					string json = response.Content.ReadAsStringAsync().Result;
+                    HttpResponseMessage response = await client.GetAsync(ServerAddress.Resolve("http://192.168.0.110:120/api/TodoAPI/GetTodoItems?myId=1"));
+					string json = await response.Content.ReadAsStringAsync();
 					List<TodoItem> Result = JsonConvert.DeserializeObject<List<TodoItem>>(json.ToString());
 					tcs.SetResult(Result);
 				});
